@@ -1,0 +1,14 @@
+namespace LANTAFEN.Windows.Forms
+{
+    /// <summary>
+    /// Custom comes last, after the built-in Next, Check and Radio markers.
+    /// </summary>
+    public enum ListItemStyle
+    {
+        None,
+        Next,
+        Check,
+        Radio,
+        Custom
+    }
+}

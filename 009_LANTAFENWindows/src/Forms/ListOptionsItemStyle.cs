@@ -1,0 +1,13 @@
+namespace LANTAFEN.Windows.Forms
+{
+    /// <summary>
+    /// Each item is text or an image, either editable or view-only.
+    /// </summary>
+    public enum ListOptionsItemStyle
+    {
+        TextEdit,
+        TextView,
+        ImageEdit,
+        ImageView,
+    }
+}
