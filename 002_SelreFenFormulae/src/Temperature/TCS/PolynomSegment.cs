@@ -89,14 +89,14 @@ namespace SelreFen.Formulae.Temperature.TCS
         /// </summary>
         /// <param name="rangeLow"></param>
         /// <param name="rangeHigh"></param>
-        /// <param name="coefficients"></param>
-        public PolynomSegment(double rangeLow, double rangeHigh, double[] coefficients)
+        /// <param name="parameters"></param>
+        public PolynomSegment(double rangeLow, double rangeHigh, double[] parameters)
         {
             this.RangeHigh = rangeHigh;
             this.RangeLow = rangeLow;
             // The caller's array is stored as it is; later changes to it show through this
             // segment.
-            this.PolynomialCoefficient = coefficients;
+            this.PolynomialCoefficient = parameters;
         }
         /// <summary>
         /// 复制当前对象实例
