@@ -51,34 +51,4 @@ namespace LANTAFEN.Windows.Forms
             return HorizontalAlignment.Left;
         }
     }
-
-
-    /// <summary>
-    /// 图像和文本的相对位置
-    /// </summary>
-    public enum TextImageRelationStyle
-    {
-        #region 成员定义
-        /// <summary>
-        /// 图像显示在文本之前。
-        /// </summary>
-        ImageBeforeText,
-        /// <summary>
-        /// 图像显示在文本之后。
-        /// </summary>
-        ImageAfterText,
-        /// <summary>
-        /// 图像显示在文本之上。
-        /// </summary>
-        ImageAboveText,
-        /// <summary>
-        /// 图像显示在文本之下。
-        /// </summary>
-        ImageBelowText,
-        /// <summary>
-        /// 图像覆盖在文本上。
-        /// </summary>
-        Overlay,
-        #endregion
-    }
 }

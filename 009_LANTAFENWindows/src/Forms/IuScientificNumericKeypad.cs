@@ -11,15 +11,6 @@ using LANTAFEN.Resources.Themes;
 namespace LANTAFEN.Windows.Forms
 {
     /// <summary>
-    /// Raised with EventArgs.Empty when the Enter key of the pad is released.
-    /// </summary>
-    public delegate void OnPadEnterEventHandler(object sender,EventArgs e);
-    /// <summary>
-    /// Receives the Keys value of the released pad button, before the text box is changed.
-    /// </summary>
-    public delegate void OnPadKeyPressedHandler(object sender,Keys key);
-
-    /// <summary>
     /// Touch keypad that edits the linked ucTextBox directly. Buttons are painted by hand, not
     /// hosted as child controls. The order of _buttons is fixed: Style, the layout and the press
     /// handling all use indices 10 to 15.

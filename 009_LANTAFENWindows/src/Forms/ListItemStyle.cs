@@ -9,6 +9,11 @@ namespace LANTAFEN.Windows.Forms
         Next,
         Check,
         Radio,
-        Custom
+        Custom,
+
+        // Looks of a ucListBox row
+        FlatBothSide,
+        LargeText,
+        Style4
     }
 }

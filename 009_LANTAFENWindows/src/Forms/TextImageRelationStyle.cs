@@ -9,6 +9,12 @@ namespace LANTAFEN.Windows.Forms
         ImageAboveText = 1,
         TextAboveImage = 2,
         ImageBeforeText = 4,
-        TextBeforeImage = 8
+        TextBeforeImage = 8,
+
+        // Names the application's forms use: the image under the text, or before it.
+        Default = Overlay,
+        WithPicture = Overlay,
+        Horizontal = ImageBeforeText,
+        Flow = ImageBeforeText
     }
 }

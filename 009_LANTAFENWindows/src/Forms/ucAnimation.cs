@@ -5,7 +5,6 @@ using System.Drawing.Imaging;
 using System.Windows.Forms;
 using System.Threading;
 using LANTAFEN.Resources;
-using LANTAFEN.ComponentModel.Design;
 using LANTAFEN.Windows.Drawing;
 using SelreFen.OS;
 

@@ -1384,9 +1384,9 @@ namespace LANTAFEN.Windows.Forms
                     int velocity = Native.GetGIDScrollVelocity(gi.ullArguments);
 
                     if (dir == GID_SCROLL_DIR.UP || dir == GID_SCROLL_DIR.DOWN)
-                        VScroller.Start(dir == GID_SCROLL_DIR.UP ? SBCommand.SB_LINEUP : SBCommand.SB_LINEDOWN, velocity);
+                        VScroller.Start(dir == GID_SCROLL_DIR.UP ? SBCommand.Up : SBCommand.Down, velocity);
                     else if (dir == GID_SCROLL_DIR.LEFT || dir == GID_SCROLL_DIR.RIGHT)
-                        HScroller.Start(dir == GID_SCROLL_DIR.LEFT ? SBCommand.SB_LINERIGHT : SBCommand.SB_LINELEFT, velocity);
+                        HScroller.Start(dir == GID_SCROLL_DIR.LEFT ? SBCommand.Right : SBCommand.Left, velocity);
 
                     handled = VScroller.Scrollable ? true : false;
                     break;

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 using System.Drawing;
 
-using LANTAFEN.Resources.ThemesManager;
 using SelreFen.Conversion;
 using LANTAFEN.Resources;
 using System.Drawing.Imaging;

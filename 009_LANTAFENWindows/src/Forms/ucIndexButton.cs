@@ -7,22 +7,6 @@ using LANTAFEN.Resources;
 namespace LANTAFEN.Windows.Forms
 {
 	/// <summary>
-	/// IndexButton 的控件类型
-	/// </summary>
-    public enum IndexButtonStyle
-    {
-		/// <summary>
-		/// 无索引图片
-		/// </summary>
-        None,
-
-		/// <summary>
-		/// 勾形图片
-		/// </summary>
-        Check
-    };
-
-	/// <summary>
     /// 按钮控件。用于带有索引的列表项的风格。
 	/// </summary>
 	public class ucIndexButton : ucButton

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
-using LANTAFEN.Windows.Forms.Design;
 using LANTAFEN.Windows.Forms.Keyboard;
 using LANTAFEN.Resources;
 

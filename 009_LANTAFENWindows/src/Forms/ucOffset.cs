@@ -5,7 +5,6 @@ using System.Drawing;
 
 using LANTAFEN.Resources;
 
-using LANTAFEN.Resources.ThemesManager;
 using SelreFen.Conversion;
 
 #endregion

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using SelreFen.OS;
-using SelreFen.OS.Windows;
 using LANTAFEN.Resources;
 
 namespace LANTAFEN.Windows.Forms

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 
 using SelreFen.OS;
 
-using LANTAFEN.Resources.Localization.UC;
 using LANTAFEN.Resources;
 using LANTAFEN.Windows.Drawing;
 

@@ -4,8 +4,6 @@ using System.Drawing.Text;
 using System.Windows.Forms;
 
 using SelreFen.OS;
-using SelreFen.OS.Imaging;
-using SelreFen.OS.Windows;
 using LANTAFEN.Windows.Drawing;
 using LANTAFEN.Resources;
 

@@ -1081,12 +1081,12 @@ namespace LANTAFEN.Windows.Forms
                         case GID_SCROLL_DIR.UP:
                         case GID_SCROLL_DIR.DOWN:
                             targetScroller = VScroller;
-                            command = (direction == GID_SCROLL_DIR.UP) ? SBCommand.LINEUP : SBCommand.LINEDOWN;
+                            command = (direction == GID_SCROLL_DIR.UP) ? SBCommand.Up : SBCommand.Down;
                             break;
                         case GID_SCROLL_DIR.LEFT:
                         case GID_SCROLL_DIR.RIGHT:
                             targetScroller = HScroller;
-                            command = (direction == GID_SCROLL_DIR.LEFT) ? SBCommand.LINELEFT : SBCommand.LINERIGHT;
+                            command = (direction == GID_SCROLL_DIR.LEFT) ? SBCommand.Left : SBCommand.Right;
                             break;
                         // An unrecognised direction returns without starting any scroller.
                         default:

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using SelreFen.OS;
 using LANTAFEN.Windows.Drawing;
-using LANTAFEN.Windows.Forms.Design;
 using LANTAFEN.Resources;
 
 namespace LANTAFEN.Windows.Forms

@@ -8,7 +8,8 @@ using LANTAFEN.Windows.Forms;
 using LANTAFEN.Windows.Drawing;
 using LANTAFEN.Resources;
 using System.ComponentModel;
-using LANTAFEN.Drawing;
+using TextImageRelation = LANTAFEN.Windows.Forms.TextImageRelation;
+using ImageConverter = LANTAFEN.Windows.Drawing.ImageConverter;
 
 namespace LANTAFEN.Windows.XForms
 {

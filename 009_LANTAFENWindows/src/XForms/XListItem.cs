@@ -29,7 +29,7 @@ namespace LANTAFEN.Windows.XForms
 
         private object bindingObject;
 
-        protected XButton imageButton;
+        protected XImageButton imageButton;
 
         private XListItemStyle itemStyle;
 
@@ -66,7 +66,7 @@ namespace LANTAFEN.Windows.XForms
                     // position in step.
                     if (imageButton == null)
                     {
-                        imageButton = new XButton();
+                        imageButton = new XImageButton();
                         imageButton.Transparent = true;
                         imageButton.Border = false;
                         imageButton.Alignment = Alignment.BottomRight;

@@ -730,7 +730,7 @@ namespace LANTAFEN.Windows.XForms
 		#region override custome scroller
 		protected override void RenderScrollBar(ref Graphics g)
 		{
-			if (this.SlideDirection == XSlideDirections.History
+			if (this.SlideDirection == XSlideDirections.Vertical
 				|| this.SlideDirection == XSlideDirections.Both)
 			{
 				//绘制垂直滚动条

@@ -31,6 +31,9 @@ namespace SelreFen.OS
         /// </summary>
         public void Process(IntPtr hWnd, WM msg, IntPtr lParam, Func<IntPtr, WM, IntPtr, IntPtr, IntPtr> wndProc)
         {
+            // Messages handed on with SendMessage are no touch input (CE read the touch panel).
+            if (Native.sendDepth > 0)
+                return;
             if (msg != WM.LBUTTONDOWN && msg != WM.LBUTTONDBLCLK && msg != WM.MOUSEMOVE && msg != WM.LBUTTONUP)
                 return;
             Control control = Control.FromHandle(hWnd);

@@ -64,6 +64,12 @@ namespace SelreFen.OS
             return IntPtr.Zero;
         }
 
+        /// <summary>
+        /// Above 0 while this thread is in SendMessage: the message is a sent one, not input.
+        /// </summary>
+        [ThreadStatic]
+        internal static int sendDepth;
+
         private static readonly MethodInfo ControlWndProc = typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic);
 
         /// <summary>
@@ -87,7 +93,15 @@ namespace SelreFen.OS
                     return IntPtr.Zero;
             }
             object[] args = new object[] { Message.Create(hWnd, (int)msg, wParam, lParam) };
-            ControlWndProc.Invoke(control, args);
+            sendDepth++;
+            try
+            {
+                ControlWndProc.Invoke(control, args);
+            }
+            finally
+            {
+                sendDepth--;
+            }
             return ((Message)args[0]).Result;
         }
 

@@ -171,7 +171,7 @@ namespace LANTAFEN.Windows.Forms.Chart
         /// <returns></returns>
         public virtual string Format(double value)
         {
-            if (CoorFormat == CoordinateFormat.Number)
+            if (CoorFormat == CoordinateFormat.Numeric)
             {
                 if (decimals < 0)
                     return value.ToString();

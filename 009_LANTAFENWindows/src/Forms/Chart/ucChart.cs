@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Windows.Forms;
-using LANTAFEN.ComponentModel.Design;
 using LANTAFEN.Windows.Drawing;
 
 namespace LANTAFEN.Windows.Forms.Chart

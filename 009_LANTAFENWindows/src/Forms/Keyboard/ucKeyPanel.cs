@@ -25,6 +25,13 @@ namespace LANTAFEN.Windows.Forms.Keyboard
         protected const int V_MARGIN = 0;
 
         /// <summary>
+        /// Letter keys: ten to the 1160 pixel row (nine in the second row), 120 high.
+        /// </summary>
+        protected const int ALPHAKEYBTN_WIDTH = BTN_WIDTH;
+        protected const int ALPHAKEYBTN_WIDTH2 = BIGBTN_WIDTH;
+        protected const int ALPHAKEYBTN_HEIGHT = BTN_HEIGHT;
+
+        /// <summary>
         /// Base for one keyboard layout. The images give the normal, pressed and disabled
         /// appearance of the whole panel; subclasses fill KeyButtons.
         /// </summary>

@@ -852,11 +852,11 @@ namespace LANTAFEN.Windows.Forms.ListView
                         int dwVelocity = Native.GetGIDScrollVelocity(gestureInfo.ullArguments);
                         if (dwDir == GID_SCROLL_DIR.GID_SCROLL_UP || dwDir == GID_SCROLL_DIR.GID_SCROLL_DOWN)
                         {
-                            VScroller.Start((dwDir == GID_SCROLL_DIR.GID_SCROLL_UP ? SBCommand.SB_LINEUP : SBCommand.SB_LINEDOWN), dwVelocity);
+                            VScroller.Start((dwDir == GID_SCROLL_DIR.GID_SCROLL_UP ? SBCommand.Up : SBCommand.Down), dwVelocity);
                         }
                         else if (dwDir == GID_SCROLL_DIR.GID_SCROLL_LEFT || dwDir == GID_SCROLL_DIR.GID_SCROLL_RIGHT)
                         {
-                            HScroller.Start((dwDir == GID_SCROLL_DIR.GID_SCROLL_LEFT ? SBCommand.SB_LINELEFT : SBCommand.SB_LINERIGHT), dwVelocity);
+                            HScroller.Start((dwDir == GID_SCROLL_DIR.GID_SCROLL_LEFT ? SBCommand.Left : SBCommand.Right), dwVelocity);
                         }
                         handled = VScroller.Scrollable ? true : false;
                         break;

@@ -1,0 +1,100 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
+using SelreFen.OS;
+
+namespace LANTAFEN.Windows.Forms
+{
+    /// <summary>
+    /// Base of the composite touch controls. Every message goes through WndProc(hWnd, msg,
+    /// wParam, lParam), which derived controls override; a WM_GESTURE tap raises Tapped.
+    /// </summary>
+    public class ucUserControl : UserControl
+    {
+        /// <summary>
+        /// Evaluated once per process and shared by all controls.
+        /// </summary>
+        protected static readonly bool IsDesignMode = Utility.IsDesignTime;
+
+        private readonly GestureRecognizer gestures = new GestureRecognizer();
+
+        private bool locked;
+        public virtual bool Locked
+        {
+            get { return locked; }
+            set { locked = value; }
+        }
+
+        /// <summary>
+        /// Whether OnPaint outlines the control with BorderColor, BorderWidth pixels wide.
+        /// </summary>
+        public bool Border { get; set; }
+
+        private Color borderColor = Color.Gray;
+        public Color BorderColor
+        {
+            get { return borderColor; }
+            set { borderColor = value; }
+        }
+
+        private int borderWidth = 1;
+        public int BorderWidth
+        {
+            get { return borderWidth; }
+            set { borderWidth = value; }
+        }
+
+        protected EventHandler TappedEvent;
+        public event EventHandler Tapped
+        {
+            add { TappedEvent += value; }
+            remove { TappedEvent -= value; }
+        }
+
+        protected virtual void OnTap(GestureEventArgs e)
+        {
+            EventHandler handler = TappedEvent;
+            if (handler != null)
+                handler(this, e);
+        }
+
+        protected virtual void OnDoubleTap(EventArgs e)
+        {
+        }
+
+        protected virtual void OnHold(EventArgs e)
+        {
+        }
+
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            base.OnPaint(e);
+            if (Border)
+            {
+                using (Pen pen = new Pen(BorderColor, BorderWidth))
+                    GraphicsHelper.DrawRectangle(e.Graphics, pen, ClientRectangle);
+            }
+        }
+
+        protected override void WndProc(ref Message m)
+        {
+            m.Result = WndProc(m.HWnd, (WM)m.Msg, m.WParam, m.LParam);
+            if (!IsDisposed)
+                gestures.Process(m.HWnd, (WM)m.Msg, m.LParam, WndProc);
+        }
+
+        /// <summary>
+        /// Handles the tap, double tap and hold gestures; other messages get the default
+        /// handling of the control.
+        /// </summary>
+        protected virtual IntPtr WndProc(IntPtr hWnd, WM msg, IntPtr wParam, IntPtr lParam)
+        {
+            if (msg == WM.GESTURE)
+                return ucBaseControl.DefGestureProc(this, wParam, lParam, Locked, OnTap, OnDoubleTap, OnHold);
+            Message m = Message.Create(hWnd, (int)msg, wParam, lParam);
+            base.WndProc(ref m);
+            return m.Result;
+        }
+    }
+}
