@@ -41,9 +41,9 @@ namespace SelreFen.Formulae.Temperature.SPRTS
             double a, double b, double c, double d)
         {
             double W, W_t;
-            // Rt, a resistance, is compared with the ratio w660_323. A zero w660_323 always takes
-            // the second branch, where d is still applied.
-            if (w660_323 != 0 && Rt < w660_323)
+            // d applies only from the aluminium point up, where the ratio reaches w660_323. A zero
+            // w660_323 always takes the second branch, where d is still applied.
+            if (w660_323 != 0 && Rt / Rtp < w660_323)
             {
                 W = Rt / Rtp;
                 W_t = a * (W - 1) + b * Math.Pow((W - 1), 2) + c * Math.Pow((W - 1), 3);
