@@ -54,6 +54,7 @@ namespace LANTAFEN.Resources
     public static Image File_SelectAll { get { return GetImage("File.SelectAll"); } }
     public static Image File_UnSelectAll { get { return GetImage("File.UnSelectAll"); } }
     public static Image File_Copy { get { return GetImage("File.Copy"); } }
+    public static Image File_Minus { get { return GetImage("File.Minus"); } }
     #endregion
 
     #region Task
@@ -338,6 +339,7 @@ namespace LANTAFEN.Resources
     public static Image Menu_Arrow { get { return GetImage("Menu.MenuArrow"); } }
     public static Image Menu_ArrowRight { get { return GetImage("Menu.MenuArrowRight"); } }
     public static Image Menu_ArrowDown { get { return GetImage("Menu.MenuArrowDown"); } }
+    public static Image Menu_ArrowLeft { get { return GetImage("Menu.MenuArrowLeft"); } }
     public static Image Menu_Home { get { return GetImage("Menu.Home"); } }
     public static Image Menu_Calibator { get { return GetImage("Menu.Calibrator"); } }
     public static Image Menu_Setup { get { return GetImage("Menu.Setup"); } }
@@ -410,6 +412,16 @@ namespace LANTAFEN.Resources
     /// </summary>
     public static Image HARTInternalSupply { get { return GetImage("HartInternalSupply"); } }
     public static Image HARTExternalSupply { get { return GetImage("HartExternalSupply"); } }
+    public static Image Fetch { get { return GetImage("Fetch"); } }
+    public static Image NewAdd { get { return GetImage("NewAdd"); } }
+    public static Image Sort { get { return GetImage("Sort"); } }
+    public static Image TabControlArrow { get { return GetImage("TabControlArrow"); } }
+    public static Image Radical2Sign { get { return GetImage("Radical2Sign"); } }
+    public static Image Root2Enable { get { return GetImage("Root2Enable"); } }
+    public static Image Root2Disable { get { return GetImage("Root2Disable"); } }
+    public static Image SwitchOpened { get { return GetImage("SwitchOpened"); } }
+    public static Image SwitchOpenedAction { get { return GetImage("SwitchOpenedAction"); } }
+    public static Image SwitchClosedAction { get { return GetImage("SwitchClosedAction"); } }
     #endregion
     #endregion
 

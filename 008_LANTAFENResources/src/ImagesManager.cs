@@ -68,6 +68,9 @@ namespace LANTAFEN.Resources
     public static Image StepTest { get { return GetImage("Application.StepTest"); } }
     public static Image SwitchTest { get { return GetImage("Application.SwitchTest"); } }
     public static Image Snapshot { get { return GetImage("Application.Snapshot"); } }
+    public static Image SensorTest { get { return GetImage("Application.SensorTest"); } }
+    public static Image EnvironmentalTemperatureFieldTest { get { return GetImage("Application.EnvironmentalTemperatureFieldTest"); } }
+    public static Image CoefficientCalculation { get { return GetImage("Application.CoefficientCalculation"); } }
     public static Image Export { get { return GetImage("Application.Diagnosis.Export"); } }
     public static Image Pass { get { return GetImage("Application.Diagnosis.Pass"); } }
     public static Image Fail { get { return GetImage("Application.Diagnosis.Fail"); } }
@@ -111,8 +114,8 @@ namespace LANTAFEN.Resources
     static ImagesManager ()
     {
       // Only the designer gets a default, and only when no theme is set yet. An existing theme is
-      // never replaced here, and at run time no default is supplied, so CurrentThemeResource has
-      // to be set elsewhere before images are wanted.
+      // never replaced here; at run time ThemeResourceManager supplies the dark theme until one is
+      // set.
       if (ThemeResourceManager.IsDesignTime && ThemeResourceManager.CurrentThemeResource == null)
         ThemeResourceManager.CurrentThemeResource = new DarkTheme ();
     }

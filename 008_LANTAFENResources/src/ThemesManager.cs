@@ -15,7 +15,7 @@ namespace LANTAFEN.Resources
         static ThemesManager()
         {
             // Fills in a dark theme only at design time when no theme is set yet, so the designer
-            // has something to render; at run time a missing theme stays null.
+            // has something to render; at run time ThemeResourceManager supplies the dark theme.
             if (ThemeResourceManager.IsDesignTime && ThemeResourceManager.CurrentThemeResource == null) ThemeResourceManager.CurrentThemeResource = new DarkTheme();
         }
 
@@ -25,7 +25,7 @@ namespace LANTAFEN.Resources
         #region Properties
 
         /// <summary>
-        /// May return null if no theme was assigned.
+        /// The dark theme until another theme is assigned.
         /// </summary>
         public static ThemeResource Theme { get { return ThemeResourceManager.CurrentThemeResource; } }
 
