@@ -21,5 +21,9 @@ namespace LANTAFEN.Core
         /// 3200H
         /// </summary>
         ConST685_H,
+        /// <summary>
+        /// T209V
+        /// </summary>
+        T209V,
     }
 }

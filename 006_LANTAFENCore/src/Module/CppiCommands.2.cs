@@ -20,6 +20,10 @@ namespace LANTAFEN.Core.Module
         /// 开启 - 盖好了盖子
         /// </summary>
         Closed,
+        /// <summary>
+        /// 开启（同 Closed）
+        /// </summary>
+        On = Closed,
     }
 
     #region 事件及处理程序

@@ -73,6 +73,10 @@ namespace LANTAFEN.Core.Module
         /// 小数格式
         /// </summary>
         Decimal,
+        /// <summary>
+        /// 科学计数（同 ScientificNotation）
+        /// </summary>
+        Science = ScientificNotation,
     }
 
     /// <summary>

@@ -35,7 +35,11 @@ namespace LANTAFEN.Core.Module
         /// <summary>
         /// 在线
         /// </summary>
-        Online
+        Online,
+        /// <summary>
+        /// 已启动
+        /// </summary>
+        Started
     }
 
     /// <summary>

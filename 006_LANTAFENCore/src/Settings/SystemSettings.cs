@@ -3,6 +3,7 @@ using LANTAFEN.Core.Settings;
 using SelreFen.IO.Profile;
 using SelreFen.OS;
 using SelreFen.Application.Core;
+using LANTAFEN.Core.Formatting;
 namespace LANTAFEN.Core.Settings
 {
     /// <summary>
@@ -512,6 +513,18 @@ namespace LANTAFEN.Core.Settings
                     Profile.SetValue(DisplaySection, "DoubleDisplayFormat", value);
                 }
             }
+        }
+
+        /// <summary>
+        /// 温度值输入与显示的小数位数
+        /// </summary>
+        static readonly NumberFormatting _numberFormatting = new NumberFormatting(4);
+        /// <summary>
+        /// 温度值输入与显示的数值格式
+        /// </summary>
+        public static NumberFormatting NumberFormatting
+        {
+            get { return _numberFormatting; }
         }
 
         /// <summary>

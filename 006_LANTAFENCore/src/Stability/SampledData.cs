@@ -144,7 +144,7 @@ namespace LANTAFEN.Core.Stability
         if (this.Count <= SINGLEQUEUE_LIMIT)
         {
           // 采集数据较少时，仅仅采取传统的统计方式
-          Statistics = new TypicalStatistics(this, firstIndex, lastIndex);
+          Statistics = new TypicalStatistics(this, lastIndex, firstIndex);
         }  //End
         else
         {

@@ -40,7 +40,7 @@ namespace LANTAFEN.Core.Stability
       internal set { _Average = value; }
     }
     /// <summary>
-    /// The smallest maximum minus the largest minimum, e.g. Max {5, 7} and Min {1, 3} give 2.
+    /// The largest maximum minus the smallest minimum, e.g. Max {7, 5} and Min {1, 3} give 6.
     /// Infinity when either list is empty, so IsStabled then fails.
     /// </summary>
     public float PeakToPeak
@@ -48,7 +48,7 @@ namespace LANTAFEN.Core.Stability
       get
       {
         if (Max.Count == 0 || Min.Count == 0) return float.PositiveInfinity;
-        else return (Max.Min() - Min.Max());
+        else return (Max.Max() - Min.Min());
       }
     }
 
