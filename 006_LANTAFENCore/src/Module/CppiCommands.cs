@@ -67,7 +67,7 @@ namespace LANTAFEN.Core.Module
 			// The number passed with the address selects the command; each getter and its setter
 			// use a neighbouring pair, such as 4 and 5 for the serial number.
 			iCppiTelegram response = Dispatcher.Execute(new iCppiTelegram(Address, 6)) as iCppiTelegram;
-			if (response.Status == iCppiTelegramStatus.OK) {
+			if (response.Status == iCppiTelegramStatus.Success) {
 				string s = Encoding.ASCII.GetString(response.Block, 0, (int)response.Length);
 				v.Text = s.Trim('\0', '\r', '\n');
 				return true;
