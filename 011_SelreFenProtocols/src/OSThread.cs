@@ -4,7 +4,7 @@ using System.Windows.Forms;
 
 namespace SelreFen.Protocols
 {
-    class OSThread
+    public class OSThread
     {
         public static void Sleep(int milliSeconds)
         {

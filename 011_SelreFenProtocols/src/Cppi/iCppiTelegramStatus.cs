@@ -20,6 +20,10 @@ namespace SelreFen.Protocols.Cppi
 	{
 		None = -1,
 		OK = 0,
+		/// <summary>
+		/// Same as OK.
+		/// </summary>
+		Success = OK,
 		CError = 1,
 		InvalidTelegram = 2,
 		CRCError = 3,

@@ -3,7 +3,7 @@ using System.Text.RegularExpressions;
 
 using Conv = SelreFen.Conversion.TextConverter;
 
-namespace App.Updater
+namespace SelreFen.Application.Core
 {
 	/// <summary>
 	/// Version parsed from text such as "XXX V00.00": a leading category word and up to four

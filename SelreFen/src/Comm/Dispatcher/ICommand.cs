@@ -1,0 +1,11 @@
+using System;
+
+namespace SelreFen.Comm.Dispatcher
+{
+    /// <summary>
+    /// A request a dispatcher sends.
+    /// </summary>
+    public interface ICommand
+    {
+    }
+}

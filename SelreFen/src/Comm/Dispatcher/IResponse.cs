@@ -1,0 +1,11 @@
+using System;
+
+namespace SelreFen.Comm.Dispatcher
+{
+    /// <summary>
+    /// A reply a dispatcher returns.
+    /// </summary>
+    public interface IResponse
+    {
+    }
+}
