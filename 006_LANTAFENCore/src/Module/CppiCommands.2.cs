@@ -2,7 +2,6 @@ using System;
 
 using SelreFen.Comm;
 using SelreFen.Protocols.Cppi;
-using SelreFen.Media.Audio;
 using SelreFen.Application.Core;
 
 namespace LANTAFEN.Core.Module

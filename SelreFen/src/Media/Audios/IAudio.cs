@@ -1,4 +1,4 @@
-namespace SelreFen.Media
+namespace SelreFen.Media.Audios
 {
 	/// <summary>
 	/// A sound that can be played on demand.
