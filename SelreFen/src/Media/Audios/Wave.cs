@@ -4,7 +4,7 @@ namespace SelreFen.Media.Audios
 {
 	/// <summary>
 	/// A .wav file, loaded when created (a missing or unreadable file throws here) and played
-	/// asynchronously on the wave-out device.
+	/// asynchronously on the wave-out device (under Mono through ALSA; silent without a card).
 	/// </summary>
 	public class Wave : IAudio
 	{
@@ -18,14 +18,7 @@ namespace SelreFen.Media.Audios
 
 		public void PlaySound()
 		{
-			try
-			{
-				player.Play();
-			}
-			catch (System.Exception)
-			{
-				// No playable wave-out device: the sound is skipped.
-			}
+			player.Play();
 		}
 	}
 }
