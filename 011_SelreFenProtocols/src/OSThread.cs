@@ -18,7 +18,7 @@ namespace SelreFen.Protocols
                 while (true)
                 {
                     Thread.Sleep(10);
-                    Application.DoEvents();
+                    System.Windows.Forms.Application.DoEvents();
                     // The subtraction wraps on TickCount overflow, so the elapsed value stays
                     // right for spans under about 24.9 days.
                     int t = Environment.TickCount - Now;

@@ -354,7 +354,7 @@ namespace SelreFen.Protocols.SCPI
                 {
                     if (paramCombContainManda[i, k])
                     {
-                        paramInfo[k] = GetParameterInfo(splitedParams[j], paramAttr[k], out error);
+                        paramInfo[k] = GetParameterInfo(splitedParams[j].Trim(), paramAttr[k], out error);
                         if (paramInfo[k] == null)
                         {
                             // A value that fits no type of its parameter abandons this row. The
@@ -1015,7 +1015,7 @@ namespace SelreFen.Protocols.SCPI
             {
                 // The base is read from the letter after '#' at index 1. Input starting with a
                 // digit or sign stays decimal.
-                if (input.Length > 2)
+                if (input.Length > 2 && input[0] == '#')
                 {
                     if (input[1] == 'b' || input[1] == 'B')
                     {
