@@ -9,6 +9,8 @@ namespace SelreFen.IO.Profile
     /// A profile file of "[Section]" lines followed by "Key=Value" lines. Sections and keys are
     /// found without regard to case; lines starting with ';' or '#' are comments. Every call reads
     /// the file again, and every change writes it back, so several instances over one file agree.
+    /// Where '\' is no path separator (Mono on Linux) it is read as one, so the code's paths
+    /// such as "{0}\Profiles\Config\System.config" work there too.
     /// </summary>
     public class iProfile
     {
@@ -17,7 +19,7 @@ namespace SelreFen.IO.Profile
 
         public iProfile(string fileName)
         {
-            _fileName = fileName;
+            _fileName = LocalPath(fileName);
         }
 
         /// <summary>
@@ -122,13 +124,20 @@ namespace SelreFen.IO.Profile
         {
             lock (fileLock)
             {
-                foreach (string line in ReadLines(fileName))
+                foreach (string line in ReadLines(LocalPath(fileName)))
                 {
                     if (IsKey(line, key))
                         return ValueOf(line);
                 }
                 return string.Empty;
             }
+        }
+
+        private static string LocalPath(string fileName)
+        {
+            if (fileName == null || Path.DirectorySeparatorChar == '\\')
+                return fileName;
+            return fileName.Replace('\\', Path.DirectorySeparatorChar);
         }
 
         private static List<string> ReadLines(string fileName)
