@@ -56,7 +56,7 @@ namespace SelreFen.OS
         /// </summary>
         public static IntPtr FindWindow(string className, string windowName)
         {
-            foreach (Form form in Application.OpenForms)
+            foreach (Form form in System.Windows.Forms.Application.OpenForms)
             {
                 if (windowName == null || form.Text == windowName)
                     return form.Handle;
