@@ -1,0 +1,170 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Windows.Forms;
+using LANTAFEN.Windows;
+using LANTAFEN.Windows.Forms;
+using Xunit;
+
+namespace LANTAFEN.Tests.Windows
+{
+    /// <summary>
+    /// The touch controls on a shown form, driven by the pointer of the X display.
+    /// </summary>
+    [Collection("WinForms")]
+    public class TouchControlsTests : IDisposable
+    {
+        private readonly ucForm form = new ucForm();
+
+        public TouchControlsTests()
+        {
+            form.StartPosition = FormStartPosition.Manual;
+            form.Location = Point.Empty;
+        }
+
+        public void Dispose()
+        {
+            form.Dispose();
+            ScreenLocker.Entity.Locked = false;
+            ScreenLocker.Entity.OnScreentLockPrompt = null;
+            Utils.TouchEnabled = true;
+        }
+
+        private T Add<T>(T control, int x, int y, int width, int height) where T : Control
+        {
+            control.Location = new Point(x, y);
+            control.Size = new Size(width, height);
+            form.Controls.Add(control);
+            return control;
+        }
+
+        private void Show()
+        {
+            form.Show();
+            Touch.Pump(200);
+        }
+
+        [Fact]
+        public void Form_ShowsAndDrawsButtonLabelTableAndListItem()
+        {
+            ucButton button = Add(new ucButton { Text = "OK" }, 20, 20, 200, 80);
+            ucLabel label = Add(new ucLabel { Text = "Temperature" }, 240, 20, 300, 80);
+            ucTable table = Add(new ucTable(), 20, 120, 600, 300);
+            table.AddColumn("Point", 200);
+            table.AddColumn("Value", 300);
+            table.AddRow("P1", "25.000");
+            ucListItem item = Add(new ucListItem { HeadText = "Sensor", TailText = "PT100" }, 640, 20, 400, 90);
+            Show();
+
+            foreach (Control control in new Control[] { button, label, table, item })
+            {
+                Assert.True(control.Visible && control.IsHandleCreated, control.GetType().Name);
+                Assert.Equal(control.BackColor.ToArgb(), Touch.ScreenColor(control, new Point(5, 5)).ToArgb());
+            }
+            Assert.Equal(form.BackColor.ToArgb(), Touch.ScreenColor(form, new Point(700, 600)).ToArgb());
+        }
+
+        [Theory]
+        [InlineData(0, 1)]   // pressed and released in place: a tap
+        [InlineData(60, 0)]  // moved away before the release: a drag, no tap
+        public void Button_PointerRaisesTappedOnlyForATap(int move, int expectedTaps)
+        {
+            ucButton button = Add(new ucButton { Text = "OK" }, 20, 20, 200, 80);
+            int taps = 0;
+            button.Tapped += delegate { taps++; };
+            Show();
+
+            Touch.Drag(button, new Point(100, 40), new Point(100 + move, 40));
+            Touch.Pump(50);
+
+            Assert.Equal(expectedTaps, taps);
+        }
+
+        [Theory]
+        [InlineData(true, true)]    // locked screen: the lock prompt instead of the tap
+        [InlineData(false, false)]  // touch disabled: the tap is swallowed and touch comes back
+        public void Button_TapIsTakenByTheScreenLockOrDisabledTouch(bool screenLocked, bool touchEnabled)
+        {
+            ucButton button = Add(new ucButton { Text = "OK" }, 20, 20, 200, 80);
+            int taps = 0, prompts = 0;
+            button.Tapped += delegate { taps++; };
+            ScreenLocker.Entity.OnScreentLockPrompt = delegate { prompts++; };
+            ScreenLocker.Entity.Locked = screenLocked;
+            Utils.TouchEnabled = touchEnabled;
+            Show();
+            button.Locked = screenLocked;
+
+            Touch.Tap(button, new Point(100, 40));
+            Touch.Pump(50);
+
+            Assert.Equal(0, taps);
+            Assert.Equal(screenLocked ? 1 : 0, prompts);
+            Assert.True(Utils.TouchEnabled);
+        }
+
+        [Fact]
+        public void NumericKeyPad_KeysEnterAValue()
+        {
+            ucNumericKeyPad keypad = new ucNumericKeyPad();
+            keypad.Parent = form;
+            keypad.Location = new Point(100, 100);
+            // Half the keypad image: keys of 65 x 40 in five columns and four rows.
+            keypad.Size = new Size(540, 263);
+            string typed = string.Empty;
+            bool entered = false;
+            keypad.OnPadKeyPressed += (text, key) => typed += text;
+            keypad.OnPadEnter += delegate { entered = true; };
+            Show();
+
+            foreach (Point key in new[] { new Point(32, 20), new Point(97, 20), new Point(162, 140), new Point(97, 60) })
+            {
+                Touch.Tap(keypad, key);
+                // Apart enough not to be a double click.
+                Touch.Pump(SystemInformation.DoubleClickTime);
+            }
+            Assert.False(entered);
+            Touch.Tap(keypad, new Point(292, 120));
+            Touch.Pump(50);
+
+            Assert.Equal("12.5", typed);
+            Assert.True(entered);
+        }
+
+        [Fact]
+        public void Table_DragScrollsTheRows()
+        {
+            ucTable table = Add(new ucTable(), 20, 20, 600, 300);
+            table.AddColumn("Point", 200);
+            table.AddColumn("Value", 300);
+            for (int i = 0; i < 30; i++)
+                table.AddRow("P" + i, (i * 1.5).ToString());
+            Show();
+
+            Touch.Drag(table, new Point(300, 250), new Point(300, 50));
+            Touch.Pump(300);
+
+            Assert.True(table.ClientPointToFrame(Point.Empty).Y > 0);
+        }
+
+        [Fact]
+        public void ListBox_TapOnARowGivesItsItem()
+        {
+            List<object> points = new List<object>();
+            for (int i = 0; i < 30; i++)
+                points.Add("SP" + i);
+            ucListBox list = Add(new ucListBox(), 20, 20, 300, 400);
+            list.ItemHeight = 60;
+            list.TotalItemCount = points.Count;
+            list.GetData = (index, count) => points.GetRange(index, Math.Min(count, points.Count - index));
+            list.DrawItem = (g, item) => g.DrawString((string)item.BindingContext, item.TextFont, item.TextBrush, item.Rect);
+            object clicked = null;
+            list.OnItemClicked = item => clicked = item.BindingContext;
+            Show();
+
+            Touch.Tap(list, new Point(150, 150));
+            Touch.Pump(50);
+
+            Assert.Equal("SP2", clicked);
+        }
+    }
+}
