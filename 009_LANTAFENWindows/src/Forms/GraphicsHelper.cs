@@ -77,7 +77,7 @@ namespace LANTAFEN.Windows.Forms
         /// <summary>
         /// The image at its own size with its top-left corner at (x, y).
         /// </summary>
-        public static void DrawImageWithDefaultColorKey(Graphics g, Image image, int x, int y)
+        public static void DrawImageWithDefaultColorKey(this Graphics g, Image image, int x, int y)
         {
             DrawImageWithDefaultColorKey(g, image, new Rectangle(x, y, image.Width, image.Height));
         }

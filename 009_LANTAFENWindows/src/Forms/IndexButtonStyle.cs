@@ -7,6 +7,12 @@ namespace LANTAFEN.Windows.Forms
     {
         None,
         Check,
-        Custom
+        Custom,
+
+        // Names the application's forms use for toggling buttons.
+        CheckBox = Check,
+        CheckButton = Check,
+        Delete = Check,
+        DepressOnly = Check
     }
 }

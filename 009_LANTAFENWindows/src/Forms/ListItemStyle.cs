@@ -14,6 +14,11 @@ namespace LANTAFEN.Windows.Forms
         // Looks of a ucListBox row
         FlatBothSide,
         LargeText,
-        Style4
+        Style4,
+
+        // Items with no tail marker
+        SmallText,
+        Normal,
+        BackImageFixedUp
     }
 }

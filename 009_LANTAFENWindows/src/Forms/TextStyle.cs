@@ -10,6 +10,13 @@ namespace LANTAFEN.Windows.Forms
         Double,
         Integer,
         Password,
-        IPAddress
+        IPAddress,
+
+        // Names the application's forms use.
+        Numeric = Double,
+        DECIMAL = Double,
+        UInt = Integer,
+        FloatUnSign = IPAddress + 1,
+        Text
     }
 }

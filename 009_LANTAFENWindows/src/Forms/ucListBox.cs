@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
 using SelreFen.OS;
@@ -99,6 +98,21 @@ namespace LANTAFEN.Windows.Forms
         }
 
         public bool FirstBorder { get; set; }
+
+        /// <summary>
+        /// Whether a BorderColor frame, BorderWidth wide, is drawn round the list.
+        /// </summary>
+        public bool Border { get; set; }
+
+        private bool autoScroll = true;
+        /// <summary>
+        /// Whether dragging scrolls the rows.
+        /// </summary>
+        public bool AutoScroll
+        {
+            get { return autoScroll; }
+            set { autoScroll = value; }
+        }
 
         public int PaddingLeft { get; set; }
 
@@ -224,6 +238,11 @@ namespace LANTAFEN.Windows.Forms
                         int pos = Scroller.Pos;
                         Frames.Scroll(g, pos, pos);
                     }
+                    if (Border)
+                    {
+                        using (Pen pen = new Pen(BorderColor, BorderWidth))
+                            GraphicsHelper.DrawRectangle(g, pen, ClientRectangle);
+                    }
                 }
                 e.Graphics.DrawImage(buffer, 0, 0);
             }
@@ -255,34 +274,9 @@ namespace LANTAFEN.Windows.Forms
 
         protected override IntPtr DefWndProc(IntPtr hWnd, WM msg, IntPtr wParam, IntPtr lParam)
         {
-            if (msg == WM.GESTURE && OnGesture(lParam))
+            if (msg == WM.GESTURE && autoScroll && GestureScrolling.Scroll(Scroller, lParam, ref panStart))
                 return IntPtr.Zero;
             return base.DefWndProc(hWnd, msg, wParam, lParam);
-        }
-
-        // A drag scrolls by the distance moved, a flick starts the scroller; false when all rows
-        // fit and the gesture is left to the default handling.
-        private bool OnGesture(IntPtr lParam)
-        {
-            GESTUREINFO gi = new GESTUREINFO();
-            gi.cbSize = Marshal.SizeOf(gi);
-            if (!Native.GetGestureInfo(lParam, ref gi) || !Scroller.Scrollable)
-                return false;
-            switch (gi.dwID)
-            {
-                case GID.PAN:
-                    if ((gi.dwFlags & GF.BEGIN) != 0)
-                        panStart = gi.ptsLocation;
-                    else if (Scroller.Scroll(panStart.Y - gi.ptsLocation.Y))
-                        panStart = gi.ptsLocation;
-                    return true;
-                case GID.SCROLL:
-                    GID_SCROLL_DIR direction = Native.GetGIDScrollDirection(gi.ullArguments);
-                    if (direction == GID_SCROLL_DIR.UP || direction == GID_SCROLL_DIR.DOWN)
-                        Scroller.Start(direction == GID_SCROLL_DIR.UP ? SBCommand.Up : SBCommand.Down, Native.GetGIDScrollVelocity(gi.ullArguments));
-                    return true;
-            }
-            return false;
         }
 
         protected override void Dispose(bool disposing)

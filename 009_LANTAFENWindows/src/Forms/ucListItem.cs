@@ -339,8 +339,8 @@ namespace LANTAFEN.Windows.Forms
         }
 
         /// <summary>
-        /// The public property is read-only. The image otherwise follows ItemStyle and Checked, and
-        /// derived classes can assign it directly.
+        /// The image follows ItemStyle and Checked; setting TailImage, or derived classes, can
+        /// replace it.
         /// </summary>
         protected Image _tailImage;
         /// <summary>
@@ -349,6 +349,11 @@ namespace LANTAFEN.Windows.Forms
         public Image TailImage
         {
             get { return _tailImage; }
+            set
+            {
+                _tailImage = value;
+                Invalidate();
+            }
         }
 
 

@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
 using SelreFen.OS;
@@ -53,6 +52,17 @@ namespace LANTAFEN.Windows.Forms
                 scroller.SetScrollInfo(pos, Height, 0, bottom < Height ? Height : bottom);
         }
 
+        /// <summary>
+        /// Sets the scroll range and page (nPos is not used: the children stay where they are).
+        /// </summary>
+        public void SetScrollInfo(SCROLLINFO info)
+        {
+            if (scroller == null)
+                scroller = new AnimationScroller(true, Handle, info.nPage, info.nMin, info.nMax);
+            else
+                scroller.SetScrollInfo(scroller.Pos, info.nPage, info.nMin, info.nMax);
+        }
+
         protected override void OnPaintBackground(PaintEventArgs e)
         {
         }
@@ -75,36 +85,12 @@ namespace LANTAFEN.Windows.Forms
             return base.WndProc(hWnd, msg, wParam, lParam);
         }
 
-        // A drag scrolls by the distance moved, a flick starts the scroller; false when the
-        // children fit and the gesture is left to the default handling.
+        // Before a drag the range is taken from the children, unless it was set.
         private bool OnGesture(IntPtr lParam)
         {
-            GESTUREINFO gi = new GESTUREINFO();
-            gi.cbSize = Marshal.SizeOf(gi);
-            if (!Native.GetGestureInfo(lParam, ref gi))
-                return false;
-            switch (gi.dwID)
-            {
-                case GID.PAN:
-                    if ((gi.dwFlags & GF.BEGIN) != 0)
-                    {
-                        InitializeScrollBar();
-                        panStart = gi.ptsLocation;
-                    }
-                    else if (scroller != null && scroller.Scroll(panStart.Y - gi.ptsLocation.Y))
-                    {
-                        panStart = gi.ptsLocation;
-                    }
-                    return scroller != null && scroller.Scrollable;
-                case GID.SCROLL:
-                    if (scroller == null || !scroller.Scrollable)
-                        return false;
-                    GID_SCROLL_DIR direction = Native.GetGIDScrollDirection(gi.ullArguments);
-                    if (direction == GID_SCROLL_DIR.UP || direction == GID_SCROLL_DIR.DOWN)
-                        scroller.Start(direction == GID_SCROLL_DIR.UP ? SBCommand.Up : SBCommand.Down, Native.GetGIDScrollVelocity(gi.ullArguments));
-                    return true;
-            }
-            return false;
+            if (scroller == null)
+                InitializeScrollBar();
+            return GestureScrolling.Scroll(scroller, lParam, ref panStart);
         }
 
         protected override void Dispose(bool disposing)

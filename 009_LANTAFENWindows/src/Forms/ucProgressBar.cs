@@ -15,6 +15,8 @@ namespace LANTAFEN.Windows.Forms
 	{
 		Value,
 		Percentage,
+		// No number on the bar.
+		Custom,
 	}
 
 	/// <summary>

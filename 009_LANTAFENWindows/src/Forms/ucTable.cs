@@ -51,7 +51,7 @@ namespace LANTAFEN.Windows.Forms
             private set { _HScroller = value; }
         }
         private AnimationScroller _VScroller = null;
-        protected AnimationScroller VScroller
+        public AnimationScroller VScroller
         {
             get{return _VScroller;}
             private set { _VScroller = value; }
@@ -761,6 +761,19 @@ namespace LANTAFEN.Windows.Forms
                 Height, 0, Height, OnVScrolling);
         }
 
+        /// <summary>
+        /// A table scrolled by the given scrollers (a null one: its own), so that tables sharing a
+        /// scroller move together.
+        /// </summary>
+        public ucTable(AnimationScroller hScroller, AnimationScroller vScroller)
+            : this()
+        {
+            if (hScroller != null)
+                HScroller = hScroller;
+            if (vScroller != null)
+                VScroller = vScroller;
+        }
+
         private void ReSetScrollInfo(int tableWidth, int tableHeight)
         {
             // With a fixed head the vertical range excludes the head height, because the head is
@@ -1134,7 +1147,7 @@ namespace LANTAFEN.Windows.Forms
         /// Draws the table into an off-screen bitmap at the pending position, then copies it to the
         /// control in one step. Returns false when the scroller cannot move.
         /// </summary>
-        private bool OnHScrolling(AnimationScroller scroller, int newPos)
+        public bool OnHScrolling(AnimationScroller scroller, int newPos)
         {
             if (scroller.Scrollable)
             {
@@ -1155,7 +1168,7 @@ namespace LANTAFEN.Windows.Forms
             }
             return false;
         }
-        private bool OnVScrolling(AnimationScroller scroller, int newPos)
+        public bool OnVScrolling(AnimationScroller scroller, int newPos)
         {
             if (scroller.Scrollable)
             {

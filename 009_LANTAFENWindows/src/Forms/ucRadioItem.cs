@@ -15,7 +15,7 @@ namespace LANTAFEN.Windows.Forms
     /// <summary>
     /// 设置项目。
     /// </summary>
-    public partial class ucRadioItemu : ucBaseButton
+    public partial class ucRadioItem : ucBaseButton
     {
         /// <summary>
         /// Backing delegate for CheckedChanged. It stays null until a handler is added, which is
@@ -37,7 +37,7 @@ namespace LANTAFEN.Windows.Forms
         /// The 470 x 65 size and this font are the defaults that the ShouldSerialize methods
         /// compare against.
         /// </summary>
-        public ucRadioItemu()
+        public ucRadioItem()
         {
             this.Width = 470;
             this.Height = 65;
@@ -56,6 +56,16 @@ namespace LANTAFEN.Windows.Forms
                 && this.Font.Style == FontStyle.Bold);
         }
         #endregion
+
+        private bool border = true;
+        /// <summary>
+        /// Whether a frame is drawn round the item.
+        /// </summary>
+        public bool Border
+        {
+            get { return border; }
+            set { border = value; }
+        }
 
         #region 文字
         private Alignment textAlignment = Alignment.MiddleCenter;
@@ -210,7 +220,7 @@ namespace LANTAFEN.Windows.Forms
                 _checked = value;
                 Refresh();
 
-                // Setting true clears every other ucRadioItemu under the same parent, so sibling
+                // Setting true clears every other ucRadioItem under the same parent, so sibling
                 // items form one group. Those false assignments skip this block, so they do not
                 // recurse. The event fires after the siblings are cleared, so handlers see the
                 // final state.
@@ -219,9 +229,9 @@ namespace LANTAFEN.Windows.Forms
                     if (this.Parent != null)
                         for (int i = 0; i < this.Parent.Controls.Count; i++)
                         {
-                            if (this.Parent.Controls[i] is ucRadioItemu &&
+                            if (this.Parent.Controls[i] is ucRadioItem &&
                                 this.Parent.Controls[i].Equals(this) == false)
-                                ((ucRadioItemu)this.Parent.Controls[i]).Checked = false;
+                                ((ucRadioItem)this.Parent.Controls[i]).Checked = false;
                         }
 
                     if (this.be != null)
@@ -464,6 +474,13 @@ namespace LANTAFEN.Windows.Forms
 
             }
 
+
+            if (Border)
+            {
+                Pen borderPen = new Pen(ThemesManager.Theme.ButtonBorderClr);
+                bfg.DrawRectangle(borderPen, 0, 0, Width - 1, Height - 1);
+                borderPen.Dispose();
+            }
 
             g.DrawImage(bmp, 0, 0);
             bfg.Dispose();
