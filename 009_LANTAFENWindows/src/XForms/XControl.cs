@@ -13,35 +13,18 @@ namespace LANTAFEN.Windows.XForms
     /// </summary>
     public class XControl : ucBaseControl, IXBufferedAble
     {
-        private Bitmap frame;
-        private bool frameInvalidated = true;
-        private bool drawingFrame;
+        private FrameBuffer frameBuffer;
+
+        // Made on first use: the base constructor may already resize the control.
+        private FrameBuffer FrameCache
+        {
+            get { return frameBuffer ?? (frameBuffer = new FrameBuffer(delegate { OnDrawFrameBuffer(null); })); }
+        }
 
         public Bitmap Frame
         {
-            get
-            {
-                if ((frame == null || frameInvalidated) && !drawingFrame && Width > 0 && Height > 0)
-                {
-                    drawingFrame = true;
-                    try
-                    {
-                        frameInvalidated = false;
-                        OnDrawFrameBuffer(null);
-                    }
-                    finally
-                    {
-                        drawingFrame = false;
-                    }
-                }
-                return frame;
-            }
-            protected set
-            {
-                if (frame != null && frame != value)
-                    frame.Dispose();
-                frame = value;
-            }
+            get { return FrameCache.Get(Width > 0 && Height > 0); }
+            protected set { FrameCache.Set(value); }
         }
 
         /// <summary>
@@ -50,10 +33,10 @@ namespace LANTAFEN.Windows.XForms
         /// </summary>
         public virtual bool FrameInvalidated
         {
-            get { return frameInvalidated; }
+            get { return FrameCache.Invalidated; }
             set
             {
-                frameInvalidated = value;
+                FrameCache.Invalidated = value;
                 if (value)
                 {
                     Invalidate();

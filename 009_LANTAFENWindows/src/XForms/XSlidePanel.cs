@@ -22,9 +22,13 @@ namespace LANTAFEN.Windows.XForms
         protected int sbBackWidth = 6;
         protected int sbHandleWidth = 4;
 
-        private Bitmap frame;
-        private bool frameInvalidated = true;
-        private bool drawingFrame;
+        private FrameBuffer frameBuffer;
+
+        // Made on first use: the base constructor may already resize the control.
+        private FrameBuffer FrameCache
+        {
+            get { return frameBuffer ?? (frameBuffer = new FrameBuffer(delegate { OnDrawFrameBuffer(null); })); }
+        }
         private Size frameSize = Size.Empty;
         private Point frameLocation = Point.Empty;
 
@@ -58,37 +62,16 @@ namespace LANTAFEN.Windows.XForms
 
         public Bitmap Frame
         {
-            get
-            {
-                if ((frame == null || frameInvalidated) && !drawingFrame && !FrameSize.IsEmpty)
-                {
-                    drawingFrame = true;
-                    try
-                    {
-                        frameInvalidated = false;
-                        OnDrawFrameBuffer(null);
-                    }
-                    finally
-                    {
-                        drawingFrame = false;
-                    }
-                }
-                return frame;
-            }
-            protected set
-            {
-                if (frame != null && frame != value)
-                    frame.Dispose();
-                frame = value;
-            }
+            get { return FrameCache.Get(!FrameSize.IsEmpty); }
+            protected set { FrameCache.Set(value); }
         }
 
         public virtual bool FrameInvalidated
         {
-            get { return frameInvalidated; }
+            get { return FrameCache.Invalidated; }
             set
             {
-                frameInvalidated = value;
+                FrameCache.Invalidated = value;
                 if (value)
                     Invalidate();
             }
