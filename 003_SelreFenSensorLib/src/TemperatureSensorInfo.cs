@@ -179,7 +179,7 @@ namespace SelreFen.SensorLib
         {
             TemperatureSensorInfo sensor = null;
             Stream s = new MemoryStream(data);
-            Type t = Type.GetType("SelreFen.SensorLib.Sensors." + className);
+            System.Type t = System.Type.GetType("SelreFen.SensorLib.Sensors." + className);
             if (t != null)
             {
                 try

@@ -9,7 +9,6 @@ using System.Globalization;
 using SelreFen.Data.SQLite;
 using SelreFen.SensorLib.Enums;
 using SelreFen.SensorLib.Sensors;
-using SelreFen.SensorLib.Standard.Sensors;
 using System.Data.Common;
 using SelreFen.Formulae.Temperature.TCS;
 
@@ -19,7 +18,7 @@ namespace SelreFen.SensorLib.DataAccess
     /// <summary>
     /// 温度传感器数据库帮助类
     /// </summary>
-    public class SensorSQLiteHelper
+    public partial class SensorSQLiteHelper
     {
         #region Global Variable
         /// <summary>
@@ -462,7 +461,7 @@ namespace SelreFen.SensorLib.DataAccess
                 commandText.Append("calibrateDate > '");
                 // Dates are written as text in this pattern and compared as strings, so they match
                 // only if the stored values use the same pattern.
-                commandText.Append(searchCondition.CalibrateDateStart.ToString("yyyy-MM-dd HH;mm:ss"));
+                commandText.Append(searchCondition.CalibrateDateStart.ToString("yyyy-MM-dd HH:mm:ss"));
                 commandText.Append("'");
             }
             if (searchCondition.CalibrateDateEndEnable)
@@ -475,7 +474,7 @@ namespace SelreFen.SensorLib.DataAccess
                 else
                     commandText.Append(" and ");
                 commandText.Append("calibrateDate < '");
-                commandText.Append(searchCondition.CalibrateDateEnd.ToString("yyyy-MM-dd HH;mm:ss"));
+                commandText.Append(searchCondition.CalibrateDateEnd.ToString("yyyy-MM-dd HH:mm:ss"));
                 commandText.Append("'");
             }
             #endregion calibratedatecond
@@ -490,7 +489,7 @@ namespace SelreFen.SensorLib.DataAccess
                 else
                     commandText.Append(" and ");
                 commandText.Append("nextCalDate > '");
-                commandText.Append(searchCondition.NextCalDateStart.ToString("yyyy-MM-dd HH;mm:ss"));
+                commandText.Append(searchCondition.NextCalDateStart.ToString("yyyy-MM-dd HH:mm:ss"));
                 commandText.Append("'");
             }
             if (searchCondition.NextCalDateEndEnable)
@@ -503,7 +502,7 @@ namespace SelreFen.SensorLib.DataAccess
                 else
                     commandText.Append(" and ");
                 commandText.Append("nextCalDate < '");
-                commandText.Append(searchCondition.NextCalDateEnd.ToString("yyyy-MM-dd HH;mm:ss"));
+                commandText.Append(searchCondition.NextCalDateEnd.ToString("yyyy-MM-dd HH:mm:ss"));
                 commandText.Append("'");
             }
             #endregion

@@ -51,5 +51,21 @@ namespace SelreFen.SensorLib.Enums
         /// 标准TC热电偶
         /// </summary>
         TCPolynomStandardSensor = 62,
+
+        // Other names callers use for the kinds above (same stored values).
+        StandardTC = StandardTCSensor,
+        CVD = RTDCVDSensor,
+        RTD = RTDSensor,
+        SPRT = SPRTSensor,
+        ThermistorABeta = NTCSensor,
+        ThermistorSH = NTC_SH2Sensor,
+        ThermistorY = NTC_SH3Sensor,
+        YSI400 = NTC_SH3Sensor,
+        NTC10k = NTC_SH2Sensor,
+        NTC30k = NTCSensor,
+        NTC5k = NTC_SH1Sensor,
+        StandardTCB = TCBStandardSensor,
+        StandardTCE = TCPolynomStandardSensor,
+        StandardTCR = TCSStandardSensor,
     }
 }

@@ -20,7 +20,7 @@ namespace SelreFen.SensorLib.Sensors
             set { _baseTCName = value; }
         }
 
-        private StandardTCType paramType = StandardTCType.rawParam;
+        private StandardTCType paramType = StandardTCType.A_B_C;
         /// <summary>
         /// IsRequired makes protobuf-net write the enum even when it holds its default value, so a
         /// deserialized object never falls back to a different field initializer.

@@ -19,7 +19,7 @@ namespace SelreFen.SensorLib.Sensors
         /// Stored with IsRequired so an explicit value survives a round trip; the default is
         /// rawParam.
         /// </summary>
-        private StandardTCType paramType= StandardTCType.rawParam;
+        private StandardTCType paramType= StandardTCType.A_B_C;
         [ProtoMember(3,IsRequired=true)]
         public StandardTCType ParamType
         {
@@ -64,10 +64,10 @@ namespace SelreFen.SensorLib.Sensors
         {
             // The type is set to S a few lines later, so the certificate form always records
             // ParamType as S.
-            paramType = StandardTCType.rawParam;
+            paramType = StandardTCType.A_B_C;
             this.BaseTCName = baseTCName;
             this.SensorParameter = certificate;
-            this.ParamType = StandardTCType.S;
+            this.ParamType = StandardTCType.Zn_Al_Cu;
             TC B = TC.GetTCByName(baseTCName);
             // Fewer than three points, or an unknown base, leaves a, b and c at zero.
             if (B != null && SensorParameter != null && SensorParameter.Count >= 3)
@@ -96,7 +96,7 @@ namespace SelreFen.SensorLib.Sensors
                 double[] realResult = null;
                 // If elimination fails, for example when two temperatures are the same, the
                 // coefficients stay at zero.
-                if (Matrix.GaussEliminationMethod(A, B1, 3, 3, ref realResult) && realResult != null && realResult.Length >= 3)
+                if (Matrix.GaussEliminationMethod(A, B1, 3, 3, out realResult) && realResult != null && realResult.Length >= 3)
                 {
                     this._a = realResult[0];
                     this._b = realResult[1];
@@ -120,14 +120,14 @@ namespace SelreFen.SensorLib.Sensors
             this.SensorParameter = new Dictionary<double, double>();
             switch(ParamType)
             {
-                case StandardTCType.rawParam:
+                case StandardTCType.A_B_C:
                     _a = paramA;
                     _b = paramB;
                     _c = paramC;
                     break;
                 // These constants act as a fixed inverse of the 1, t, t² matrix for these three
                 // temperatures, so the solve needs no elimination.
-                case StandardTCType.S:
+                case StandardTCType.Zn_Al_Cu:
                     this.SensorParameter.Add(419.527, paramA);
                     this.SensorParameter.Add(660.323, paramB);
                     this.SensorParameter.Add(1084.62, paramC);
@@ -137,7 +137,7 @@ namespace SelreFen.SensorLib.Sensors
                     break;
                 // Case B uses 630.63 as the middle point in place of 660.323, so it has its own
                 // inverse constants.
-                case StandardTCType.B:
+                case StandardTCType.Zn_Sb_Cu:
                     this.SensorParameter.Add(419.527, paramA);
                     this.SensorParameter.Add(630.63, paramB);
                     this.SensorParameter.Add(1084.62, paramC);

@@ -5,7 +5,6 @@ using SelreFen.Formulae.Temperature.TCS;
 using ProtoBuf;
 using SelreFen.Formulae.Temperature;
 
-using SelreFen.SensorLib.Standard.Sensors;
 
 namespace SelreFen.SensorLib.Sensors
 {
