@@ -16,8 +16,8 @@ namespace LANTAFEN.Module.Scheduler
     public delegate void OnScanSchedulerStatusChangedEventHandler(SchedulerStatus status);
     public delegate void OnScanSchedulerChannelChangedEventHandler(FunctionChannel preChannel, List<TVar> pvs, List<TVar> svs);
     public delegate void OnScanSchedulerChannelProgressChangedEventHandler(SchedulerProgress progress);
-    public enum SchedulerStatus { Running, Error, Finished, Stop }
-    public enum SchedulerProgress { Stop, Waiting, Reading }
+    public enum SchedulerStatus { Running, Error, Finished, Stop, InScan = Stop }
+    public enum SchedulerProgress { Stop, Waiting, Reading, Stabilizing, Wait = Waiting, Stable = Reading, Prepare = Stabilizing }
     public class ScanScheduler
     {
         #region Memebers
