@@ -425,6 +425,7 @@ namespace LANTAFEN.Module.Scheduler
                     if (scanStatus != SchedulerStatus.Stop && mOnScanSchedulerStatusChangedEvent != null)
                         mOnScanSchedulerStatusChangedEvent(SchedulerStatus.Stop);
                     scanStatus = SchedulerStatus.Stop;
+                    IsScanning = false;
                     return;
                 }
                 

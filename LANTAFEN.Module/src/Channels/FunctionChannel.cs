@@ -167,7 +167,7 @@ namespace LANTAFEN.Module.Channels
             if (function is RTDFunction && (function as RTDFunction).IsRatio)
             {
                 electrical = reading * standardResistance;
-                _tv = new TVar(function.ElectricalUnit, 8, 7, reading);
+                _tv = new TVar(RatioUnit.Instance, 8, 7, reading);
             }
             if (function is TCFunction)
                 (function as TCFunction).MeasuredCJCCelsius = junctionCelsius;
@@ -176,6 +176,19 @@ namespace LANTAFEN.Module.Channels
             _updateTime = time;
             if (OnFunctionValueReceived != null)
                 OnFunctionValueReceived(this);
+        }
+
+        /// <summary>
+        /// The (nameless) unit of a ratio.
+        /// </summary>
+        private sealed class RatioUnit : Unit
+        {
+            internal static readonly RatioUnit Instance = new RatioUnit();
+
+            private RatioUnit()
+                : base(0, string.Empty, UnitType.None, 1, 0)
+            {
+            }
         }
     }
 }
