@@ -14,7 +14,7 @@ namespace LANTAFEN.TempControllers.DataAccess
     public static class ControllerTable
     {
         private const string tableName = "Controller";
-        public static readonly string dataFilePath = string.Format(@"{0}\Profiles\TempControllers\Controllers.db", Utility.StartupPath);
+        public static readonly string dataFilePath = Path.Combine(Utility.StartupPath, "Profiles", "TempControllers", "Controllers.db");
 
         private static SQLiteConnection connection = null;
 

@@ -108,7 +108,7 @@ namespace LANTAFEN.Tests.TempControllers
                 ITempControlService service = CreateService(record.Id);
                 ServiceError error = null;
                 Assert.False(TempControlServiceManager.ConnectService(service, ref error));
-                Assert.NotNull(error);
+                Assert.NotEmpty(error.Message);
                 Assert.DoesNotContain(service, TempControlServiceManager.ConnectedServices);
                 error = null;
                 Assert.False(TempControlServiceManager.StartService(service, ref error));
