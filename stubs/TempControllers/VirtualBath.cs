@@ -1,7 +1,8 @@
 // Stands in for the heat source (a dry-well or bath) that LANTAFEN.TempControllers drives: the
 // device itself. It listens on a TCP port of this machine and answers the ASCII commands of
 // AsciiTempControlService ("001:PV?" -> "001:F:PV?:23.000\r"); its temperature moves toward the
-// target at Rate degrees Celsius per second, or back toward Ambient when not controlling.
+// target at Rate degrees Celsius per second, or back toward Ambient when not controlling. The
+// probes of the measurement stand-in sit in it: it sets LANTAFEN.Module.SimulatedSource.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -9,6 +10,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
+using LANTAFEN.Module;
 
 namespace Stubs.TempControllers
 {
@@ -70,6 +72,7 @@ namespace Stubs.TempControllers
                 double goal = controlling ? target : Ambient;
                 if (Math.Abs(goal - temperature) <= step) temperature = goal;
                 else temperature += Math.Sign(goal - temperature) * step;
+                SimulatedSource.Temperature = temperature;
             }
         }
 

@@ -3,6 +3,7 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
+using LANTAFEN.Module;
 using LANTAFEN.TempControllers;
 using LANTAFEN.TempControllers.DataAccess;
 using LANTAFEN.TempControllers.Services;
@@ -81,6 +82,8 @@ namespace LANTAFEN.Tests.TempControllers
                 controller.SetTarget(50, TemperatureUnit.C);
                 Assert.True(reached.WaitOne(5000));
                 Assert.Equal(50, controller.PV.Value, 2);
+                // The probes of the measurement stand-in sit in the bath.
+                Assert.InRange(SimulatedSource.Temperature, 49.95, 50.05);
 
                 TempControlServiceManager.StopService(service);
                 Assert.DoesNotContain(service, TempControlServiceManager.ConnectedServices);
