@@ -2,7 +2,6 @@ using System;
 
 using SelreFen.Comm;
 using SelreFen.Protocols.Cppi;
-using SelreFen.Media.Audio;
 using SelreFen.Application.Core;
 
 namespace LANTAFEN.Core.Module
@@ -20,6 +19,10 @@ namespace LANTAFEN.Core.Module
         /// 开启 - 盖好了盖子
         /// </summary>
         Closed,
+        /// <summary>
+        /// 开启（同 Closed）
+        /// </summary>
+        On = Closed,
     }
 
     #region 事件及处理程序
