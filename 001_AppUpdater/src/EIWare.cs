@@ -8,6 +8,7 @@ using SelreFen.Protocols.Cppi;
 using SelreFen.Conversion;
 using System.Text;
 using System.Threading;
+using SelreFen.Application.Core;
 
 namespace App.Updater
 {

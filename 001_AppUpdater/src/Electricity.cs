@@ -7,6 +7,7 @@ using LANTAFEN.Resources;
 using System.Threading;
 using System.Text.RegularExpressions;
 using SelreFen.OS.Platform;
+using SelreFen.Application.Core;
 
 namespace App.Updater
 {

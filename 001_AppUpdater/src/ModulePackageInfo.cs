@@ -1,3 +1,5 @@
+using SelreFen.Application.Core;
+
 namespace App.Updater
 {
     /// <summary>

@@ -39,13 +39,12 @@ namespace App.Updater
                 Electricity.HWVersion.Text = iProfile.GetValueFrom(updateInfoFile, @"ElectricityHWVersion");
                 Electricity.FWVersion.Text = iProfile.GetValueFrom(updateInfoFile, @"ElectricityFWVersion");
 
-                // This tests the file path string, not the file contents, so the FPGA versions are
-                // read only when the path itself contains these words.
-                if (updateInfoFile.Contains(@"FPGAFWVersion"))
+                // The FPGA versions keep their defaults unless the file names them.
+                if (System.IO.File.ReadAllText(updateInfoFile).Contains(@"FPGAFWVersion"))
                 {
                     Electricity.FPGAFWVersion.Text = iProfile.GetValueFrom(updateInfoFile, @"FPGAFWVersion");
                 }
-                if (updateInfoFile.Contains(@"FPGAHWVersion"))
+                if (System.IO.File.ReadAllText(updateInfoFile).Contains(@"FPGAHWVersion"))
                 {
                     Electricity.FPGAHWVersion.Text = iProfile.GetValueFrom(updateInfoFile, @"FPGAHWVersion");
                 }

@@ -13,7 +13,7 @@ using Microsoft.Win32;
 
 using App.Updater.Ware;
 
-using SelreFen.Diagnostics;
+using SelreFen.Protocols;
 using SelreFen.OS;
 using SelreFen.OS.Platform;
 using SelreFen.IO.Profile;

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using SelreFen.OS;
 
 using LANTAFEN.Resources;
-using LANTAFEN.Startup;
 using LANTAFEN.Windows.Forms;
 using LANTAFEN.UI.Components;
 

@@ -7,6 +7,7 @@ using SelreFen.OS;
 using App.Updater.Ware;
 
 using AR = System.Reflection.Assembly;
+using SelreFen.Application.Core;
 
 namespace App.Updater
 {

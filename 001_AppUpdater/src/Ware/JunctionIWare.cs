@@ -15,6 +15,7 @@ using SelreFen.Protocols.Cppi;
 using SelreFen.CRC;
 using LANTAFEN.Core;
 using SelreFen.OS.Platform;
+using SelreFen.Application.Core;
 
 namespace App.Updater.Ware
 {

@@ -13,6 +13,7 @@ using SelreFen.OS.Platform;
 using SelreFen.IO.Profile;
 using LANTAFEN.Core;
 using System.IO.Ports;
+using SelreFen.Application.Core;
 
 namespace App.Updater.Ware
 {
