@@ -17,8 +17,7 @@ namespace App.Updater
             if (!String.IsNullOrEmpty(name))
             {
                 iProfile pro = new iProfile(string.Format(@"{0}\Profiles\LANTAFEN.Host", Program.updateInfo.ApplicationStartup));
-                // The default value begins with a space.
-                string cult = pro.GetValue("General", "CurrentLanguage", " en-US");
+                string cult = pro.GetValue("General", "CurrentLanguage", "en-US");
                 if (culture == null && !String.IsNullOrEmpty(cult))
                 {
                     try

@@ -190,6 +190,7 @@ class Device:
                 self.log("power board: %d records refused" % len(records))
             else:
                 self.records += records
+                self.log("power board: %d records written (%d in all)" % (len(records), len(self.records)))
                 with open(os.path.join(self.store, "power-board.hex"), "w") as f:
                     f.write("\n".join(self.records) + "\n")
         elif code == 519 and block:
