@@ -18,25 +18,8 @@ mkdir -p "$run/startup/Profiles" "$run/startup/Profile" "$run/device"
 cp -r "$here/package" "$run/package"
 sed "s|@RUN@|$run|g" "$here/update.info" > "$run/update.info"
 
-# The binary images: pedestal and LPC1549 firmware (at least 0x1100 bytes, the loaders' checks
-# skip bytes 255 to 0x10FF) and a logo.
-python3 - "$run/package" <<'EOF'
-import os, struct, sys
-package = sys.argv[1]
-def image(versions, size=6144):
-    data = bytearray((i * 7 + 3) & 0xFF for i in range(size))
-    data[0x200:0x200 + len(versions)] = versions
-    return bytes(data)
-for folder, name, versions in (("Pedestal", "PD_V01.03.bin", b"LANTAFEN-M3 V01.03\0LANTAFEN-M3 V01.00.00.01\0"),
-                               ("LPC1549", "CB_V02.01.bin", b"LTF-CB V02.01\0LTF-CB V01.00.00.01\0")):
-    os.makedirs(os.path.join(package, folder), exist_ok=True)
-    open(os.path.join(package, folder, name), "wb").write(image(versions))
-os.makedirs(os.path.join(package, "Logo"), exist_ok=True)
-w, h = 64, 32
-pixels = b"".join(bytes((x * 4, y * 8, 160)) for y in range(h) for x in range(w))
-open(os.path.join(package, "Logo", "logo.bmp"), "wb").write(
-    b"BM" + struct.pack("<IHHIIiiHHIIiiII", 54 + len(pixels), 0, 0, 54, 40, w, h, 1, 24, 0, len(pixels), 2835, 2835, 0, 0) + pixels)
-EOF
+# The binary images (pedestal and LPC1549 firmware, logo) are made, not kept.
+python3 "$here/make_images.py" "$run/package"
 
 # The instrument: its serial number, host profile and a file the package deletes.
 printf '[Host]\nSerialNumber=LTF240123\n' > "$run/startup/Profile/Host.config"
