@@ -495,7 +495,7 @@ namespace App.Updater
                     Log.WriteLine(scLogTitle, scUpdate_FPGA_start);
                     Log.WriteLine(scLogTitle, "FileName:" + fullFileNameFirmwareFPGA);
                 }
-                if (Electricity.Update(fullFileNameFirmwareElectricity, fullFileNameFirmwareFPGA))
+                if (Electricity.Update(fullFileNameElec, fullFileNameFpga))
                 {
                     if (isUpdateElec) elecResult = UpdateResult.Success;
                     if (isUpdateFPGA) fpgaResult = UpdateResult.Success;
@@ -675,7 +675,7 @@ namespace App.Updater
             }
             else
             {
-                Process.Start(fullFileNameApplication, "");
+                Process.Start(fullFileNameApplication.Replace('\\', Path.DirectorySeparatorChar), "");
                 Process.GetCurrentProcess().Kill();
             }
         }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using SelreFen.IO.Profile;
 
 namespace App.Updater
@@ -75,19 +76,39 @@ namespace App.Updater
             ServiceVersionInfo.LocalPedestalHWVersion = ReadVersions(profile, "Pedestal{0}HWVersion", 3);
 
             // An independent update scans the package in Program; otherwise the files named here
-            // are the update.
+            // are the update. A file that is missing updates nothing.
             if (!IndependentUpdate.Equals("True", StringComparison.OrdinalIgnoreCase))
             {
                 VersionInfo = VersionHelper.GetVersions(new string[] {
-                    profile.GetValue(scSection_args, "FullFileNameApplication"),
-                    FullFileNameFirmwareLPC1549,
-                    FullFileNameFirmwareElectricity,
-                    FullFileNameFirmwareFPGA,
-                    profile.GetValue(scSection_args, "FullFileNameJunction"),
-                    profile.GetValue(scSection_args, "FullFileNameJunctionSecondary"),
-                    profile.GetValue(scSection_args, "FullFileNamePedestal") });
+                    Existing(profile.GetValue(scSection_args, "FullFileNameApplication")),
+                    Existing(FullFileNameFirmwareLPC1549),
+                    Existing(FullFileNameFirmwareElectricity),
+                    Existing(FullFileNameFirmwareFPGA),
+                    Existing(profile.GetValue(scSection_args, "FullFileNameJunction")),
+                    Existing(profile.GetValue(scSection_args, "FullFileNameJunctionSecondary")),
+                    Existing(profile.GetValue(scSection_args, "FullFileNamePedestal")) });
                 VersionInfo.ServicePath = ServicePath;
+                // The update and its result screen go through every junction and pedestal slot.
+                if (VersionInfo.JunctionModuleFilePath == null)
+                {
+                    VersionInfo.IsJunctionModuleUpdate = new bool[4];
+                    VersionInfo.JunctionModuleFilePath = new string[4];
+                    VersionInfo.JunctionModuleFWVersion = new string[4];
+                    VersionInfo.JunctionModuleHWVersion = new string[4];
+                }
+                if (VersionInfo.PedestalFilePath == null)
+                {
+                    VersionInfo.IsPedestalUpdate = new bool[3];
+                    VersionInfo.PedestalFilePath = new string[3];
+                    VersionInfo.PedestalFWVersion = new string[3];
+                    VersionInfo.PedestalHWVersion = new string[3];
+                }
             }
+        }
+
+        private static string Existing(string file)
+        {
+            return File.Exists(file) ? file : string.Empty;
         }
 
         private static bool GetBool(iProfile profile, string key, bool defaultValue)

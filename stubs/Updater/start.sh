@@ -4,19 +4,21 @@
 # update-info file), starts the devices behind COM0 (a socat pty pair, COM0 being a link to one
 # end in the working folder, and device.py on the other), then the updater under Xvfb (or on
 # $DISPLAY when set) with MONO_IOMAP=all. What the devices received is in RUN/device.
-#   usage: stubs/Updater/start.sh [RUN]        RUN defaults to /tmp/lantafen-updater
+#   usage: stubs/Updater/start.sh [RUN [INFO]]   RUN defaults to /tmp/lantafen-updater, INFO (an
+#          update-info file in which @RUN@ stands for the run folder) to stubs/Updater/update.info
 # The updater's bin folder is 001_AppUpdater/bin/Debug/net48 (built when missing) or $UPDATER_BIN.
 set -euo pipefail
 here=$(cd "$(dirname "$0")" && pwd)
 root=$(cd "$here/../.." && pwd)
 run=${1:-/tmp/lantafen-updater}
+info=$(cd "$(dirname "${2:-$here/update.info}")" && pwd)/$(basename "${2:-$here/update.info}")
 bin=${UPDATER_BIN:-$root/001_AppUpdater/bin/Debug/net48}
 [ -f "$bin/App.Updater.exe" ] || dotnet build "$root/001_AppUpdater/App.Updater.csproj"
 
 rm -rf "$run"
 mkdir -p "$run/startup/Profiles" "$run/startup/Profile" "$run/device"
 cp -r "$here/package" "$run/package"
-sed "s|@RUN@|$run|g" "$here/update.info" > "$run/update.info"
+sed "s|@RUN@|$run|g" "$info" > "$run/update.info"
 
 # The binary images (pedestal and LPC1549 firmware, logo) are made, not kept.
 python3 "$here/make_images.py" "$run/package"

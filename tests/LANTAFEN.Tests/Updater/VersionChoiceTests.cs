@@ -67,5 +67,27 @@ namespace LANTAFEN.Tests.Updater
                 Assert.Equal(update, v.IsLPC1549Update);
             }
         }
+
+        [Fact]
+        public void WhenNotIndependentTheNamedFilesAreTheUpdateAndAMissingOneUpdatesNothing()
+        {
+            using (UpdaterRun run = new UpdaterRun())
+            {
+                run.SetInfo("UpdateArgs", "IndependentUpdate", "False");
+                run.SetInfo("UpdateArgs", "FullFileNameFirmwareElectricity", Path.Combine(run.Package, "Electricity", "missing.hex"));
+                run.SetInfo("UpdateArgs", "FullFileNameJunction", Path.Combine(run.Package, "Junction", "JM_V01.03.txt"));
+                UpdateInfo info = run.ReadInfo();
+                info.AppUpdateResult = UpdateResult.Success;
+                info.JunctionModuleUpdateResult = new UpdateResult[4];
+                info.PedestalUpdateResult = new UpdateResult[3];
+
+                Assert.False(info.VersionInfo.IsElectricityUpdate);
+                // Every slot of the installed hardware takes the named file.
+                string junction = Path.Combine(run.Package, "Junction", "JM_V01.03.txt");
+                Assert.Equal(new[] { junction, junction, "", "" }, info.VersionInfo.JunctionModuleFilePath);
+                // The result screen goes through every junction and pedestal slot.
+                new UpdateInfomationNew(info).Dispose();
+            }
+        }
     }
 }
