@@ -13,7 +13,7 @@ using Microsoft.Win32;
 
 using App.Updater.Ware;
 
-using SelreFen.Diagnostics;
+using SelreFen.Protocols;
 using SelreFen.OS;
 using SelreFen.OS.Platform;
 using SelreFen.IO.Profile;
@@ -495,7 +495,7 @@ namespace App.Updater
                     Log.WriteLine(scLogTitle, scUpdate_FPGA_start);
                     Log.WriteLine(scLogTitle, "FileName:" + fullFileNameFirmwareFPGA);
                 }
-                if (Electricity.Update(fullFileNameFirmwareElectricity, fullFileNameFirmwareFPGA))
+                if (Electricity.Update(fullFileNameElec, fullFileNameFpga))
                 {
                     if (isUpdateElec) elecResult = UpdateResult.Success;
                     if (isUpdateFPGA) fpgaResult = UpdateResult.Success;
@@ -675,7 +675,7 @@ namespace App.Updater
             }
             else
             {
-                Process.Start(fullFileNameApplication, "");
+                Process.Start(fullFileNameApplication.Replace('\\', Path.DirectorySeparatorChar), "");
                 Process.GetCurrentProcess().Kill();
             }
         }
