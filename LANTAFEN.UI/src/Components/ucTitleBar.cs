@@ -6,6 +6,15 @@ namespace LANTAFEN.UI.Components
     using LANTAFEN.Windows.Forms;
 
     /// <summary>
+    /// System is the smaller title of a small dialog (ucTinyForm).
+    /// </summary>
+    public enum TitleBarStyle
+    {
+        Normal,
+        System
+    }
+
+    /// <summary>
     /// The title strip at the top of a dialog (1160 x 80): the title text, and a line along the
     /// bottom edge when BottomBorder is set. A LocalizableTitleKeyword names the title's string
     /// resource.
@@ -14,6 +23,7 @@ namespace LANTAFEN.UI.Components
     {
         private bool bottomBorder;
         private string localizableTitleKeyword = string.Empty;
+        private TitleBarStyle style = TitleBarStyle.Normal;
 
         public ucTitleBar()
         {
@@ -26,6 +36,16 @@ namespace LANTAFEN.UI.Components
         {
             get { return this.Text; }
             set { this.Text = value; }
+        }
+
+        public TitleBarStyle Style
+        {
+            get { return style; }
+            set
+            {
+                style = value;
+                this.Font = new Font("Lucida Sans Unicode", value == TitleBarStyle.System ? 18f : 24f, FontStyle.Bold);
+            }
         }
 
         public bool BottomBorder

@@ -1,0 +1,60 @@
+namespace LANTAFEN.UI.Base.ElectricalParams.StandardResistance
+{
+    using System;
+    using System.Windows.Forms;
+    using LANTAFEN.Resources;
+    using LANTAFEN.StandardResistanceLib;
+    using LANTAFEN.UI.Components;
+    using LANTAFEN.Windows.Forms;
+    using SelreFen.Application.Core;
+
+    /// <summary>
+    /// Adds a standard resistor (name, SN, calibrated value) to the standard resistor library,
+    /// calibrated today and valid one year.
+    /// </summary>
+    public class SResInfoForm : ucForm
+    {
+        private const int IndateDays = 365;
+
+        private ucTitleBar titleBar;
+        private readonly ValueRow name, sn, value;
+
+        public SResInfoForm()
+        {
+            titleBar = FormParts.AddTitleBar(this);
+            titleBar.Title = string.Format("{0} {1}", StringsManager.GetString("LANTAFEN_New"), StringsManager.GetString("Standard_Resistance"));
+            FormParts.AcceptWith(FormParts.AddToolBar(this), Save);
+            name = ValueRow.ForText(this, 0, StringsManager.GetString("LANTAFEN_Sensor_Name"), string.Empty, 50, false);
+            sn = ValueRow.ForText(this, 1, StringsManager.GetString("LANTAFEN_SN"), string.Empty, 50, true);
+            value = ValueRow.ForNumber(this, 2, StringsManager.GetString("LANTAFEN_Sensor_Resistance") + " (Ω)", double.NaN, 6);
+        }
+
+        private bool Save()
+        {
+            if (!string.IsNullOrEmpty(name.Text) && value.Number > 0)
+            {
+                DateTime date = DateTimeEx.Now.DateTime.Date;
+                try
+                {
+                    TableStandardResistance.AddStandardRestance(new StandardResInfo
+                    {
+                        Id = Guid.NewGuid(),
+                        Name = name.Text,
+                        SN = sn.Text,
+                        Note = string.Empty,
+                        ResistanceValue = value.Number,
+                        CalibrateDate = date,
+                        IndateDays = IndateDays,
+                        NextCalDate = date.AddDays(IndateDays)
+                    });
+                    return true;
+                }
+                catch (Exception)
+                {
+                }
+            }
+            IMessageBox.Show(StringsManager.GetString("LANTAFEN_Sensor_MsgSaveError"), titleBar.Title, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            return false;
+        }
+    }
+}
