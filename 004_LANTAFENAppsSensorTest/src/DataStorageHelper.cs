@@ -6,7 +6,6 @@ using System.Linq;
 using System.Text;
 using System.IO;
 
-using LANTAFEN.Apps.SensorTest.Common;
 
 using LANTAFEN.Apps.SensorTest.ConfigNew;
 using LANTAFEN.Apps.SensorTest.Data;

@@ -2,12 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using LANTAFEN.Apps.SensorTest._GlobalProperties;
 using LANTAFEN.Apps.SensorTest.ConfigNew;
 using LANTAFEN.Apps.SensorTest.Data;
 using LANTAFEN.Apps.SensorTest.Enum;
-using LANTAFEN.Apps.SensorTest.Programming.Logic.Interface;
-using LANTAFEN.Module.Channels.FunctionManager.Entity;
 
 namespace LANTAFEN.Apps.SensorTest
 {
@@ -282,7 +279,7 @@ namespace LANTAFEN.Apps.SensorTest
 						{
 							// The standard resistor channel is keyed by the Ref2 entity name when
 							// it is enabled.
-							channelNames.Add(FunctionEntityId.Ref2.Name);
+							channelNames.Add(LANTAFEN.Module.Channels.FunctionManager.Entity.Ref2.Name);
 						}
 	                }
                 }

@@ -9,7 +9,7 @@ using System.Windows.Forms;
 using Newtonsoft.Json;
 using SelreFen.Application.Core;
 using SelreFen.Protocols.SCPI;
-using SelreFen.Protocols.UWP;
+using SelreFen.CRC;
 using LANTAFEN.Apps.AppBase;
 using LANTAFEN.Apps.SensorTest.UI;
 using LANTAFEN.UI.Base;

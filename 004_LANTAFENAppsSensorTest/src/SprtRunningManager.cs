@@ -6,10 +6,7 @@ using System.Windows.Forms;
 using SelreFen.Application.Core;
 using SelreFen.Conversion;
 
-using XCE;
 using LANTAFEN.Core;
-using LANTAFEN.Core.Data;
-using LANTAFEN.Core.Alarm;
 using LANTAFEN.Core.Settings;
 using LANTAFEN.Core.Module;
 
@@ -17,19 +14,15 @@ using LANTAFEN.Apps;
 using LANTAFEN.Apps.SensorTest.Data;
 using LANTAFEN.Apps.SensorTest.Task;
 using LANTAFEN.Apps.SensorTest.Enum;
-using LANTAFEN.Apps.SensorTest.Device;
 using LANTAFEN.Apps.SensorTest.ConfigNew;
 using LANTAFEN.Apps.SensorTest.UI;
 using LANTAFEN.Apps.SensorTest.UI.Running;
-using LANTAFEN.Apps.SensorTest.UI.Coefficient;
-using LANTAFEN.Apps.SensorTest.UI.Setting.Coefficient;
 using LANTAFEN.Apps.SensorTest.UI.Settings;
 using LANTAFEN.Module.Electric.FunctionConfig;
 using LANTAFEN.Module.Channels;
 using LANTAFEN.Module.Channels.Settings;
 using LANTAFEN.Module.Scheduler;
 using LANTAFEN.Module.Electric;
-using LANTAFEN.Module.Electricity;
 using LANTAFEN.TempControllers;
 using LANTAFEN.UI.TempControllers;
 using LANTAFEN.UI.Components;
@@ -37,7 +30,6 @@ using SelreFen.Formulae.Temperature.RTDS;
 using LANTAFEN.UI.Base;
 using System.Threading;
 using LANTAFEN.Windows.Forms;
-using SelreFen.Comm.Ports.ComPorts;
 
 namespace LANTAFEN.Apps.SensorTest
 {
@@ -512,7 +504,7 @@ namespace LANTAFEN.Apps.SensorTest
         {
             List<FunctionModule> modules = FunctionManager.Entity.GetAllModules();            
             bool showWarning;
-            if (config.TestChannelInfoConfig.TestType == DUTTestType.B)
+            if (config.TestChannelInfoConfig.TestType == TestSensorType.SPRT)
             {
                 showWarning = null != config.SetpointsInfo.SetpointsInfo.Find(x => x.TestMethod == SPRTTestMethod.ComparisonMethod);
             }

@@ -164,79 +164,79 @@ namespace LANTAFEN.Apps.SensorTest.Config
         /// </summary>
         internal static DITErrorDataInfo[] fixedErrors = new DITErrorDataInfo[19] {
                 // 传感器检测种类定义
-                new DITErrorDataInfo("","Ⅰ","S,R",LANTAFEN.Apps.SensorTest.Enum.TestSensorType.B,false
+                new DITErrorDataInfo("","Ⅰ","S,R",LANTAFEN.Apps.SensorTest.Enum.TestSensorType.TC,false
                     /*segmentPoints*/    ,new double[3] { 0, 1100, 1600 }
                     /*(i)segmentErrorStrs*/    ,new string[2] { "± (1+0*|t|) °C", "± (-2.3+0.003*|t|) °C" }
                     /*(ii)segmentErrorStrs*/,new string[2] { "± (1) °C", "± (-2.3+0.003*|t|) °C" } ),//0
-                new DITErrorDataInfo("","Ⅱ","S,R",LANTAFEN.Apps.SensorTest.Enum.TestSensorType.B,false
+                new DITErrorDataInfo("","Ⅱ","S,R",LANTAFEN.Apps.SensorTest.Enum.TestSensorType.TC,false
                     /*segmentPoints*/    ,new double[3] { 0, 600, 1600 }
                     /*(i)segmentErrorStrs*/    ,new string[2] { "± (1.5+0*|t|) °C", "± (0+0.0025*|t|) °C" }
                     /*(ii)segmentErrorStrs*/    ,new string[2] { "± (1.5) °C", "± (0.0025*|t|) °C" }),//1
-                new DITErrorDataInfo("","Ⅱ","B",LANTAFEN.Apps.SensorTest.Enum.TestSensorType.B,false
+                new DITErrorDataInfo("","Ⅱ","B",LANTAFEN.Apps.SensorTest.Enum.TestSensorType.TC,false
                     /*segmentPoints*/    ,new double[2] {  800,1700 }
                     /*segmentErrorStrs*/    ,new string[1] { "± (0+0.0025*|t|) °C"}
                     /*displaysegmentErrorStrs*/    ,new string[1] { "± (0.0025*|t|) °C" }),//2
-                new DITErrorDataInfo("","Ⅲ","B",LANTAFEN.Apps.SensorTest.Enum.TestSensorType.B,false
+                new DITErrorDataInfo("","Ⅲ","B",LANTAFEN.Apps.SensorTest.Enum.TestSensorType.TC,false
                     /*segmentPoints*/    ,new double[2] {  800,  1700 }
                     /*segmentErrorStrs*/    ,new string[1] { "± (0+0.005*|t|) °C" }
                     /*displaysegmentErrorStrs*/     ,new string[1] { "± (0.005*|t|) °C" }),//3
-                new DITErrorDataInfo("","Ⅰ","K,N",LANTAFEN.Apps.SensorTest.Enum.TestSensorType.B,false
+                new DITErrorDataInfo("","Ⅰ","K,N",LANTAFEN.Apps.SensorTest.Enum.TestSensorType.TC,false
                     /*segmentPoints*/    ,new double[3] { -40, 375, 1100 }
                     /*(i)segmentErrorStrs*/    ,new string[2] { "± (1.5+0*|t|) °C","± (0+0.004*|t|) °C" }
                     /*(ii)segmentErrorStrs*/    ,new string[2] { "± (1.5) °C","± (0.004*|t|) °C" }),//4
-                new DITErrorDataInfo("","Ⅱ","K,N",LANTAFEN.Apps.SensorTest.Enum.TestSensorType.B,false
+                new DITErrorDataInfo("","Ⅱ","K,N",LANTAFEN.Apps.SensorTest.Enum.TestSensorType.TC,false
                     /*segmentPoints*/   ,new double[3] { -40, 333, 1300 }
                     /*(i)segmentErrorStrs*/    ,new string[2] { "± (2.5+0*|t|) °C","± (0+0.0075*|t|) °C" }
                     /*(ii)segmentErrorStrs*/    ,new string[2] { "± (2.5) °C","± (0.0075*|t|) °C" }),//5
-                new DITErrorDataInfo("","Ⅲ","K,N",LANTAFEN.Apps.SensorTest.Enum.TestSensorType.B,false
+                new DITErrorDataInfo("","Ⅲ","K,N",LANTAFEN.Apps.SensorTest.Enum.TestSensorType.TC,false
                     /*segmentPoints*/    ,new double[3] { -200,-167,40 }
                     /*(i)segmentErrorStrs*/    ,new string[2] { "± (0+0.015*|t|) °C","± (2.5+0*|t|) °C" }
                     /*(ii)segmentErrorStrs*/    ,new string[2] { "± (0.015*|t|) °C","± (2.5) °C" }),//6
-                new DITErrorDataInfo("","Ⅰ","E",LANTAFEN.Apps.SensorTest.Enum.TestSensorType.B,false
+                new DITErrorDataInfo("","Ⅰ","E",LANTAFEN.Apps.SensorTest.Enum.TestSensorType.TC,false
                     /*segmentPoints*/    ,new double[3] {  -40,375,800 }
                     /*segmentErrorStrs*/    ,new string[2] { "± (1.5+0*|t|) °C","± (0+0.004*|t|) °C" }
                     /*displaysegmentErrorStrs*/    ,new string[2] { "± (1.5) °C","± (0.004*|t|) °C" }),//7
-                new DITErrorDataInfo("","Ⅱ","E",LANTAFEN.Apps.SensorTest.Enum.TestSensorType.B,false
+                new DITErrorDataInfo("","Ⅱ","E",LANTAFEN.Apps.SensorTest.Enum.TestSensorType.TC,false
                     /*segmentPoints*/    ,new double[3] {  -40,333,900 }
                     /*segmentErrorStrs*/    ,new string[2] { "± (2.5+0*|t|) °C","± (0+0.0075*|t|) °C" }
                     /*displaysegmentErrorStrs*/    ,new string[2] { "± (2.5) °C","± (0.0075*|t|) °C" }),//8
-                new DITErrorDataInfo("","Ⅰ","J",LANTAFEN.Apps.SensorTest.Enum.TestSensorType.B,false
+                new DITErrorDataInfo("","Ⅰ","J",LANTAFEN.Apps.SensorTest.Enum.TestSensorType.TC,false
                     /*segmentPoints*/    ,new double[3] {  -40,375,750 }
                     /*segmentErrorStrs*/    ,new string[2] { "± (1.5+0*|t|) °C","± (0+0.004*|t|) °C" }
                     /*displaysegmentErrorStrs*/    ,new string[2] { "± (1.5) °C","± (0.004*|t|) °C" }),//9
-                new DITErrorDataInfo("","Ⅱ","J",LANTAFEN.Apps.SensorTest.Enum.TestSensorType.B,false
+                new DITErrorDataInfo("","Ⅱ","J",LANTAFEN.Apps.SensorTest.Enum.TestSensorType.TC,false
                     /*segmentPoints*/    ,new double[3] {  -40,333,750 }
                     /*segmentErrorStrs*/    ,new string[2] { "± (2.5+0*|t|) °C","± (0+0.0075*|t|) °C" }
                     /*displaysegmentErrorStrs*/    ,new string[2] { "± (2.5) °C","± (0.0075*|t|) °C" }),//10
-                new DITErrorDataInfo("","Ⅰ","T",LANTAFEN.Apps.SensorTest.Enum.TestSensorType.B,false
+                new DITErrorDataInfo("","Ⅰ","T",LANTAFEN.Apps.SensorTest.Enum.TestSensorType.TC,false
                     /*segmentPoints*/    ,new double[3] {  -40,125,350 }
                     /*segmentErrorStrs*/    ,new string[2] { "± (0.5+0*|t|) °C","± (0+0.004*|t|) °C" }
                     /*displaysegmentErrorStrs*/    ,new string[2] { "± (0.5) °C","± (0.004*|t|) °C" }),//11
-                new DITErrorDataInfo("","Ⅱ","T",LANTAFEN.Apps.SensorTest.Enum.TestSensorType.B,false
+                new DITErrorDataInfo("","Ⅱ","T",LANTAFEN.Apps.SensorTest.Enum.TestSensorType.TC,false
                     /*segmentPoints*/    ,new double[3] {  -40,133,350 }
                     /*segmentErrorStrs*/    ,new string[2] { "± (1+0*|t|) °C","± (0+0.0075*|t|) °C" }
                     /*displaysegmentErrorStrs*/    ,new string[2] { "± (1) °C","± (0.0075*|t|) °C" }),//12
-                new DITErrorDataInfo("","Ⅲ","T",LANTAFEN.Apps.SensorTest.Enum.TestSensorType.B,false
+                new DITErrorDataInfo("","Ⅲ","T",LANTAFEN.Apps.SensorTest.Enum.TestSensorType.TC,false
                     /*segmentPoints*/    ,new double[3] {  -200,-67,40 }
                     /*segmentErrorStrs*/    ,new string[2] { "± (0+0.015*|t|) °C","± (1+0*|t|) °C" }
                     /*displaysegmentErrorStrs*/    ,new string[2] { "± (0.015*|t|) °C","± (1) °C" }),//13
-                new DITErrorDataInfo("","AA","PRT",LANTAFEN.Apps.SensorTest.Enum.TestSensorType.A,false
+                new DITErrorDataInfo("","AA","PRT",LANTAFEN.Apps.SensorTest.Enum.TestSensorType.RTD,false
                     /*segmentPoints*/    ,new double[2] {  -50,250 }
                     /*segmentErrorStrs*/    ,new string[1] { "± (0.1+0.0017*|t|) °C" }
                     /*displaysegmentErrorStrs*/    ,new string[1] { "± (0.1+0.0017*|t|) °C" }),//14
-                new DITErrorDataInfo("","A","PRT",LANTAFEN.Apps.SensorTest.Enum.TestSensorType.A,false
+                new DITErrorDataInfo("","A","PRT",LANTAFEN.Apps.SensorTest.Enum.TestSensorType.RTD,false
                     /*segmentPoints*/    ,new double[2] {  -100,450 }
                     /*segmentErrorStrs*/    ,new string[1] { "± (0.15+0.002*|t|) °C" }
                     /*displaysegmentErrorStrs*/    ,new string[1] { "± (0.15+0.002*|t|) °C" }),//15
-                new DITErrorDataInfo("","B","PRT",LANTAFEN.Apps.SensorTest.Enum.TestSensorType.A,false
+                new DITErrorDataInfo("","B","PRT",LANTAFEN.Apps.SensorTest.Enum.TestSensorType.RTD,false
                     /*segmentPoints*/    ,new double[2] {  -196,600 }
                     /*segmentErrorStrs*/    ,new string[1] { "± (0.3+0.005*|t|) °C" }
                     /*displaysegmentErrorStrs*/    ,new string[1] { "± (0.3+0.005*|t|) °C" }),//16
-                new DITErrorDataInfo("","C","PRT",LANTAFEN.Apps.SensorTest.Enum.TestSensorType.A,false
+                new DITErrorDataInfo("","C","PRT",LANTAFEN.Apps.SensorTest.Enum.TestSensorType.RTD,false
                     /*segmentPoints*/    ,new double[2] {  -196,600 }
                     /*segmentErrorStrs*/    ,new string[1] { "± (0.6+0.01*|t|) °C" }
                     /*displaysegmentErrorStrs*/    ,new string[1] { "± (0.6+0.01*|t|) °C" }),//17
-                new DITErrorDataInfo("","Cu","Cu",LANTAFEN.Apps.SensorTest.Enum.TestSensorType.A,false
+                new DITErrorDataInfo("","Cu","Cu",LANTAFEN.Apps.SensorTest.Enum.TestSensorType.RTD,false
                     /*segmentPoints*/    ,new double[2] {  -50,150 }
                     /*segmentErrorStrs*/    ,new string[1] { "± (0.3+0.006*|t|) °C" }
                     /*displaysegmentErrorStrs*/    ,new string[1] { "± (0.3+0.006*|t|) °C" })//18

@@ -1,13 +1,9 @@
 using System;
 using System.Collections.Generic;
 using LANTAFEN.Apps.SensorTest.Enum;
-using LANTAFEN.Module.Channels.FunctionManager.Entity.Ref1;
-using SelreFen.Core.Convert.Responses;
-using SelreFen.Core.ValueTypes;
 using SelreFen.Formulae.Temperature;
 using SelreFen.Formulae.Temperature.RTDS;
 using SelreFen.Formulae.Temperature.TCS;
-using SelreFen.SensorLib.Resistor;
 using Newtonsoft.Json;
 using LANTAFEN.Apps.SensorTest.ConfigNew;
 

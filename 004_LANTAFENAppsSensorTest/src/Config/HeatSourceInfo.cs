@@ -1,7 +1,6 @@
 using System;
 using LANTAFEN.TempControllers.DataAccess;
 using LANTAFEN.Module.Channels;
-using SelreFen.Protocols.ModbusRtu;
 
 namespace LANTAFEN.Apps.SensorTest.Config
 {

@@ -1,7 +1,6 @@
 namespace LANTAFEN.Apps.SensorTest.Config
 {
     using System.Collections.Generic;
-    using SelreFen.Serializing;
     
     public class HeatSourceList
     {

@@ -2,7 +2,6 @@ using System;
 
 using SysEnum = System.Enum;
 using LANTAFEN.Apps.SensorTest.Enum;
-using LANTAFEN.Apps.SensorTest.Logic;
 using LANTAFEN.Core.Settings;
 using LANTAFEN.Module.Electric.FunctionConfig;
 

@@ -2,7 +2,6 @@ using System;
 
 using SelreFen.Application.Core;
 using LANTAFEN.Apps.SensorTest.Enum;
-using SelreFen.Module.Config;
 using Newtonsoft.Json;
 using ProtoBuf;
 

@@ -1,7 +1,6 @@
 using System;
 using Newtonsoft.Json;
 using LANTAFEN.Apps.AppBase;
-using LANTAFEN.Core.SystemInfo;
 using SelreFen.OS;
 
 namespace LANTAFEN.Apps.SensorTest.Config

@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using LANTAFEN.Apps.SensorTest.Comm;
 using LANTAFEN.Apps.SensorTest.Enum;
 using LANTAFEN.Apps.SensorTest.UI;
-using LANTAFEN.Apps.SensorTest.UI.Forms;
 using LANTAFEN.Apps.SensorTest.UI.Settings;
 using LANTAFEN.DataManager;
 using LANTAFEN.DataManager.DataAccess;

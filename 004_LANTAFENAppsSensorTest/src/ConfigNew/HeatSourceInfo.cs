@@ -1,7 +1,6 @@
 using System;
 using LANTAFEN.Module.Scheduler;
 using LANTAFEN.TempControllers.DataAccess;
-using SelreFen.Protocols.ModbusRtu;
 using LANTAFEN.TempControllers;
 using LANTAFEN.Module.Channels;
 using SelreFen.Conversion;

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using Newtonsoft.Json;
 using LANTAFEN.Apps.SensorTest.Data;
 using LANTAFEN.Apps.SensorTest.Enum;
-using LANTAFEN.Apps.SensorTest.TestHelper;
 using LANTAFEN.Apps.SensorTest.UI;
 using LANTAFEN.Apps.SensorTest.UI.Settings;
 using LANTAFEN.DataManager.Model.Calibration;

@@ -253,7 +253,7 @@ namespace LANTAFEN.Apps.SensorTest.ConfigNew
                     List<LANTAFEN.Apps.SensorTest.Enum.SelectedSensorType> types = new List<SelectedSensorType>();
                     types.Add(LANTAFEN.Apps.SensorTest.Enum.SelectedSensorType.TC);
                     return types;
-                case LANTAFEN.Apps.SensorTest.UI.Settings.ArrangeType.STD:
+                case LANTAFEN.Apps.SensorTest.UI.Settings.ArrangeType.Reference:
                 default:
                     return base.GetAlternateTypes(arrangeType);
             }

@@ -11,8 +11,6 @@ using LANTAFEN.Apps.SensorTest.Enum;
 using LANTAFEN.Apps.SensorTest.Task;
 using LANTAFEN.Module.Channels;
 using System.IO;
-using LANTAFEN.Apps.SensorTest.Common;
-using SelreFen.Comm.Common;
 using LANTAFEN.DataManager;
 
 namespace LANTAFEN.Apps.SensorTest.ConfigNew

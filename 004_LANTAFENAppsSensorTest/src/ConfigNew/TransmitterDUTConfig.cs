@@ -4,7 +4,6 @@ using LANTAFEN.Apps.SensorTest.Enum;
 using LANTAFEN.Apps.SensorTest.UI.Settings;
 using LANTAFEN.Module.Electric;
 using LANTAFEN.Module.Electric.FunctionConfig;
-using LANTAFEN.Module.Thermometer;
 using LANTAFEN.Resources;
 
 namespace LANTAFEN.Apps.SensorTest.ConfigNew

@@ -4,7 +4,6 @@ namespace LANTAFEN.Apps.SensorTest.Data
     using System.Collections.Generic;
     using System.Linq;
     using LANTAFEN.Apps.SensorTest.ConfigNew;
-    using LANTAFEN.Apps.SensorTest.Resources.Language;
     using SelreFen.Formulae.Temperature;
     using SelreFen.Formulae.Temperature.RTDS;
     using SelreFen.Application.Core;

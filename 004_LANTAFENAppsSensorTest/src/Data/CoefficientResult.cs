@@ -8,7 +8,6 @@ namespace LANTAFEN.Apps.SensorTest.Data
     using LANTAFEN.Apps.SensorTest;
     using SelreFen.Comm;
    
-    using SelreFen.SensorLib.Math;
 
     /// <summary>
     /// Protobuf serializes only Param and ParamDescription; Residuals has no ProtoMember, so it is

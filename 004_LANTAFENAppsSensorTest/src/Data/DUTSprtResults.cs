@@ -6,11 +6,8 @@ using System.Text;
 using LANTAFEN.Apps.SensorTest.ConfigNew;
 using LANTAFEN.Apps.SensorTest.Enum;
 using LANTAFEN.Core.Module;
-using LANTAFEN.Module.Thermometer;
 using LANTAFEN.Resources;
 using SelreFen.Application.Core;
-using SelreFen.Application.Core.TValue;
-using SelreFen.Module.Temperature.Precision;
 
 namespace LANTAFEN.Apps.SensorTest.Data
 {

@@ -3,13 +3,10 @@ namespace LANTAFEN.Apps.SensorTest.Data
     using System;
     using System.Collections.Generic;
     using LANTAFEN.Apps.SensorTest.ConfigNew;
-    using LANTAFEN.Apps.SensorTest.Data.DataManager;
-    using LANTAFEN.Apps.SensorTest.Resources.Language;
     using LANTAFEN.Core.Settings;
     using SelreFen.Application.Core;
     using SelreFen.Conversion;
     using SelreFen.Formulae.Temperature;
-    using SelreFen.Serializing;
     using DUT  = LANTAFEN.Apps.SensorTest.Enum;
     
     /// <summary>

@@ -2,8 +2,6 @@ using System;
 using ProtoBuf;
 using LANTAFEN.Core.Module;
 using SelreFen.Application.Core;
-using SelreFen.Application.Core.TValue;
-using SelreFen.Module.Temperature.Precision;
 
 namespace LANTAFEN.Apps.SensorTest.Data
 {

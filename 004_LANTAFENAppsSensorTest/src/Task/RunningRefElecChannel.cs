@@ -1,7 +1,6 @@
 using System;
 
 using LANTAFEN.Module.Channels;
-using LANTAFEN.Module.Channels.Dto;
 using LANTAFEN.Module.Channels.Settings;
 using LANTAFEN.Core.Module;
 using SelreFen.Application.Core;

@@ -6,18 +6,13 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 
-using LANTAFEN.Apps.SensorTest.DataCollector;
-using LANTAFEN.Apps.SensorTest.DataCollector.TransferObject;
 using LANTAFEN.Apps.SensorTest.Enum;
 using LANTAFEN.Resources;
 using LANTAFEN.UI.Components;
 using LANTAFEN.Windows.Forms;
-using LANTAFEN.Apps.SensorTest.EntityClass;
 using LANTAFEN.Module.Electric;
 
-using Entities = LANTAFEN.Apps.SensorTest.EntityClass;
 using LANTAFEN.Module.Electric.FunctionConfig;
-using LANTAFEN.Apps.SensorTest.Utility;
 using LANTAFEN.Core.Settings;
 using SelreFen.Application.Core;
 using LANTAFEN.Apps.SensorTest.UI.Settings;

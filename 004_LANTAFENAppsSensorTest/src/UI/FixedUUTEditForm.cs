@@ -9,10 +9,7 @@ using LANTAFEN.UI.Components;
 using LANTAFEN.Windows.Forms;
 using SelreFen.Application.Core;
 using LANTAFEN.Resources;
-using LANTAFEN.Apps.SensorTest.Api;
-using SelreFen.Protocols.A2;
 using LANTAFEN.Core.Settings;
-using LANTAFEN.Apps.SensorTest.Code;
 
 namespace LANTAFEN.Apps.SensorTest.UI
 {

@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using CotrolTest.Controls;
 using System.Collections.Generic;
 using LANTAFEN.UI.Components;
 using LANTAFEN.Resources;

@@ -8,7 +8,6 @@ using LANTAFEN.Core.Settings;
 using LANTAFEN.Resources;
 using LANTAFEN.Windows.Forms;
 using SelreFen.Application.Core;
-using SelreFen.Application.Core.Checker;
 using SelreFen.Conversion;
 
 namespace LANTAFEN.Apps.SensorTest.UI

@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using System.Windows.Forms;
 using System.Drawing;
-using SelreFen.Application.Configuration;
 using LANTAFEN.UI.Components;
 using LANTAFEN.Resources;
 using SelreFen.Application.Core;

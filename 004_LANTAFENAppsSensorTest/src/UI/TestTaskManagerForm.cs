@@ -4,9 +4,8 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using LANTAFEN.Core;
-using LANTAFEN.Core.Data;
+using LANTAFEN.Core.Settings;
 using LANTAFEN.Module.Electric.Enums;
-using LANTAFEN.Module.Electricity;
 using LANTAFEN.Module.Channels;
 using LANTAFEN.UI.Base;
 using LANTAFEN.UI.Components;
@@ -17,7 +16,6 @@ using LANTAFEN.Windows;
 using LANTAFEN.Windows.Forms;
 using SelreFen.OS;
 using SelreFen.SensorLib;
-using SelreFen.Protocols.Dlt645;
 using LANTAFEN.Apps.SensorTest.ConfigNew;
 using LANTAFEN.Apps.SensorTest.Enum;
 using LANTAFEN.Apps.SensorTest.UI.Running;
@@ -293,7 +291,7 @@ namespace LANTAFEN.Apps.SensorTest.UI
         private bool CheckOnlineFunctionModules(TestConfig config)
         {
             List<FunctionModule> onlineModules = FunctionManager.Entity.GetAllModules();
-            if (config.TestChannelInfoConfig.TestType == SensorTestType.EvaluationTest)
+            if (config.TestChannelInfoConfig.TestType == TestSensorType.SPRT)
             {
                 // An evaluation test with no comparison-method setpoint skips the module check and
                 // runs even when no module is online.
@@ -357,9 +355,9 @@ namespace LANTAFEN.Apps.SensorTest.UI
         {
             // The password is asked only when profile security is on and a password is set. A
             // failed check returns before the delete dialog opens.
-            if (AuthorityManager.EnableApplicationProfileSecurity)
+            if (SystemSettings.EnableApplicationProfileSecurity)
             {
-                string pwd = AuthorityManager.DataPassword;
+                string pwd = SystemSettings.DataPassword;
                 if (!string.IsNullOrEmpty(pwd))
                 {
                     if (!AuthorityManagerHelper.CheckPassword(pwd)) return;

@@ -6,7 +6,6 @@ namespace LANTAFEN.Apps.SensorTest.UI
 	using System.Windows.Forms;
 
 	using LANTAFEN.Resources;
-	using LANTAFEN.Resources.Strings;
 	using LANTAFEN.Windows.Forms;
 	using LANTAFEN.Windows.Drawing;
 	using SelreFen.OS;
@@ -49,17 +48,17 @@ namespace LANTAFEN.Apps.SensorTest.UI
 
 				if (Active || Focused) {
 					if (ActiveImage != null) {
-						imgRect = LANTAFEN.Windows.Forms.TextImageRelation.CalculateTextImageRelationRectangle(TextImageRelationStyle, ClientRectangle, ActiveImage, ref rect, TextHeight);
+						imgRect = LANTAFEN.Windows.Forms.TextImageRelation.CalculateTextImageRelationRectangle(TextImageRelationStyle, ClientRectangle, ActiveImage, out rect, TextHeight);
 						GraphicsHelper.DrawImageWithDefaultColorKey(gp, ActiveImage, imgRect, ImageAlignment);
 					}
 					else if (Image != null) {
-						imgRect = LANTAFEN.Windows.Forms.TextImageRelation.CalculateTextImageRelationRectangle(TextImageRelationStyle, ClientRectangle, Image, ref rect, TextHeight);
+						imgRect = LANTAFEN.Windows.Forms.TextImageRelation.CalculateTextImageRelationRectangle(TextImageRelationStyle, ClientRectangle, Image, out rect, TextHeight);
 						GraphicsHelper.DrawImageWithDefaultColorKey(gp, Image, imgRect, ImageAlignment);
 					}
 				}
 				else {
 					if (Image != null) {
-						imgRect = LANTAFEN.Windows.Forms.TextImageRelation.CalculateTextImageRelationRectangle(TextImageRelationStyle, ClientRectangle, Image, ref rect, TextHeight);
+						imgRect = LANTAFEN.Windows.Forms.TextImageRelation.CalculateTextImageRelationRectangle(TextImageRelationStyle, ClientRectangle, Image, out rect, TextHeight);
 						GraphicsHelper.DrawImageWithDefaultColorKey(gp, Image, imgRect, ImageAlignment);
 					}
 				}
@@ -72,7 +71,7 @@ namespace LANTAFEN.Apps.SensorTest.UI
 					Image grayImage = LANTAFEN.Windows.Drawing.ImageConverter.ConvertToGrayWithoutDefaultKeyColor(Image);
 					// The layout uses the original image, so disabled and enabled states place it
 					// identically.
-					imgRect = LANTAFEN.Windows.Forms.TextImageRelation.CalculateTextImageRelationRectangle(TextImageRelationStyle, ClientRectangle, Image, ref rect, TextHeight);
+					imgRect = LANTAFEN.Windows.Forms.TextImageRelation.CalculateTextImageRelationRectangle(TextImageRelationStyle, ClientRectangle, Image, out rect, TextHeight);
 					GraphicsHelper.DrawImageWithDefaultColorKey(gp, grayImage, imgRect, ImageAlignment);
 					grayImage.Dispose();
 				}

@@ -1,13 +1,11 @@
 using LANTAFEN.Apps.AppBase;
 using LANTAFEN.Apps.SensorTest.Task;
-using LANTAFEN.Apps.SensorTest.Task.Device;
 using LANTAFEN.ComputingLib.Transducer;
 using LANTAFEN.Core;
 using LANTAFEN.Core.Module;
 using LANTAFEN.Core.Settings;
 using LANTAFEN.Windows.Forms;
 using LANTAFEN.Module.Electric.Functions;
-using LANTAFEN.Module.Template.Templates;
 
 using System.ComponentModel;
 using System.Drawing;
@@ -16,11 +14,9 @@ using SelreFen.Conversion;
 using SelreFen.Formulae.Temperature;
 using LANTAFEN.Resources;
 using LANTAFEN.Module.Electric.Enums;
-using LANTAFEN.Module.Electric.ChannelSettings;
 using System;
-using LANTAFEN.Resources.Base;
 using LANTAFEN.UI.Base;
-using LANTAFEN.Apps.SensorTest.Task.Enums;
+using LANTAFEN.Module;
 
 namespace LANTAFEN.Apps.SensorTest.UI
 {

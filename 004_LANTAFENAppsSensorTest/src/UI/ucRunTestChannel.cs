@@ -4,14 +4,10 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using LANTAFEN.Windows.Forms;
-using LANTAFEN.Windows.Forms.Dialogs;
 using SelreFen.OS;
-using LANTAFEN.Conversion.Engine;
-using Name = LANTAFEN.Element.Name;
 using LANTAFEN.Module.Channels;
 using SelreFen.Conversion;
 using LANTAFEN.Module;
-using LANTAFEN.Module.Channels.Data;
 using LANTAFEN.Module.Electric;
 using LANTAFEN.Apps.SensorTest.ConfigNew;
 
@@ -398,7 +394,7 @@ namespace LANTAFEN.Apps.SensorTest.UI
             {
                 return "+OL";
             }
-            else if (TextConverter.Integerbits(pv) > 9)
+            else if (TextConverter.Integerbits((long)pv) > 9)
                 return "OVER DIGITS";
             else
             {

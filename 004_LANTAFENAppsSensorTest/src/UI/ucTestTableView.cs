@@ -7,14 +7,10 @@ using System.Linq;
 using System.Data;
 
 using LANTAFEN.Core;
-using LANTAFEN.Core.Utility;
-using LANTAFEN.Core.ExceptionEx;
 using LANTAFEN.Core.Settings;
-using LANTAFEN.Core.Threading;
 using LANTAFEN.Module.Channels;
 
 using LANTAFEN.Resources;
-using LANTAFEN.Resources.UI;
 
 using LANTAFEN.Windows.Forms;
 using LANTAFEN.UI.Base;
@@ -23,7 +19,6 @@ using LANTAFEN.Apps.SensorTest.Task;
 using LANTAFEN.Apps.SensorTest.Data;
 using LANTAFEN.Apps.SensorTest.ConfigNew;
 using LANTAFEN.Apps.SensorTest.Enum;
-using LANTAFEN.Apps.SensorTest.Entity;
 using LANTAFEN.Apps.SensorTest;
 
 using SelreFen.Application.Core;

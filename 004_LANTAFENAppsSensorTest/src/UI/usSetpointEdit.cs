@@ -5,7 +5,6 @@ using System.Linq;
 using LANTAFEN.Apps.SensorTest.ConfigNew;
 using LANTAFEN.Apps.SensorTest.UI.Running;
 using LANTAFEN.Apps.SensorTest.UI.Settings;
-using LANTAFEN.Apps.Services;
 using LANTAFEN.Core.Formatting;
 using LANTAFEN.Core.Settings;
 using LANTAFEN.Resources;
@@ -77,7 +76,7 @@ namespace LANTAFEN.Apps.SensorTest.UI
                 {
                     // The grid is kept 55 pixels shorter than the panel so it sits below the
                     // 45-pixel header at y = 50; thermocouple tests get the smaller height.
-                    int height = _config.TestChannelInfoConfig.TestType == TestSensorTypes.Thermocouple ? 385 : 455;  
+                    int height = _config.TestChannelInfoConfig.TestType == Enum.TestSensorType.TC ? 385 : 455;  
                     pnlSetpoints.Height = height;
                     gridPoints.Height = height-55;
                 }
@@ -88,7 +87,7 @@ namespace LANTAFEN.Apps.SensorTest.UI
                     // Without tolerance the panel moves up to y = 140, the row the tolerance
                     // header and button occupy, and grows to fill it.
                     pnlSetpoints.Location = new Point(0, 140);
-                    int height = _config.TestChannelInfoConfig.TestType == TestSensorTypes.Thermocouple ? 420 : 580; 
+                    int height = _config.TestChannelInfoConfig.TestType == Enum.TestSensorType.TC ? 420 : 580; 
                     pnlSetpoints.Size = new Size(1150,height );
                     gridPoints.Height = height - 55;
                 }
@@ -269,14 +268,14 @@ namespace LANTAFEN.Apps.SensorTest.UI
                 x.DisplayUnit = sysUnit;
             }
             var objects = Setpoints.SetpointsInfo;
-            using (var f = new PointsDeleteForm(string.Format("({0}~{1}){2}", sysUnit.ConvertFromCelsius(Math.Max(refRangeLow, Setpoints.RangeLow)),
+            using (var f = new SetpointsDeleteForm(string.Format("({0}~{1}){2}", sysUnit.ConvertFromCelsius(Math.Max(refRangeLow, Setpoints.RangeLow)),
                 sysUnit.ConvertFromCelsius(Math.Min(refRangeHigh, Setpoints.RangeHigh)), sysUnit.Name),
-                4, 1, 16, objects.ConvertAll(x => (object)x)))
+                4, 1, 16, objects))
             {
                 if (f.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
                     // The points the form returns replace the whole list.
-                    Setpoints.UpdateAllPoints(f.PointsObj.ConvertAll(x => (SetpointInfo)x));
+                    Setpoints.UpdateAllPoints(f.Points);
                     SetpointsRefresh();
                 }
             }
@@ -332,10 +331,10 @@ namespace LANTAFEN.Apps.SensorTest.UI
                 if (keyboard.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
                     Setpoints.RangeLow = sysUnit.ConvertToCelsius(keyboard.Value);
-                    btnRangeLow.Text = SelreFen.Conversion.TextConverter.Format(keyboard.Value, Config.NumberFormatting.Digits, false);// 小数位要与系统一致
+                    btnRangeLow.Text = SelreFen.Conversion.TextConverter.Format(keyboard.Value, SystemSettings.NumberFormatting.Digits, false);// 小数位要与系统一致
                     // A range change discards every existing setpoint and regenerates defaults
                     // inside the range clipped to the reference range.
-                    Setpoints.UpdateAllPoints(new TestChannelInfoProcessor().GetDefaultSetpoints(
+                    Setpoints.UpdateAllPoints(_config.TestChannelInfoConfig.GetDefaultSetpoints(
                         Math.Max(refRangeLow, Setpoints.RangeLow), Math.Min(refRangeHigh, Setpoints.RangeHigh)));
                     SetpointsRefresh();
                     byte settype = 0;   // 量程改变相关的等级档位也要同步更新
@@ -364,10 +363,10 @@ namespace LANTAFEN.Apps.SensorTest.UI
                 if (keyboard.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
                     Setpoints.RangeHigh = sysUnit.ConvertToCelsius(keyboard.Value);
-                    btnRangeHigh.Text = SelreFen.Conversion.TextConverter.Format(keyboard.Value, Config.NumberFormatting.Digits,false);// 小数位要与系统一致
+                    btnRangeHigh.Text = SelreFen.Conversion.TextConverter.Format(keyboard.Value, SystemSettings.NumberFormatting.Digits,false);// 小数位要与系统一致
                     // As for the low limit, existing setpoints are replaced by defaults and
                     // channel range indexes reset.
-                    Setpoints.UpdateAllPoints(new TestChannelInfoProcessor().GetDefaultSetpoints(Math.Max(refRangeLow, Setpoints.RangeLow), Math.Min(refRangeHigh, Setpoints.RangeHigh)));
+                    Setpoints.UpdateAllPoints(_config.TestChannelInfoConfig.GetDefaultSetpoints(Math.Max(refRangeLow, Setpoints.RangeLow), Math.Min(refRangeHigh, Setpoints.RangeHigh)));
                     SetpointsRefresh();
                     byte settype = 0;   // 量程改变相关的等级档位也要同步更新
                     foreach (var info in _config.TestChannelInfoConfig.TestChannels)

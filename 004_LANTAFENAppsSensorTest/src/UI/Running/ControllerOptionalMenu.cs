@@ -9,7 +9,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using LANTAFEN.TempControllers.DataAccess;
 using LANTAFEN.TempControllers.Communication;
-using LANTAFEN.Apps.SensorTest.Controller;
 using LANTAFEN.Resources;
 using LANTAFEN.Apps.SensorTest.ConfigNew;
 

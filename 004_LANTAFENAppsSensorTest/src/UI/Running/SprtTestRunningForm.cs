@@ -10,29 +10,20 @@ using SelreFen.Protocols;
 using SelreFen.Formulae;
 using SelreFen.OS;
 using SelreFen.Application.Core;
-using SelreFen.Language;
 using SelreFen.Conversion;
 
 using LANTAFEN.ComputingLib;
 using LANTAFEN.Core;
 using LANTAFEN.Core.Settings;
-using LANTAFEN.Core.Threading;
 using LANTAFEN.DataManager.CachedLog;
 using LANTAFEN.Module.Scheduler;
-using LANTAFEN.Core.Action;
-using LANTAFEN.Apps.SensorTest.Event;
 using LANTAFEN.Apps.SensorTest.Task;
 using LANTAFEN.Apps.SensorTest.Data;
-using LANTAFEN.Apps.SensorTest.Grid;
 using LANTAFEN.Apps.SensorTest.Enum;
 using LANTAFEN.Apps.SensorTest.ConfigNew;
 
 using LANTAFEN.Module.Channels;
-using LANTAFEN.Module.Channels.Decoders;
-using LANTAFEN.Module.Channels.ConvertScale;
-using LANTAFEN.Module.Electricity;
 using LANTAFEN.TempControllers;
-using LANTAFEN.TempControllers.UI;
 
 using LANTAFEN.UI.Base;
 using LANTAFEN.UI.Components;
@@ -40,9 +31,7 @@ using LANTAFEN.UI.DataManager;
 using LANTAFEN.UI.TempControllers;
 
 using LANTAFEN.Windows;
-using LANTAFEN.Windows.Controls;
 using LANTAFEN.Windows.Forms;
-using LANTAFEN.Windows.Historians;
 using LANTAFEN.Resources;
 
 namespace LANTAFEN.Apps.SensorTest.UI.Running

@@ -26,16 +26,16 @@ namespace LANTAFEN.Apps.SensorTest.UI.Running
         /// </summary>
         private void InitializeComponent()
         {
-            this.ucRunCh1 = new LANTAFEN.Apps.SensorTest.UI.Running.ucRunTestChannel();
-            this.ucRunCh6 = new LANTAFEN.Apps.SensorTest.UI.Running.ucRunTestChannel();
-            this.ucRunCh2 = new LANTAFEN.Apps.SensorTest.UI.Running.ucRunTestChannel();
-            this.ucRunCh7 = new LANTAFEN.Apps.SensorTest.UI.Running.ucRunTestChannel();
-            this.ucRunCh3 = new LANTAFEN.Apps.SensorTest.UI.Running.ucRunTestChannel();
-            this.ucRunCh8 = new LANTAFEN.Apps.SensorTest.UI.Running.ucRunTestChannel();
-            this.ucRunCh4 = new LANTAFEN.Apps.SensorTest.UI.Running.ucRunTestChannel();
-            this.ucRunCh9 = new LANTAFEN.Apps.SensorTest.UI.Running.ucRunTestChannel();
-            this.ucRunCh5 = new LANTAFEN.Apps.SensorTest.UI.Running.ucRunTestChannel();
-            this.ucRunCh10 = new LANTAFEN.Apps.SensorTest.UI.Running.ucRunTestChannel();
+            this.ucRunCh1 = new LANTAFEN.Apps.SensorTest.UI.ucRunTestChannel();
+            this.ucRunCh6 = new LANTAFEN.Apps.SensorTest.UI.ucRunTestChannel();
+            this.ucRunCh2 = new LANTAFEN.Apps.SensorTest.UI.ucRunTestChannel();
+            this.ucRunCh7 = new LANTAFEN.Apps.SensorTest.UI.ucRunTestChannel();
+            this.ucRunCh3 = new LANTAFEN.Apps.SensorTest.UI.ucRunTestChannel();
+            this.ucRunCh8 = new LANTAFEN.Apps.SensorTest.UI.ucRunTestChannel();
+            this.ucRunCh4 = new LANTAFEN.Apps.SensorTest.UI.ucRunTestChannel();
+            this.ucRunCh9 = new LANTAFEN.Apps.SensorTest.UI.ucRunTestChannel();
+            this.ucRunCh5 = new LANTAFEN.Apps.SensorTest.UI.ucRunTestChannel();
+            this.ucRunCh10 = new LANTAFEN.Apps.SensorTest.UI.ucRunTestChannel();
             this.SuspendLayout();
             // 
             // ucRunCh1
@@ -150,16 +150,16 @@ namespace LANTAFEN.Apps.SensorTest.UI.Running
         #endregion Component Designer generated code
         private System.ComponentModel.IContainer components = null;
 
-        private LANTAFEN.Apps.SensorTest.UI.Running.ucRunTestChannel ucRunCh1;
-        private LANTAFEN.Apps.SensorTest.UI.Running.ucRunTestChannel ucRunCh6;
-        private LANTAFEN.Apps.SensorTest.UI.Running.ucRunTestChannel ucRunCh2;
-        private LANTAFEN.Apps.SensorTest.UI.Running.ucRunTestChannel ucRunCh7;
-        private LANTAFEN.Apps.SensorTest.UI.Running.ucRunTestChannel ucRunCh3;
-        private LANTAFEN.Apps.SensorTest.UI.Running.ucRunTestChannel ucRunCh8;
-        private LANTAFEN.Apps.SensorTest.UI.Running.ucRunTestChannel ucRunCh4;
-        private LANTAFEN.Apps.SensorTest.UI.Running.ucRunTestChannel ucRunCh9;
-        private LANTAFEN.Apps.SensorTest.UI.Running.ucRunTestChannel ucRunCh5;
-        private LANTAFEN.Apps.SensorTest.UI.Running.ucRunTestChannel ucRunCh10;
+        private LANTAFEN.Apps.SensorTest.UI.ucRunTestChannel ucRunCh1;
+        private LANTAFEN.Apps.SensorTest.UI.ucRunTestChannel ucRunCh6;
+        private LANTAFEN.Apps.SensorTest.UI.ucRunTestChannel ucRunCh2;
+        private LANTAFEN.Apps.SensorTest.UI.ucRunTestChannel ucRunCh7;
+        private LANTAFEN.Apps.SensorTest.UI.ucRunTestChannel ucRunCh3;
+        private LANTAFEN.Apps.SensorTest.UI.ucRunTestChannel ucRunCh8;
+        private LANTAFEN.Apps.SensorTest.UI.ucRunTestChannel ucRunCh4;
+        private LANTAFEN.Apps.SensorTest.UI.ucRunTestChannel ucRunCh9;
+        private LANTAFEN.Apps.SensorTest.UI.ucRunTestChannel ucRunCh5;
+        private LANTAFEN.Apps.SensorTest.UI.ucRunTestChannel ucRunCh10;
 
         #endregion
 

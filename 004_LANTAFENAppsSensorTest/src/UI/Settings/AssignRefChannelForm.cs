@@ -75,16 +75,16 @@ namespace LANTAFEN.Apps.SensorTest.UI.Settings
             // table left of the toolbar.
             if (config.TestChannelInfoConfig is RtdDUTConfig)
             {
-                table.AddColumn(String.Format("{0} ({1})", StringsManager.GetString("LANTAFEN_Setpoint"), sysUnit.Name), 300, textColor: txtInfoClr, backColor: titleBackClr);
-                table.AddColumn("Ref Probe", 450, textColor: txtInfoClr, backColor: titleBackClr);
-                table.AddColumn(StringsManager.GetString("Apps_SensorTest_AssignedTempSource"), 400, textColor: txtInfoClr, backColor: titleBackClr);
+                table.AddColumn(String.Format("{0} ({1})", StringsManager.GetString("LANTAFEN_Setpoint"), sysUnit.Name), 300, textClr: txtInfoClr, backClr: titleBackClr);
+                table.AddColumn("Ref Probe", 450, textClr: txtInfoClr, backClr: titleBackClr);
+                table.AddColumn(StringsManager.GetString("Apps_SensorTest_AssignedTempSource"), 400, textClr: txtInfoClr, backClr: titleBackClr);
             }
             else
             {
-                table.AddColumn(String.Format("{0} ({1})", StringsManager.GetString("LANTAFEN_Setpoint"), sysUnit.Name), 200, textColor: txtInfoClr, backColor: titleBackClr);
-                table.AddColumn("Ref Probe.1", 350, textColor: txtInfoClr, backColor: titleBackClr);
-                table.AddColumn("Ref Probe.2", 350, textColor: txtInfoClr, backColor: titleBackClr);
-                table.AddColumn(StringsManager.GetString("Apps_SensorTest_AssignedTempSource"), 250, textColor: txtInfoClr, backColor: titleBackClr);
+                table.AddColumn(String.Format("{0} ({1})", StringsManager.GetString("LANTAFEN_Setpoint"), sysUnit.Name), 200, textClr: txtInfoClr, backClr: titleBackClr);
+                table.AddColumn("Ref Probe.1", 350, textClr: txtInfoClr, backClr: titleBackClr);
+                table.AddColumn("Ref Probe.2", 350, textClr: txtInfoClr, backClr: titleBackClr);
+                table.AddColumn(StringsManager.GetString("Apps_SensorTest_AssignedTempSource"), 250, textClr: txtInfoClr, backClr: titleBackClr);
             }
 
             //init table's inner content from a copy of each setpoint's info and the available ref channels

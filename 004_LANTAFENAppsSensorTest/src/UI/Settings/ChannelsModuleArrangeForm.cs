@@ -13,10 +13,8 @@ using LANTAFEN.Windows.Forms;
 using LANTAFEN.Module.Electric;
 using LANTAFEN.Apps.SensorTest.ConfigNew;
 using LANTAFEN.Module.Channels;
-using LANTAFEN.Apps.SensorTest.Message;
 using LANTAFEN.Module.Scheduler;
 using LANTAFEN.Apps.SensorTest.Enum;
-using LANTAFEN.Comm;
 using LANTAFEN.Module.Electric.FunctionConfig;
 using LANTAFEN.Resources;
 
@@ -119,11 +117,11 @@ namespace LANTAFEN.Apps.SensorTest.UI.Settings {
                 isSprtSpRefSetForm = true;
             _alternate = Config.GetAlternateTypes(this.arrangeType);
             // Transmitter DUT page: only the virtual type matching the first test channel is
-            // offered, VirtualB for TC and VirtualA otherwise.
+            // offered, the voltage transmitter for TC and the current transmitter otherwise.
             if (Config.TestType == TestSensorType.Transmitter && this.arrangeType == ArrangeType.DUT) {
                 if (Config.TestChannels.Values.Count > 0) {
                     TestChannelInfo tmpInfo = Config.TestChannels.Values.ToList()[0];
-                    _alternate = new List<SelectedSensorType>() { (tmpInfo.EConfig.ElectricalFuncType == ElectricalFunctionType.TC ? SelectedSensorType.VirtualB : SelectedSensorType.VirtualA) };
+                    _alternate = new List<SelectedSensorType>() { (tmpInfo.EConfig.ElectricalFuncType == ElectricalFunctionType.TC ? SelectedSensorType.VoltageTransmitter : SelectedSensorType.CurrentTransmitter) };
                 }
             }
 
@@ -906,9 +904,9 @@ namespace LANTAFEN.Apps.SensorTest.UI.Settings {
                         }
                     }
                     // Temperature sensors: later dialogs offer only the virtual type matching this
-                    // channel, VirtualB for TC and VirtualA otherwise.
+                    // channel, the voltage transmitter for TC and the current transmitter otherwise.
                     if (Config.TestModuleCategory == ModuleCategory.TemperatureSensors) {
-                        _alternate = new List<SelectedSensorType>() { (f.ChannelInfo.EConfig.ElectricalFuncType == ElectricalFunctionType.TC ? SelectedSensorType.VirtualB : SelectedSensorType.VirtualA) };
+                        _alternate = new List<SelectedSensorType>() { (f.ChannelInfo.EConfig.ElectricalFuncType == ElectricalFunctionType.TC ? SelectedSensorType.VoltageTransmitter : SelectedSensorType.CurrentTransmitter) };
                     }
                 }
             }

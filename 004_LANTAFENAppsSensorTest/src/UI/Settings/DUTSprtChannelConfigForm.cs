@@ -186,10 +186,10 @@ namespace LANTAFEN.Apps.SensorTest.UI.Settings
         {
             this.titleBar = new LANTAFEN.UI.Components.ucTitleBar();
             this.toolBar = new LANTAFEN.UI.Components.ucToolBar();
-            this.btnWires = new LANTAFEN.Apps.SensorTest.UI.Settings.ucInfoButton();
-            this.btnModel = new LANTAFEN.Apps.SensorTest.UI.Settings.ucInfoButton();
-            this.btnSN = new LANTAFEN.Apps.SensorTest.UI.Settings.ucInfoButton();
-            this.btnSensorType = new LANTAFEN.Apps.SensorTest.UI.Settings.ucInfoButton();
+            this.btnWires = new LANTAFEN.Apps.SensorTest.UI.ucInfoButton();
+            this.btnModel = new LANTAFEN.Apps.SensorTest.UI.ucInfoButton();
+            this.btnSN = new LANTAFEN.Apps.SensorTest.UI.ucInfoButton();
+            this.btnSensorType = new LANTAFEN.Apps.SensorTest.UI.ucInfoButton();
             this.SuspendLayout();
             // 
             // titleBar

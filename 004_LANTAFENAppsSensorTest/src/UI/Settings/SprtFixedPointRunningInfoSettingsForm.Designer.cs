@@ -14,7 +14,6 @@ using LANTAFEN.UI.Components;
 using LANTAFEN.Windows.Forms;
 using SelreFen.Application.Core;
 using SelreFen.Formulae;
-using SelreFen.Formulae.ThermoCouple;
 using SelreFen.Protocols;
 using LANTAFEN.Core.Settings;
 

@@ -15,7 +15,6 @@ using LANTAFEN.UI.Components;
 using LANTAFEN.Windows.Forms;
 using SelreFen.Application.Core;
 using SelreFen.Formulae;
-using SelreFen.Formulae.ThermoCouple;
 using SelreFen.Protocols;
 
 #endregion
@@ -164,7 +163,7 @@ namespace LANTAFEN.Apps.SensorTest.UI.Settings
         {
             RunningInfo.TestRunningInfo.SampleOrder = liRoundTrip.SelectedIndex == 0
                                                           ? OrderType.Bidirectional
-                                                          : OrderType.Unidirectional;
+                                                          : OrderType.Linear;
         }
 
         private void liLoopCount_Tapped(object sender, EventArgs e)

@@ -5,22 +5,13 @@ using System.Resources;
 
 using LANTAFEN.UI.Components;
 using LANTAFEN.UI.Components.Chart;
-using LANTAFEN.Electricity;
-using LANTAFEN.Utils;
-using LANTAFEN.Channel.InputScan;
-using LANTAFEN.Channel.ChannelCustomerPanels;
 using LANTAFEN.UI.Utils.ReportTime;
 using LANTAFEN.Resources;
-using LANTAFEN.Resources.Themes.UI;
-using LANTAFEN.Resources.Themes.UI.SensorDemo;
-using LANTAFEN.Computing.Formulae;
 using LANTAFEN.UI.TempControllers.Windows;
 
 using LANTAFEN.Apps.SensorTest.ConfigNew;
 using SelreFen.Application.Core;
 using LANTAFEN.Core.Settings;
-using LANTAFEN.Apps.Applications.CommonResources.UIResources;
-using SelreFen.Formulae.Extensions;
 
 namespace LANTAFEN.Apps.SensorTest.UI.Settings
 {
