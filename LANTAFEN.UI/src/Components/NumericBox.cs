@@ -43,9 +43,10 @@ namespace LANTAFEN.UI.Components
             lblMessage.ForeColor = ThemesManager.Theme.InfoTextClr;
             lblMessage.Parent = this;
 
-            keypad.Location = new Point(40, 215);
+            // Half the keypad image, as the keypad lays its keys out over it.
+            keypad.Location = new Point(310, 215);
             keypad.Parent = this;
-            keypad.Size = new Size(1080, 526);
+            keypad.Size = new Size(540, 263);
             keypad.OnPadKeyPressed += keypad_OnPadKeyPressed;
             keypad.OnPadEnter += delegate { Accept(); };
 

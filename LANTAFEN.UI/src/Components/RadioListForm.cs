@@ -44,7 +44,7 @@ namespace LANTAFEN.UI.Components
         {
         }
 
-        private RadioListForm(string title, string[] items, int selectedIndex, bool custom)
+        public RadioListForm(string title, string[] items, int selectedIndex, bool custom)
         {
             titleBar = FormParts.AddTitleBar(this);
             titleBar.Title = title;

@@ -1,0 +1,131 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using LANTAFEN.Tests.Windows;
+using LANTAFEN.UI.Components;
+using LANTAFEN.Windows.Forms;
+using Xunit;
+
+namespace LANTAFEN.Tests.UI
+{
+    /// <summary>
+    /// The dialogs of LANTAFEN.UI shown modally and answered by the pointer of the X display.
+    /// </summary>
+    [Collection("WinForms")]
+    public class DialogTests
+    {
+        /// <summary>
+        /// Shows form modally at the screen's corner; once it is up, the user acts. A form the
+        /// user left without a result closes with Abort.
+        /// </summary>
+        private static DialogResult ShowDialog(Form form, Action user)
+        {
+            form.StartPosition = FormStartPosition.Manual;
+            form.Location = Point.Empty;
+            using (Timer timer = new Timer { Interval = 300 })
+            {
+                timer.Tick += delegate
+                {
+                    timer.Stop();
+                    Touch.Pump(100);
+                    user();
+                    Touch.Pump(100);
+                    if (form.DialogResult == DialogResult.None)
+                        form.DialogResult = DialogResult.Abort;
+                };
+                timer.Start();
+                return form.ShowDialog();
+            }
+        }
+
+        private static void TapKeys(Form form, params Point[] keys)
+        {
+            foreach (Point key in keys)
+            {
+                Touch.Tap(form, key);
+                // Apart enough not to be a double click.
+                Touch.Pump(SystemInformation.DoubleClickTime);
+            }
+        }
+
+        /// <summary>
+        /// The centre of a key of the NumericBox's keypad (at 310, 215; keys 65 x 40 in five
+        /// columns).
+        /// </summary>
+        private static Point Key(int column, int row)
+        {
+            return new Point(310 + column * 65 + 32, 215 + row * 40 + 20);
+        }
+
+        [Fact]
+        public void NumericBox_RefusesAValuePastItsLimitsAndReturnsOneInside()
+        {
+            using (NumericBox box = new NumericBox { LowLimit = 0, HighLimit = 100, Decimals = 1, Value = 20 })
+            {
+                bool openAfterRefusal = false;
+                double valueAfterRefusal = double.NaN;
+                DialogResult result = ShowDialog(box, delegate
+                {
+                    TapKeys(box, Key(1, 1), Key(1, 3), Key(1, 3), Key(4, 2));   // 5 0 0 Enter
+                    openAfterRefusal = box.DialogResult == DialogResult.None;
+                    valueAfterRefusal = box.Value;
+                    TapKeys(box, Key(4, 0), Key(4, 2));                         // Back Enter
+                });
+
+                Assert.True(openAfterRefusal);
+                Assert.Equal(20, valueAfterRefusal);
+                Assert.Equal(DialogResult.OK, result);
+                Assert.Equal(50, box.Value);
+                Assert.Equal("50.0", box.ValueText);
+            }
+        }
+
+        [Fact]
+        public void RadioListForm_ReturnsThePickedIndex()
+        {
+            using (RadioListForm form = new RadioListForm("Wire", new[] { "2", "3", "4" }, 0))
+            {
+                // Rows of 80 under the title bar: the third row.
+                DialogResult result = ShowDialog(form, () => Touch.Tap(form, new Point(500, 80 + 2 * 80 + 40)));
+
+                Assert.Equal(DialogResult.OK, result);
+                Assert.Equal(2, form.SelectedIndex);
+                Assert.False(form.IsCustom);
+            }
+        }
+
+        [Fact]
+        public void ToolBar_BottomButtonClosesItsFormWithOK()
+        {
+            using (ucForm form = new ucForm())
+            {
+                ucToolBar toolBar = new ucToolBar();
+                toolBar.Location = new Point(1160, 0);
+                toolBar.Parent = form;
+
+                DialogResult result = ShowDialog(form, () => Touch.Tap(toolBar.BottomButton, new Point(50, 50)));
+
+                Assert.Equal(DialogResult.OK, result);
+            }
+        }
+
+        [Theory]
+        [InlineData(false, DialogResult.Retry)]
+        [InlineData(true, DialogResult.Abort)]   // the work fails: the box still closes
+        public void WaitingMessageBox_RunsTheWorkAndClosesWithItsResult(bool fail, DialogResult expected)
+        {
+            int workThread = 0;
+            DialogResult result = IWaitingMessageBox.Show("Connecting", "Temperature sources", box =>
+            {
+                workThread = System.Threading.Thread.CurrentThread.ManagedThreadId;
+                if (fail)
+                    throw new InvalidOperationException();
+                return DialogResult.Retry;
+            });
+
+            Assert.Equal(expected, result);
+            Assert.NotEqual(0, workThread);
+            Assert.NotEqual(System.Threading.Thread.CurrentThread.ManagedThreadId, workThread);
+        }
+    }
+}
