@@ -60,24 +60,28 @@ namespace LANTAFEN.UI.Base
 
         private void Digits_Tapped(object sender, EventArgs e)
         {
-            ucListItem row = (ucListItem)sender;
-            int index = FormParts.Pick(row.HeadText, digits, Array.IndexOf(digits, SystemSettings.SystemDisplayDigits.ToString()));
-            if (index >= 0)
-            {
-                SystemSettings.SystemDisplayDigits = int.Parse(digits[index]);
-                row.TailText = digits[index];
-            }
+            int value = PickDigits((ucListItem)sender, SystemSettings.SystemDisplayDigits);
+            if (value > 0)
+                SystemSettings.SystemDisplayDigits = value;
         }
 
         private void TempDigits_Tapped(object sender, EventArgs e)
         {
-            ucListItem row = (ucListItem)sender;
-            int index = FormParts.Pick(row.HeadText, digits, Array.IndexOf(digits, SystemSettings.SystemTempDisplayDigits.ToString()));
-            if (index >= 0)
-            {
-                SystemSettings.SystemTempDisplayDigits = int.Parse(digits[index]);
-                row.TailText = digits[index];
-            }
+            int value = PickDigits((ucListItem)sender, SystemSettings.SystemTempDisplayDigits);
+            if (value > 0)
+                SystemSettings.SystemTempDisplayDigits = value;
+        }
+
+        /// <summary>
+        /// The digits picked (shown in the row), or 0 when cancelled.
+        /// </summary>
+        private static int PickDigits(ucListItem row, int current)
+        {
+            int index = FormParts.Pick(row.HeadText, digits, Array.IndexOf(digits, current.ToString()));
+            if (index < 0)
+                return 0;
+            row.TailText = digits[index];
+            return int.Parse(digits[index]);
         }
 
         private void Nplc_Tapped(object sender, EventArgs e)

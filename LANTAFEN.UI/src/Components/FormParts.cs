@@ -65,6 +65,35 @@ namespace LANTAFEN.UI.Components
         }
 
         /// <summary>
+        /// A tool button of the caller's in the tool bar, at top.
+        /// </summary>
+        public static ucToolButton AddToolButton(ucToolBar toolBar, int top, Image image, EventHandler tapped)
+        {
+            ucToolButton button = new ucToolButton();
+            button.Location = new Point(10, top);
+            button.Size = new Size(100, 100);
+            button.Image = image;
+            button.TransParent = true;
+            button.Tapped += tapped;
+            button.Parent = toolBar;
+            return button;
+        }
+
+        /// <summary>
+        /// Asks before deleting what the ticked items are bound to; false when nothing is ticked
+        /// or the user says no.
+        /// </summary>
+        public static bool DeleteTicked(GVItem[] ticked, string caption, Action<object> delete)
+        {
+            if (ticked.Length == 0 || IMessageBox.Show(StringsManager.GetString("LANTAFEN_Setup_MsgAskDataDelete"), caption,
+                MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
+                return false;
+            foreach (GVItem item in ticked)
+                delete(item.BindingContext);
+            return true;
+        }
+
+        /// <summary>
         /// Edits the text shown as the row's tail in a KeypadBox; false when cancelled.
         /// </summary>
         public static bool EditText(ucListItem row, ref string value, int maxLength, bool emptyable)

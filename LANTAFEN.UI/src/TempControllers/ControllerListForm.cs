@@ -2,7 +2,6 @@ namespace LANTAFEN.UI.TempControllers
 {
     using System;
     using System.Collections.Generic;
-    using System.Drawing;
     using System.Windows.Forms;
     using LANTAFEN.Resources;
     using LANTAFEN.TempControllers;
@@ -19,7 +18,6 @@ namespace LANTAFEN.UI.TempControllers
         private readonly bool onlineSelectable;
         private ucTitleBar titleBar;
         private ucToolBar toolBar;
-        private ucToolButton btnAdd = new ucToolButton();
         private ucGridView grid;
 
         /// <summary>
@@ -32,12 +30,7 @@ namespace LANTAFEN.UI.TempControllers
             titleBar.Title = StringsManager.GetString("Temperature_Sources");
             toolBar = FormParts.AddToolBar(this);
             toolBar.TitleButtons = TitleButtons.None;
-            btnAdd.Location = new Point(10, 110);
-            btnAdd.Size = new Size(100, 100);
-            btnAdd.Image = ImagesManager.File_Add;
-            btnAdd.TransParent = true;
-            btnAdd.Tapped += btnAdd_Tapped;
-            btnAdd.Parent = toolBar;
+            FormParts.AddToolButton(toolBar, 110, ImagesManager.File_Add, btnAdd_Tapped);
             grid = FormParts.AddList(this, GVStyle.List);
             grid.OnSingleSelectedChanged += grid_OnSingleSelectedChanged;
             LoadControllers();

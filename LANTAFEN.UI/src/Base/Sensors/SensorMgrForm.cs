@@ -2,8 +2,6 @@ namespace LANTAFEN.UI.Base.Sensors
 {
     using System;
     using System.Collections.Generic;
-    using System.Drawing;
-    using System.Windows.Forms;
     using LANTAFEN.Resources;
     using LANTAFEN.UI.Components;
     using LANTAFEN.Windows.Forms;
@@ -18,7 +16,6 @@ namespace LANTAFEN.UI.Base.Sensors
         private readonly SensorsCheck check;
         private ucTitleBar titleBar;
         private ucToolBar toolBar;
-        private ucToolButton btnDelete = new ucToolButton();
         private ucGridView grid;
         private GVItem[] ticked = new GVItem[0];
 
@@ -28,12 +25,7 @@ namespace LANTAFEN.UI.Base.Sensors
             titleBar = FormParts.AddTitleBar(this);
             toolBar = FormParts.AddToolBar(this);
             toolBar.TitleButtons = TitleButtons.None;
-            btnDelete.Location = new Point(10, 110);
-            btnDelete.Size = new Size(100, 100);
-            btnDelete.Image = ImagesManager.File_Delete;
-            btnDelete.TransParent = true;
-            btnDelete.Tapped += btnDelete_Tapped;
-            btnDelete.Parent = toolBar;
+            FormParts.AddToolButton(toolBar, 110, ImagesManager.File_Delete, btnDelete_Tapped);
             grid = FormParts.AddList(this, GVStyle.CheckBox);
             grid.OnMultiSelectedChanged += delegate(ucGridView sender, GVItem[] items) { ticked = items; };
             LoadSensors();
@@ -54,12 +46,8 @@ namespace LANTAFEN.UI.Base.Sensors
 
         private void btnDelete_Tapped(object sender, EventArgs e)
         {
-            if (ticked.Length == 0 || IMessageBox.Show(StringsManager.GetString("LANTAFEN_Setup_MsgAskDataDelete"), Title,
-                MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
-                return;
-            foreach (GVItem item in ticked)
-                TableUUTSensor.DeleteSensor(((TemperatureSensorInfo)item.BindingContext).Id);
-            LoadSensors();
+            if (FormParts.DeleteTicked(ticked, Title, x => TableUUTSensor.DeleteSensor(((TemperatureSensorInfo)x).Id)))
+                LoadSensors();
         }
     }
 }

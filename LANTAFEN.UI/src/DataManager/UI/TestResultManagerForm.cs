@@ -2,7 +2,6 @@ namespace LANTAFEN.UI.DataManager.UI
 {
     using System;
     using System.Collections.Generic;
-    using System.Drawing;
     using System.IO;
     using System.Linq;
     using System.Text;
@@ -25,8 +24,6 @@ namespace LANTAFEN.UI.DataManager.UI
         private readonly Func<string, bool, string> getCsv;
         private ucTitleBar titleBar;
         private ucToolBar toolBar;
-        private ucToolButton btnExport = new ucToolButton();
-        private ucToolButton btnDelete = new ucToolButton();
         private ucGridView grid;
         private GVItem[] ticked = new GVItem[0];
 
@@ -40,8 +37,8 @@ namespace LANTAFEN.UI.DataManager.UI
             titleBar = FormParts.AddTitleBar(this);
             toolBar = FormParts.AddToolBar(this);
             toolBar.TitleButtons = TitleButtons.None;
-            AddButton(btnExport, 110, ImagesManager.Export, btnExport_Tapped);
-            AddButton(btnDelete, 210, ImagesManager.File_Delete, btnDelete_Tapped);
+            FormParts.AddToolButton(toolBar, 110, ImagesManager.Export, btnExport_Tapped);
+            FormParts.AddToolButton(toolBar, 210, ImagesManager.File_Delete, btnDelete_Tapped);
             grid = FormParts.AddList(this, GVStyle.CheckBox);
             grid.OnMultiSelectedChanged += delegate(ucGridView sender, GVItem[] items) { ticked = items; };
             LoadResults();
@@ -51,16 +48,6 @@ namespace LANTAFEN.UI.DataManager.UI
         {
             get { return titleBar.Title; }
             set { titleBar.Title = value; }
-        }
-
-        private void AddButton(ucToolButton button, int top, Image image, EventHandler tapped)
-        {
-            button.Location = new Point(10, top);
-            button.Size = new Size(100, 100);
-            button.Image = image;
-            button.TransParent = true;
-            button.Tapped += tapped;
-            button.Parent = toolBar;
         }
 
         private void LoadResults()
@@ -113,21 +100,19 @@ namespace LANTAFEN.UI.DataManager.UI
 
         private void btnDelete_Tapped(object sender, EventArgs e)
         {
-            if (ticked.Length == 0 || IMessageBox.Show(StringsManager.GetString("LANTAFEN_Setup_MsgAskDataDelete"), Title,
-                MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
-                return;
             bool deleted = true;
-            foreach (GVItem item in ticked)
-            {
-                try
+            if (!FormParts.DeleteTicked(ticked, Title, delegate(object folder)
                 {
-                    Directory.Delete((string)item.BindingContext, true);
-                }
-                catch (Exception)
-                {
-                    deleted = false;
-                }
-            }
+                    try
+                    {
+                        Directory.Delete((string)folder, true);
+                    }
+                    catch (Exception)
+                    {
+                        deleted = false;
+                    }
+                }))
+                return;
             LoadResults();
             if (!deleted)
                 IMessageBox.Show(StringsManager.GetString("LANTAFEN_Setup_MsgDeleteFailed"), Title, MessageBoxButtons.OK, MessageBoxIcon.Error);

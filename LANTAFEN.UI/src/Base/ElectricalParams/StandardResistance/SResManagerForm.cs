@@ -2,8 +2,6 @@ namespace LANTAFEN.UI.Base.ElectricalParams.StandardResistance
 {
     using System;
     using System.Collections.Generic;
-    using System.Drawing;
-    using System.Windows.Forms;
     using LANTAFEN.Resources;
     using LANTAFEN.StandardResistanceLib;
     using LANTAFEN.UI.Components;
@@ -16,7 +14,6 @@ namespace LANTAFEN.UI.Base.ElectricalParams.StandardResistance
     {
         private ucTitleBar titleBar;
         private ucToolBar toolBar;
-        private ucToolButton btnDelete = new ucToolButton();
         private ucGridView grid;
         private GVItem[] ticked = new GVItem[0];
 
@@ -25,12 +22,7 @@ namespace LANTAFEN.UI.Base.ElectricalParams.StandardResistance
             titleBar = FormParts.AddTitleBar(this);
             toolBar = FormParts.AddToolBar(this);
             toolBar.TitleButtons = TitleButtons.None;
-            btnDelete.Location = new Point(10, 110);
-            btnDelete.Size = new Size(100, 100);
-            btnDelete.Image = ImagesManager.File_Delete;
-            btnDelete.TransParent = true;
-            btnDelete.Tapped += btnDelete_Tapped;
-            btnDelete.Parent = toolBar;
+            FormParts.AddToolButton(toolBar, 110, ImagesManager.File_Delete, btnDelete_Tapped);
             grid = FormParts.AddList(this, GVStyle.CheckBox);
             grid.OnMultiSelectedChanged += delegate(ucGridView sender, GVItem[] items) { ticked = items; };
             LoadResistors();
@@ -52,12 +44,8 @@ namespace LANTAFEN.UI.Base.ElectricalParams.StandardResistance
 
         private void btnDelete_Tapped(object sender, EventArgs e)
         {
-            if (ticked.Length == 0 || IMessageBox.Show(StringsManager.GetString("LANTAFEN_Setup_MsgAskDataDelete"), Title,
-                MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
-                return;
-            foreach (GVItem item in ticked)
-                TableStandardResistance.DeleteSResInfo(((StandardResInfo)item.BindingContext).Id);
-            LoadResistors();
+            if (FormParts.DeleteTicked(ticked, Title, x => TableStandardResistance.DeleteSResInfo(((StandardResInfo)x).Id)))
+                LoadResistors();
         }
     }
 }
