@@ -1,0 +1,51 @@
+namespace LANTAFEN.UI.Base.ElectricalParams.StandardResistance
+{
+    using System;
+    using System.Collections.Generic;
+    using LANTAFEN.Resources;
+    using LANTAFEN.StandardResistanceLib;
+    using LANTAFEN.UI.Components;
+    using LANTAFEN.Windows.Forms;
+
+    /// <summary>
+    /// The standard resistors of the library; the ticked ones can be deleted.
+    /// </summary>
+    public class SResManagerForm : ucForm
+    {
+        private ucTitleBar titleBar;
+        private ucToolBar toolBar;
+        private ucGridView grid;
+        private GVItem[] ticked = new GVItem[0];
+
+        public SResManagerForm()
+        {
+            titleBar = FormParts.AddTitleBar(this);
+            toolBar = FormParts.AddToolBar(this);
+            toolBar.TitleButtons = TitleButtons.None;
+            FormParts.AddToolButton(toolBar, 110, ImagesManager.File_Delete, btnDelete_Tapped);
+            grid = FormParts.AddList(this, GVStyle.CheckBox);
+            grid.OnMultiSelectedChanged += delegate(ucGridView sender, GVItem[] items) { ticked = items; };
+            LoadResistors();
+        }
+
+        public string Title
+        {
+            get { return titleBar.Title; }
+            set { titleBar.Title = value; }
+        }
+
+        private void LoadResistors()
+        {
+            List<StandardResInfo> resistors = TableStandardResistance.GetStandardResInfos();
+            grid.Initialize(resistors.ConvertAll(x => string.Format("{0}    {1}    {2} Ω", x.Name, x.SN, x.ResistanceValue)),
+                resistors.ConvertAll(x => (object)x), -1);
+            ticked = new GVItem[0];
+        }
+
+        private void btnDelete_Tapped(object sender, EventArgs e)
+        {
+            if (FormParts.DeleteTicked(ticked, Title, x => TableStandardResistance.DeleteSResInfo(((StandardResInfo)x).Id)))
+                LoadResistors();
+        }
+    }
+}
