@@ -21,6 +21,11 @@ namespace LANTAFEN.Windows.Forms
     /// </summary>
     public class ucButton : ucBaseButton
     {
+        /// <summary>
+        /// Where the image sits within the rectangle laid out for it.
+        /// </summary>
+        public Alignment ImageAlignment { get; set; } = Alignment.MiddleCenter;
+
 
         private object bindingObject;
 

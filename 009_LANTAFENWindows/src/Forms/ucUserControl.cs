@@ -31,6 +31,11 @@ namespace LANTAFEN.Windows.Forms
         /// </summary>
         public bool Border { get; set; }
 
+        /// <summary>
+        /// Whether OnPaint draws a line along the bottom edge with BorderColor.
+        /// </summary>
+        public bool BottomBorder { get; set; }
+
         private Color borderColor = Color.Gray;
         public Color BorderColor
         {
@@ -74,6 +79,11 @@ namespace LANTAFEN.Windows.Forms
             {
                 using (Pen pen = new Pen(BorderColor, BorderWidth))
                     GraphicsHelper.DrawRectangle(e.Graphics, pen, ClientRectangle);
+            }
+            if (BottomBorder)
+            {
+                using (Pen pen = new Pen(BorderColor, BorderWidth))
+                    e.Graphics.DrawLine(pen, 0, Height - 1, Width, Height - 1);
             }
         }
 

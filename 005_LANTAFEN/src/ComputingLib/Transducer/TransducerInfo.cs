@@ -63,6 +63,15 @@ namespace LANTAFEN.ComputingLib.Transducer
         {
         }
 
+        /// <summary>
+        /// The unit of the input range: ℃ for temperature, mV for a thermocouple input, % of span
+        /// otherwise.
+        /// </summary>
+        public string InputUnitName
+        {
+            get { return InputType == InputType.Temperature ? "℃" : InputType == InputType.ThermocoupleMillivoltDC ? "mV" : "%"; }
+        }
+
         public TransducerInfo(Guid id, string name, string sn, OutputType outputType, InputType inputType, double inputLower, double inputUpper, double outputLower, double outputUpper)
         {
             Id = id;
