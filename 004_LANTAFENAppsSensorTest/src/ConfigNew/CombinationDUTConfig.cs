@@ -5,7 +5,6 @@ using LANTAFEN.Apps.SensorTest.Enum;
 using LANTAFEN.Apps.SensorTest.UI;
 using LANTAFEN.Apps.SensorTest.UI.Settings;
 using LANTAFEN.DataManager;
-using LANTAFEN.DataManager.DataAccess;
 using LANTAFEN.Module.Channels;
 using LANTAFEN.Resources;
 

@@ -9,7 +9,6 @@ using LANTAFEN.Apps.SensorTest.Data;
 using LANTAFEN.Apps.SensorTest.Enum;
 using LANTAFEN.Apps.SensorTest.UI;
 using LANTAFEN.Apps.SensorTest.UI.Settings;
-using LANTAFEN.DataManager.Model.Calibration;
 using LANTAFEN.Module.Channels;
 using LANTAFEN.Module.Electric.FunctionConfig;
 using LANTAFEN.Module.Electric.Enums;

@@ -11,7 +11,6 @@ using LANTAFEN.Module.Electric;
 using LANTAFEN.Module.Scheduler;
 using LANTAFEN.Resources;
 using LANTAFEN.UI.Components;
-using LANTAFEN.UI.TempControllers.Devices;
 using SelreFen.Application.Core;
 using LANTAFEN.Windows.Forms;
 using LANTAFEN.Apps.SensorTest.Enum;

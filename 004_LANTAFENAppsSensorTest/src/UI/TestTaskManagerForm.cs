@@ -10,8 +10,6 @@ using LANTAFEN.Module.Channels;
 using LANTAFEN.UI.Base;
 using LANTAFEN.UI.Components;
 using LANTAFEN.UI.DataManager.UI;
-using LANTAFEN.UI.DataManager.UI.Base;
-using LANTAFEN.UI.TempControllers.UI;
 using LANTAFEN.Windows;
 using LANTAFEN.Windows.Forms;
 using SelreFen.OS;

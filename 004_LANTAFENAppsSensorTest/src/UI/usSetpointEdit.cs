@@ -9,7 +9,6 @@ using LANTAFEN.Core.Formatting;
 using LANTAFEN.Core.Settings;
 using LANTAFEN.Resources;
 using LANTAFEN.UI.Base;
-using LANTAFEN.UI.Base.Main.StepSettings;
 using LANTAFEN.UI.Components;
 using LANTAFEN.Windows.Forms;
 using SelreFen.Application.Core;

@@ -15,7 +15,6 @@ using SelreFen.Conversion;
 using LANTAFEN.ComputingLib;
 using LANTAFEN.Core;
 using LANTAFEN.Core.Settings;
-using LANTAFEN.DataManager.CachedLog;
 using LANTAFEN.Module.Scheduler;
 using LANTAFEN.Apps.SensorTest.Task;
 using LANTAFEN.Apps.SensorTest.Data;

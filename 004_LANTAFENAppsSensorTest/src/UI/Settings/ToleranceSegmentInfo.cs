@@ -4,10 +4,7 @@ using System.Windows.Forms;
 using System.Resources;
 
 using LANTAFEN.UI.Components;
-using LANTAFEN.UI.Components.Chart;
-using LANTAFEN.UI.Utils.ReportTime;
 using LANTAFEN.Resources;
-using LANTAFEN.UI.TempControllers.Windows;
 
 using LANTAFEN.Apps.SensorTest.ConfigNew;
 using SelreFen.Application.Core;
