@@ -27,6 +27,14 @@ namespace LANTAFEN.Core.Settings
 		private static System.IO.Ports.Parity parity = System.IO.Ports.Parity.None;
 
 		/// <summary>
+		/// 串口名 (the remote-control link; under Mono the device path)
+		/// </summary>
+		public static string PortName
+		{
+			get { return SerialPortSettings.profile.GetValue(SerialPortSettings.SECTION, "PortName", "COM1"); }
+		}
+
+		/// <summary>
 		/// 波特率
 		/// </summary>
 		public static int Baudrate

@@ -93,6 +93,9 @@ namespace LANTAFEN.Windows.Forms
 
         protected virtual void Initialize()
         {
+            // Full-screen at the top left, as Windows CE places forms; set before SuspendLayout
+            // makes the window (Mono would cascade it).
+            this.StartPosition = FormStartPosition.Manual;
             this.SuspendLayout();
             // 
             // ucForm
