@@ -311,7 +311,7 @@ namespace LANTAFEN.Windows.Forms
 
         /// <summary>
         /// A tap plays the touch sound, then sets Checked, which clears siblings and raises
-        /// CheckedChanged, then raises Click.
+        /// CheckedChanged, then raises Click and Tapped.
         /// </summary>
         protected override void OnTap(GestureEventArgs e)
         {
@@ -320,6 +320,7 @@ namespace LANTAFEN.Windows.Forms
                 Utils.TouchingSound();
                 Checked = true;
                 base.OnClick(e);
+                base.OnTap(e);
             }
         }
         #endregion

@@ -19,6 +19,15 @@ namespace LANTAFEN.Windows.Forms
 
         private readonly GestureRecognizer gestures = new GestureRecognizer();
 
+        /// <summary>
+        /// The theme's text colour, as the touch controls beside it take; a control does not take its
+        /// parent's (the black form would hide its text).
+        /// </summary>
+        public ucUserControl()
+        {
+            ForeColor = LANTAFEN.Resources.ThemesManager.Theme.InfoTextClr;
+        }
+
         private bool locked;
         public virtual bool Locked
         {

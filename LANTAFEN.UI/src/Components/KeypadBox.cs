@@ -37,6 +37,8 @@ namespace LANTAFEN.UI.Components
 
             keypad.Location = new Point(0, 310);
             keypad.Parent = this;
+            // Its keys are laid out when it is sized.
+            keypad.Size = new Size(1160, 480);
             keypad.OnFullKeyboardClick += keypad_OnFullKeyboardClick;
             keypad.OnKeyboardEnter += Accept;
 
