@@ -73,10 +73,11 @@ namespace LANTAFEN.Tests.ProgramStart
         public void TaskFileOfTheOlderFormat_IsListedAndLoadsAsTheNewConfig()
         {
             string folder = EmptyTaskFolder();
-            Legacy.TestConfig old = new Legacy.TestConfig(1) { ConfigName = "legacy", Creator = "old" };
+            Legacy.TestConfig old = new Legacy.TestConfig(1) { ConfigName = "legacy", Creator = "old", TestLastAccessedTime = new DateTime(2020, 1, 2, 3, 4, 5) };
             old.TestChannelInfo = new Legacy.RtdDUTConfig { ChannelRef1 = Channel(1, "ref009") };
             old.TestChannelInfo.TestChannels[102] = Channel(102, "dut9");
             old.SetpointsInfo.SetpointsInfo.Add(new Legacy.SetpointInfo { Setpoint = 100 });
+            old.SetpointsInfo.ErrorInfo = new Legacy.TestErrorDataInfo { Level = "A", SegmentPoints = new[] { -200.0, 850 }, SegmentErrorStrs = new[] { "± (0.15+0.002*|t|) °C" } };
             JsonSerializerSettings settings = new JsonSerializerSettings { TypeNameHandling = TypeNameHandling.All };
             File.WriteAllText(Path.Combine(folder, "6_legacy_3_old_19_2020-01-02-03-04-05.json"), JsonConvert.SerializeObject(old, settings), Encoding.UTF8);
 
@@ -90,6 +91,7 @@ namespace LANTAFEN.Tests.ProgramStart
             Assert.Equal("ref009", loaded.TestChannelInfoConfig.RefChannels.Single().SensorSN);
             Assert.Equal("dut9", loaded.TestChannelInfoConfig.TestChannels[102].SensorSN);
             Assert.Equal(new[] { 100.0 }, loaded.SetpointsInfo.Setpoints);
+            Assert.Equal(new[] { "± (0.15+0.002*|t|) °C" }, loaded.SetpointsInfo.ErrorInfo.SegmentErrorStrs);
         }
 
         /// <summary>
@@ -104,9 +106,11 @@ namespace LANTAFEN.Tests.ProgramStart
             SensorTestAppTests.SaveTask("second", "bob", TestSensorType.TC);
             List<TestConfigSimple> shown = TestConfig.GetAllConfig();
             bool security = SystemSettings.EnableApplicationProfileSecurity;
+            string password = SystemSettings.DataPassword;
             SystemSettings.EnableApplicationProfileSecurity = true;
+            SystemSettings.DataPassword = AuthorityManager.GetPasswordMD5("right");
             List<string> afterWrongPassword = null;
-            Queue<string> passwords = new Queue<string>(new[] { "wrong", AuthorityManager.UserAdminPassword });
+            Queue<string> passwords = new Queue<string>(new[] { "wrong", "right" });
             int step = 0;
             HashSet<Form> acting = new HashSet<Form>();
             System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
@@ -153,6 +157,7 @@ namespace LANTAFEN.Tests.ProgramStart
             finally
             {
                 SystemSettings.EnableApplicationProfileSecurity = security;
+                SystemSettings.DataPassword = password;
             }
 
             Assert.Equal(shown.ConvertAll(x => x.ConfigName), afterWrongPassword);
