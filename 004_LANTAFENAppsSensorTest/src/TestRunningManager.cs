@@ -838,7 +838,7 @@ namespace LANTAFEN.Apps.SensorTest
 
         public override bool CheckTestData()
         {
-            List<string> tests = this.TaskInfo.Config.SampleList;
+            List<string> tests = this.TaskInfo.Config.TestChannelInfoConfig.TestChannelsInfo.ConvertAll(x => x.Id.ToString());
             int setpointsCount = this.TaskInfo.RunningSetpoints.Count;
             int loopsCount = this.TaskInfo.RunningInfo.LoopCount;
 
