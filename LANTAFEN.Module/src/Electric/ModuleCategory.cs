@@ -11,11 +11,13 @@ namespace LANTAFEN.Module.Electric
         /// <summary>Module measuring resistance and voltage sensors.</summary>
         Meter,
         TemperatureSensors,
-        RTD,
         ROTemp,
+        /// <summary>Tiles of resistance/temperature channels: drawn as ROTemp.</summary>
+        RTD = ROTemp,
         Transducer,
         Transmitter,
-        AI,
+        /// <summary>Tiles of analog-input channels: drawn as Transmitter.</summary>
+        AI = Transmitter,
         Voltage,
     }
 }
