@@ -19,7 +19,7 @@ namespace LANTAFEN.Tests.Run
             using (RunTask task = new RunTask())
             {
                 TestConfig config = task.Rtd("two points", 30, 45);
-                TestRunningManager manager = RunTask.Manager(config, null);
+                TestRunningManager manager = task.Manager(config, null);
 
                 Assert.True(manager.Start());
                 Assert.True(RunTask.Pump(() => manager.Progress == RunningProgress.Complete, 60));
@@ -35,6 +35,36 @@ namespace LANTAFEN.Tests.Run
                     }
                 }
                 Assert.True(manager.CheckTestData());
+            }
+        }
+
+        /// <summary>
+        /// Closing mid-run leaves the readings in the temp file; the task manager offers them
+        /// (ReadTempReadingData) and the run goes on from them to completion.
+        /// </summary>
+        [Fact]
+        public void StoppedRun_LeavesItsReadingsInTheTempFile_AndARunResumedFromItCompletes()
+        {
+            using (RunTask task = new RunTask())
+            {
+                TestConfig config = task.Rtd("resume", 30, 45);
+                string dut = config.TestChannelInfoConfig.TestChannelsInfo[0].Id.ToString();
+                TestRunningManager first = task.Manager(config, null);
+                Assert.True(first.Start());
+                Assert.True(RunTask.Pump(() => first.CurrentSetpointIndex == 1, 30));
+                first.Stop();
+                TestData saved = null;
+                Assert.True(RunTask.Pump(() => DataStorageHelper.Entity.ReadTempReadingData(config.ConfigFileName, out saved), 5));
+                Assert.NotNull(saved.GetLoopData(dut, 0, 0, true));
+                Assert.Null(saved.GetLoopData(dut, 1, 0, true));
+
+                TestRunningManager resumed = task.Manager(config, saved);
+                Assert.True(resumed.WithLastRunningData);
+                Assert.Equal(saved.GetLoopData(dut, 0, 0, true).ElectricalValue, resumed.TestData.GetLoopData(dut, 0, 0, true).ElectricalValue);
+                Assert.False(resumed.CheckTestData());
+                Assert.True(resumed.Start());
+                Assert.True(RunTask.Pump(() => resumed.Progress == RunningProgress.Complete, 60));
+                Assert.True(resumed.CheckTestData());
             }
         }
     }

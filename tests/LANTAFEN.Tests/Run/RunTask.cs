@@ -26,6 +26,8 @@ namespace LANTAFEN.Tests.Run
     {
         public readonly VirtualBath Bath = new VirtualBath(0, 50);
         public readonly Guid HeatSourceId = Guid.NewGuid();
+        private readonly List<TestConfig> configs = new List<TestConfig>();
+        private readonly List<TestRunningManager> managers = new List<TestRunningManager>();
         private readonly string db = Path.Combine(Path.GetTempPath(), "run-" + Guid.NewGuid().ToString("N") + ".db");
 
         public RunTask()
@@ -61,7 +63,7 @@ namespace LANTAFEN.Tests.Run
         public TestConfig Rtd(string name, params double[] setpoints)
         {
             TestConfig config = TestConfig.CreateTestConfig(TestSensorType.RTD);
-            config.ConfigName = name;
+            config.ConfigName = name + " " + Guid.NewGuid().ToString("N").Substring(0, 6);
             config.Creator = "ann";
             config.TestName = name;
             config.Operator = "bob";
@@ -82,18 +84,21 @@ namespace LANTAFEN.Tests.Run
             config.UpdateTemperatureSource(sources);
             config.TestRunningInfo.LoopCount = 1;
             config.TestRunningInfo.SampleOrder = OrderType.Linear;
+            configs.Add(config);
             return config;
         }
 
         /// <summary>
         /// A manager on a form as SensorTestForm makes it (its scan handlers hand the next
-        /// setpoint to the form's thread).
+        /// setpoint to the form's thread); stopped at the end as leaving the form does.
         /// </summary>
-        public static TestRunningManager Manager(TestConfig config, TestData data)
+        public TestRunningManager Manager(TestConfig config, TestData data)
         {
             LANTAFEN.Windows.Forms.ucForm form = new LANTAFEN.Windows.Forms.ucForm();
             IntPtr handle = form.Handle;
-            return new TestRunningManager(new TaskInfo(config), data, form);
+            TestRunningManager manager = new TestRunningManager(new TaskInfo(config), data, form);
+            managers.Add(manager);
+            return manager;
         }
 
         /// <summary>
@@ -112,9 +117,13 @@ namespace LANTAFEN.Tests.Run
 
         public void Dispose()
         {
+            foreach (TestRunningManager manager in managers)
+                manager.Stop();
             foreach (ITempControlService service in TempControlServiceManager.ConnectedServices.ToArray())
                 TempControlServiceManager.StopService(service);
             Bath.Dispose();
+            foreach (TestConfig config in configs)
+                DataStorageHelper.Entity.DeleteTempFile(config.ConfigFileName);
         }
     }
 }

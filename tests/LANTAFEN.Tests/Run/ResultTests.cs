@@ -1,0 +1,107 @@
+using System.Collections.Generic;
+using System.Linq;
+using LANTAFEN.Apps.SensorTest;
+using LANTAFEN.Apps.SensorTest.ConfigNew;
+using LANTAFEN.Apps.SensorTest.Data;
+using LANTAFEN.Apps.SensorTest.UI;
+using SelreFen.Formulae.Temperature.RTDS;
+using Xunit;
+
+namespace LANTAFEN.Tests.Run
+{
+    /// <summary>
+    /// What the results view shows and computes from a run's readings: reference and DUT means,
+    /// errors judged against the task's tolerance, and the CVD coefficients of each DUT.
+    /// </summary>
+    [Collection("WinForms")]
+    public class ResultTests
+    {
+        private const double R0 = 100.08, A = 3.9083e-3, B = -5.775e-7;
+
+        private static double Dut(double t)
+        {
+            return R0 * (1 + A * t + B * t * t);
+        }
+
+        /// <summary>
+        /// A task at 0, 100 and 200 deg C (class A: 0.15 + 0.002|t|) whose manager holds the
+        /// readings an exact reference and a DUT of R0 100.08 would give.
+        /// </summary>
+        internal static TestRunningManager Readings(RunTask task, string name)
+        {
+            TestConfig config = task.Rtd(name, 0, 100, 200);
+            config.SetpointsInfo.ErrorInfo = new TestErrorDataInfo { Level = "A", SegmentPoints = new[] { -200.0, 850 }, SegmentErrorStrs = new[] { "± (0.15+0.002*|t|) °C" } };
+            TestRunningManager manager = task.Manager(config, null);
+            RTD pt100 = RTD.Pt100_385;
+            for (int sp = 0; sp < 3; sp++)
+            {
+                double t = config.SetpointsInfo.Setpoints[sp];
+                manager.TestData.AddPoint(TestData.REF1CHANNEL_NAME, sp, 0, true, new DataCell(pt100.ConvertToElectrical(t), t), false, false);
+                foreach (TestChannelInfo dut in config.TestChannelInfoConfig.TestChannelsInfo)
+                    manager.TestData.AddPoint(dut.Id.ToString(), sp, 0, true, new DataCell(Dut(t), pt100.ConvertToTemperature(Dut(t))), false, false);
+            }
+            return manager;
+        }
+
+        [Fact]
+        public void Results_GiveMeansErrorsAndPassFail_AndTheCvdFitGivesTheDutsCoefficients()
+        {
+            using (RunTask task = new RunTask())
+            {
+                TestRunningManager manager = Readings(task, "results");
+                SetpointsList setpoints = manager.TaskInfo.Config.SetpointsInfo;
+
+                List<DUTResults> results = manager.GetTestReaingResults();
+
+                Assert.Equal(2, results.Count);
+                DUTResults first = results[0];
+                Assert.Equal(new[] { 0, 100, 200.0 }, first.GetPointsValue().Select(x => System.Math.Round(x.SetTemperature, 6)));
+                Assert.Equal(new[] { Dut(0), Dut(100), Dut(200) }, first.GetPointsValue().Select(x => x.ResistanceValue));
+                double[] errors = new[] { 0, 100, 200.0 }.Select(t => RTD.Pt100_385.ConvertToTemperature(Dut(t)) - t).ToArray();
+                for (int i = 0; i < 3; i++)
+                    Assert.Equal(errors[i], first.ErrorTemp[i].IndicationError, 6);
+                // 0.21 against 0.15 at 0 deg C; 0.29 against 0.35 and 0.38 against 0.55
+                Assert.Equal(new[] { false, true, true }, first.ErrorTemp.Select(x => x.IsPassed));
+
+                // The reference calculation as the results view runs it with the CVD choice.
+                List<int> r0, negative, positive;
+                ReferenceCalculatingForm.SeparationCVDSetpoints(setpoints, out r0, out negative, out positive);
+                Dictionary<ushort, CoefficientResult> coefficients = RtdDUTConfig.ComputeCoefficientResults(results, new CVDCoefficientCalculator(), r0, negative, positive);
+
+                CoefficientResult cvd = coefficients[101];
+                Assert.Equal(new[] { "R0", "A", "B" }, cvd.ParamDescription.Take(3));
+                Assert.Equal(R0, cvd.Param[0], 6);
+                Assert.Equal(A, cvd.Param[1], 9);
+                Assert.Equal(B, cvd.Param[2], 12);
+            }
+        }
+
+        [Fact]
+        public void Save_WritesAPbFilePerDut_ThatReadsBackAsCsvWithReadingsAndCoefficients()
+        {
+            using (RunTask task = new RunTask())
+            {
+                string name = "save " + System.Guid.NewGuid().ToString("N").Substring(0, 8);
+                TestRunningManager manager = Readings(task, name);
+                TestConfig config = manager.TaskInfo.Config;
+                config.LastUpdateTime = System.DateTime.Now;
+                List<DUTResults> results = manager.GetTestReaingResults();
+                List<int> r0, negative, positive;
+                ReferenceCalculatingForm.SeparationCVDSetpoints(config.SetpointsInfo, out r0, out negative, out positive);
+                Dictionary<ushort, CoefficientResult> coefficients = RtdDUTConfig.ComputeCoefficientResults(results, new CVDCoefficientCalculator(), r0, negative, positive);
+
+                Assert.True(manager.ResultSave(coefficients, true, false));
+
+                string folder = System.IO.Directory.GetDirectories(@"\Storage_Card\ApplicationData\SensorTest").Single(x => x.Contains(name));
+                string[] files = System.IO.Directory.GetFiles(folder, "*.pb").OrderBy(x => x).ToArray();
+                Assert.Equal(2, files.Length);
+                string csv = DataStorageHelper.GetStr(files[0], false);
+                System.IO.Directory.Delete(folder, true);
+                Assert.Contains("DUT-1", csv);
+                Assert.Contains("REF-1", csv);
+                Assert.Contains(Dut(100).ToString(System.Globalization.CultureInfo.InvariantCulture), csv);
+                Assert.Contains("R0,1.0008E+02", csv);
+            }
+        }
+    }
+}
