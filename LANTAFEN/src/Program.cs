@@ -11,6 +11,7 @@ using LANTAFEN.TempControllers.Services;
 using LANTAFEN.UI.Base;
 using LANTAFEN.Windows.Forms;
 using SelreFen.Comm.Core;
+using SelreFen.Formulae.Temperature.NTCS;
 using SelreFen.Formulae.Temperature.RTDS;
 using SelreFen.IO.Profile;
 using SelreFen.OS;
@@ -32,8 +33,9 @@ namespace LANTAFEN
             // Dark is the one theme there is (SystemSettings.SelectedThemeName).
             ThemeResourceManager.CurrentThemeResource = new DarkTheme();
             TableUUTSensor.InitializeTableUUTSensor(SensorSQLiteHelper.dataFilePath);
-            // The RTD types offered for a sensor are the predefined ones.
+            // The RTD and thermistor types offered for a sensor are the predefined ones.
             RTD.InitializeUserRTDList(RTD.SystemRTDs);
+            NTC.InitializeUserNTCList(NTC.YSI_44104);
             // The measurement modules are found and started (Electricity.Entity.ModuleStatus).
             FunctionManager.Entity.GetAllModules();
             StartHeatSource(new iProfile(string.Format(@"{0}\Profiles\Config\VirtualBath.config", Utility.StartupPath)));
