@@ -243,9 +243,11 @@ namespace LANTAFEN.Apps.SensorTest
                 {
                     if (CurrentController != null &&
                         CurrentController.ControllerInfo != null &&
-                        CurrentController.ControllerInfo.Id.ToString().Equals(heatInfo.Id.ToString(), StringComparison.OrdinalIgnoreCase))
+                        CurrentController.ControllerInfo.Id.ToString().Equals(heatInfo.Id.ToString(), StringComparison.OrdinalIgnoreCase) &&
+                        TempControlServiceManager.ConnectedServices.Contains(CurrentController.Service))
                     {
-                        // Same controller id as the heat source of this point: reassigning raises
+                        // Same controller id as the heat source of this point, still connected (a stop ends
+                        // its service, and the next start connects anew): reassigning raises
                         // OnRunningControllerChanged again and re-points the reference channels at
                         // the controller, without reconnecting.
                         CurrentController = _currentController;

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using LANTAFEN.Core.Module;
+using LANTAFEN.Core.Settings;
 using LANTAFEN.Module.Channels.Settings;
 using LANTAFEN.Module.Electric;
 using LANTAFEN.Module.Electric.FunctionConfig;
@@ -239,7 +240,8 @@ namespace LANTAFEN.Module.Channels
         }
 
         /// <summary>
-        /// Value of the standard resistor configured on REF2, NaN when REF2 has none.
+        /// Value of the standard resistor configured on REF2 (the instrument's default one,
+        /// GlobalSettings.RsValue, when configured without a value), NaN when REF2 has none.
         /// </summary>
         internal double StandardResistance
         {
@@ -247,7 +249,9 @@ namespace LANTAFEN.Module.Channels
             {
                 FunctionChannel ref2 = Ref2;
                 StandardResistanceFunction function = ref2 == null ? null : ref2.InternalChannel.Function as StandardResistanceFunction;
-                return function == null ? double.NaN : function.SResConfig.ResValue;
+                if (function == null)
+                    return double.NaN;
+                return double.IsNaN(function.SResConfig.ResValue) ? GlobalSettings.LoadSettings().RsValue : function.SResConfig.ResValue;
             }
         }
     }
