@@ -3,6 +3,7 @@
 // in one simulated heat source (SimulatedSource.Temperature); a channel reads what the sensor its
 // function is configured for would give there, with a little noise.
 using System;
+using LANTAFEN.Core.Settings;
 using LANTAFEN.Module.Electric;
 using LANTAFEN.Module.Electric.FunctionConfig;
 using LANTAFEN.Module.Electric.Functions;
@@ -71,7 +72,11 @@ namespace LANTAFEN.Module
             double celsius = SimulatedSource.Temperature + Noise();
 
             if (function is StandardResistanceFunction)
-                return (function as StandardResistanceFunction).SResConfig.ResValue * (1 + Noise() * 1e-3);
+            {
+                // A resistor configured without its value is the instrument's default one.
+                double rs = (function as StandardResistanceFunction).SResConfig.ResValue;
+                return (double.IsNaN(rs) ? GlobalSettings.LoadSettings().RsValue : rs) * (1 + Noise() * 1e-3);
+            }
             if (function is TransmitterFunction)
             {
                 TransmitterFunction transmitter = function as TransmitterFunction;
