@@ -240,12 +240,13 @@ namespace LANTAFEN.Apps.SensorTest
                     var channelArray = task.Config.TestChannelInfoConfig.RefChannels.ToArray();
                     // channelArray[0] throws if no reference channels are configured, so a SPRT
                     // config always needs at least one entry.
-                    if (task.Config.SetpointsInfo.SetpointsInfo.Find(x => x.TestMethod == SPRTTestMethod.ComparisonMethod) != null && channelArray[0] != null)
+                    if (task.Config.SetpointsInfo.SetpointsInfo.Find(x => x.TestMethod == SPRTTestMethod.FixedPointMethod) != null || task.Config.SetpointsInfo.SetpointsInfo.Find(x => x.TestMethod == SPRTTestMethod.ComparisonMethod) != null && channelArray[0] != null)
                     {
                         channelNames.Add(REF1CHANNEL_NAME);
 
-                        // Under the comparison method, the standard reference also gets a
-                        // second-probe set, but no REFERENCE_SUFFIX sets.
+                        // The reference temperatures of fixed points and the standard reference
+                        // of the comparison method; it also gets a second-probe set, but no
+                        // REFERENCE_SUFFIX sets.
                         channelNames.Add(string.Format("{0}{1}", ROOT2_PREFIX, REF1CHANNEL_NAME));
                     }
 

@@ -1,0 +1,111 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using LANTAFEN.Apps.SensorTest;
+using LANTAFEN.Apps.SensorTest.ConfigNew;
+using LANTAFEN.Apps.SensorTest.Data;
+using LANTAFEN.Apps.SensorTest.Enum;
+using LANTAFEN.Apps.SensorTest.UI.Result;
+using SelreFen.Formulae.Temperature.SPRTS;
+using Xunit;
+
+namespace LANTAFEN.Tests.Run
+{
+    /// <summary>
+    /// SPRT calibration: ITS-90 deviation coefficients from the fixed points read, and the saved
+    /// result files.
+    /// </summary>
+    [Collection("WinForms")]
+    public class SprtTests
+    {
+        private const double Rtp = 25.5, A8 = -1.5e-4, B8 = 2.0e-5, A4 = -1.0e-4, B4 = 1.0e-5;
+
+        /// <summary>
+        /// W of a thermometer whose deviation from the reference function is
+        /// a8 (W - 1) + b8 (W - 1)^2 above 0.01 deg C and a4 (W - 1) + b4 (W - 1) ln W below.
+        /// </summary>
+        internal static double W(double t)
+        {
+            double wr = t >= 0.01 ? SPRT.TemperatureAboveZeroToWr(t) : SPRT.TemperatureMinusToWr(t);
+            double w = wr;
+            for (int i = 0; i < 50; i++)
+                w = wr + (t >= 0.01 ? A8 * (w - 1) + B8 * (w - 1) * (w - 1) : A4 * (w - 1) + B4 * (w - 1) * Math.Log(w));
+            return w;
+        }
+
+        /// <summary>
+        /// The default SPRT task (a8b8 above, a4b4 below 0.01 deg C, the triple point of water
+        /// between the fixed points) with two UUTs, and a manager holding what the fixed-point
+        /// runs record: the entered reference temperature on REF1 and the UUT's resistance.
+        /// </summary>
+        internal static SprtRunningManager FixedPointReadings(string name)
+        {
+            TestConfig config = TestConfig.CreateTestConfig(TestSensorType.SPRT);
+            config.ConfigName = config.TestName = name + " " + Guid.NewGuid().ToString("N").Substring(0, 6);
+            config.Creator = "ann";
+            config.Operator = "bob";
+            config.TestLastAccessedTime = config.LastUpdateTime = DateTime.Now;
+            foreach (string sn in new[] { "SPRT-1", "SPRT-2" })
+            {
+                TestChannelInfo uut = new TestChannelInfo(0) { SensorSN = sn, SensorName = "SPRT" };
+                uut.EConfig = LANTAFEN.Module.Electric.FunctionConfig.ElectricalFuncConfig.GetEmtryConfig(LANTAFEN.Module.Electric.ElectricalFunctionType.SPRT);
+                config.TestChannelInfoConfig.TestChannelsInfo.Add(uut);
+            }
+            foreach (SetpointInfo sp in config.SetpointsInfo.SetpointsInfo)
+                sp.TestMethod = SPRTTestMethod.FixedPointMethod;
+            SprtRunningManager manager = new SprtRunningManager(new TaskInfo(config), null);
+            foreach (SetpointInfo sp in config.SetpointsInfo.SetpointsInfo)
+            {
+                foreach (TestChannelInfo uut in config.TestChannelInfoConfig.TestChannelsInfo)
+                {
+                    // Fetch (SPRTTestRunningForm) enters the reference temperature, the scan the reading.
+                    manager.TestData.AddPoint(uut.Id.ToString(), sp.Index, 0, true, new DataCell(double.NaN, sp.Setpoint), true, false);
+                    manager.TestData.AddPoint(TestData.REF1CHANNEL_NAME, sp.Index, 0, true, new DataCell(double.NaN, sp.Setpoint), false, false);
+                    manager.TestData.AddPoint(uut.Id.ToString(), sp.Index, 0, true, new DataCell(Rtp * W(sp.Setpoint), sp.Setpoint), false, false);
+                }
+            }
+            return manager;
+        }
+
+        [Fact]
+        public void FixedPoints_GiveRtpAndTheDeviationCoefficients()
+        {
+            SprtRunningManager manager = FixedPointReadings("fixed");
+            string uut = manager.TaskInfo.Config.TestChannelInfoConfig.TestChannelsInfo[0].Id.ToString();
+
+            Dictionary<string, CoefficientResult> coefficients;
+            using (SprtResultViewForm view = new SprtResultViewForm(manager))
+                coefficients = view.Coefficients;
+
+            CoefficientResult result = coefficients[uut];
+            Dictionary<string, double> values = result.ParamDescription.Zip(result.Param, (n, v) => new KeyValuePair<string, double>(n, v)).ToDictionary(x => x.Key, x => x.Value);
+            Assert.Equal(Rtp, values["Rtpw"], 6);
+            Assert.Equal(A8, values["a8"], 9);
+            Assert.Equal(B8, values["b8"], 9);
+            Assert.Equal(A4, values["a4"], 9);
+            Assert.Equal(B4, values["b4"], 9);
+        }
+
+        [Fact]
+        public void Save_WritesAPbFilePerUut_ThatReadsBackWithItsResistancesAndCoefficients()
+        {
+            SprtRunningManager manager = FixedPointReadings("sprt save");
+            TestConfig config = manager.TaskInfo.Config;
+            Dictionary<string, CoefficientResult> coefficients;
+            using (SprtResultViewForm view = new SprtResultViewForm(manager))
+                coefficients = view.Coefficients;
+
+            Assert.True(SprtRunningManager.ResultSave(manager.TaskInfo, manager.GetTestReaingResults(), coefficients,
+                new Dictionary<string, double>(), new Dictionary<string, CoefficientResult>(), true, false));
+
+            string folder = System.IO.Directory.GetDirectories(@"\Storage_Card\ApplicationData\SensorTest").Single(x => x.Contains(config.TestName));
+            string[] files = System.IO.Directory.GetFiles(folder, "*.pb").OrderBy(x => x).ToArray();
+            string csv = DataStorageHelper.GetStr(files[0], false);
+            System.IO.Directory.Delete(folder, true);
+            Assert.Equal(2, files.Length);
+            Assert.Contains("SPRT-1", csv);
+            Assert.Contains((Rtp * W(FixedPoints.Zn_FP)).ToString("0.0000", System.Globalization.CultureInfo.InvariantCulture), csv);
+            Assert.Contains("a8", csv);
+        }
+    }
+}
