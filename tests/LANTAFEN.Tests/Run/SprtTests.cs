@@ -107,5 +107,87 @@ namespace LANTAFEN.Tests.Run
             Assert.Contains((Rtp * W(FixedPoints.Zn_FP)).ToString("0.0000", System.Globalization.CultureInfo.InvariantCulture), csv);
             Assert.Contains("a8", csv);
         }
+
+        /// <summary>
+        /// A comparison point as SPRTTestForm starts it (StartCompareRunning): reference and UUT
+        /// channels confirmed, the pre-run check passed, Start on SensorSPRTTestForm; the bath goes
+        /// to the point and each UUT is read against the reference there.
+        /// </summary>
+        [Fact]
+        public void ComparisonPoint_ReadsEachUutAgainstTheReferenceInTheBath()
+        {
+            using (RunTask task = new RunTask())
+            {
+                TestConfig config = TestConfig.CreateTestConfig(TestSensorType.SPRT);
+                config.ConfigName = config.TestName = "sprt compare " + Guid.NewGuid().ToString("N").Substring(0, 6);
+                config.Creator = "ann";
+                config.Operator = "bob";
+                config.TestLastAccessedTime = DateTime.Now;
+                SprtDUTConfig dut = (SprtDUTConfig)config.TestChannelInfoConfig;
+                foreach (ushort channel in new ushort[] { 101, 102 })
+                {
+                    TestChannelInfo uut = new TestChannelInfo(channel) { SensorSN = "SPRT-" + channel, SensorName = "SPRT" };
+                    uut.EConfig = LANTAFEN.Module.Electric.FunctionConfig.ElectricalFuncConfig.GetEmtryConfig(LANTAFEN.Module.Electric.ElectricalFunctionType.SPRT);
+                    ((LANTAFEN.Module.Electric.FunctionConfig.TemperatureConfig)uut.EConfig).SensorName = SelreFen.Formulae.Temperature.RTDS.RTD.RTD_R400.Name;
+                    dut.SetTestChannelInfo(uut);
+                }
+                // The UUT page asks for a standard resistor (here left unused).
+                dut.StandardResEConfig = (LANTAFEN.Module.Electric.FunctionConfig.StandardResistanceConfig)LANTAFEN.Module.Electric.FunctionConfig.ElectricalFuncConfig.GetEmtryConfig(LANTAFEN.Module.Electric.ElectricalFunctionType.StandardResistance);
+                TestChannelInfo reference = RunTask.Channel(1, "REF-1", SelreFen.Formulae.Temperature.RTDS.RTD.Pt100_385);
+                dut.AddRefChannels(reference);
+                SetpointInfo point = new SetpointInfo(40, config.SetpointsInfo.Count) { TestMethod = SPRTTestMethod.ComparisonMethod, StabilityTime = 0, StabilityTolerance = 0.01, Ref1 = reference };
+                config.SetpointsInfo.AddSetpoints(point);
+                foreach (SetpointInfo sp in config.SetpointsInfo.SetpointsInfo)
+                    if (sp != point) sp.TestMethod = SPRTTestMethod.FixedPointMethod;
+                config.UpdateTemperatureSource(new Dictionary<int, HeatSourceInfo> { { point.Index, new HeatSourceInfo(new LANTAFEN.TempControllers.DataAccess.ControllerInfo(LANTAFEN.TempControllers.DataAccess.ControllerTable.LoadBinaryData(task.HeatSourceId))) } });
+                SprtRunningManager manager = new SprtRunningManager(new TaskInfo(config), null);
+
+                bool started = false, answered = false;
+                HashSet<System.Windows.Forms.Form> acting = new HashSet<System.Windows.Forms.Form>();
+                DateTime end = DateTime.Now.AddSeconds(60);
+                using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 300 })
+                {
+                    timer.Tick += delegate
+                    {
+                        System.Windows.Forms.Form top = System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().LastOrDefault(x => x.Visible);
+                        if (top == null || !acting.Add(top)) return;
+                        top.BeginInvoke(new System.Windows.Forms.MethodInvoker(delegate
+                        {
+                            if (DateTime.Now > end) top.DialogResult = System.Windows.Forms.DialogResult.Abort;
+                            else if (top is LANTAFEN.UI.Components.IMessageBox)
+                            {
+                                top.DialogResult = System.Windows.Forms.DialogResult.OK;
+                                answered = true;
+                            }
+                            else if (top is LANTAFEN.Apps.SensorTest.UI.Settings.ChannelsModuleArrangeForm)
+                                top.DialogResult = System.Windows.Forms.DialogResult.OK;
+                            else if (top is LANTAFEN.Apps.SensorTest.UI.PreRunTestForm && answered)
+                                top.DialogResult = System.Windows.Forms.DialogResult.OK;
+                            else if (top is LANTAFEN.Apps.SensorTest.UI.Running.SensorSPRTTestForm)
+                            {
+                                if (!started)
+                                    LANTAFEN.Tests.Windows.Touch.Tap(top, new System.Drawing.Point(1220, 745));    // Start
+                                started = true;
+                                if (manager.Progress == RunningProgress.Complete)
+                                    top.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+                            }
+                            acting.Remove(top);
+                        }));
+                    };
+                    timer.Start();
+                    SprtRunningManager.StartCompareRunning(ref manager, point);
+                }
+
+                Assert.Equal(RunningProgress.Complete, manager.Progress);
+                foreach (TestChannelInfo uut in dut.TestChannelsInfo)
+                {
+                    DataCell reading = manager.TestData.GetTestResult(uut.Id.ToString(), point.Index, false, false).GetAllDataCell().Single();
+                    DataCell standard = manager.TestData.GetTestResult(uut.Id.ToString(), point.Index, true, false).GetAllDataCell().Single();
+                    Assert.Equal(40, standard.TempValueCelsius, 1);
+                    Assert.Equal(25.5 * SPRT.TemperatureAboveZeroToWr(40), reading.ElectricalValue, 2);
+                }
+                manager.Stop();
+            }
+        }
     }
 }
