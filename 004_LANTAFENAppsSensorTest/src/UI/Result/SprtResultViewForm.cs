@@ -109,12 +109,15 @@ namespace LANTAFEN.Apps.SensorTest.UI.Result
                 }
 
                 PointValue[] rootPoints = sprtResult.GetRootPointsValue().ToArray();
-                if (!HasValues(rootPoints, rtpIndex)) continue;
-                if (config.EnableSelfHeat)
+                // Self-heating takes the triple points read at both currents (the first one
+                // only, unless zero power asks for every point).
+                List<int> rootRtpIndex = rtpIndex.FindAll(i => HasValues(rootPoints, new List<int> { i }));
+                if (config.EnableSelfHeat && rootRtpIndex.Count > 0)
                 {
-                    _selfHeat[id] = calculator.GetSelfHeatMilliKelvin(rtpIndex.ConvertAll(i => points[i]).ToArray(),
-                        rtpIndex.ConvertAll(i => rootPoints[i]).ToArray());
+                    _selfHeat[id] = calculator.GetSelfHeatMilliKelvin(rootRtpIndex.ConvertAll(i => points[i]).ToArray(),
+                        rootRtpIndex.ConvertAll(i => rootPoints[i]).ToArray());
                 }
+                if (!HasValues(rootPoints, rtpIndex)) continue;
                 if (config.EnableZeroPower && calculator.GetZeroPowerCoefficients(points, rootPoints, negIndex, posIndex, rtpIndex,
                     out names, out values, out residuals))
                 {
