@@ -67,5 +67,28 @@ namespace LANTAFEN.Tests.Run
                 Assert.True(resumed.CheckTestData());
             }
         }
+
+        /// <summary>
+        /// Stop ends the heat source's service; Start again (the run form's Start after a Stop)
+        /// connects it anew and drives the bath to the setpoints again.
+        /// </summary>
+        [Fact]
+        public void Run_StartedAgainAfterAStop_DrivesTheBathAgain()
+        {
+            using (RunTask task = new RunTask())
+            {
+                TestConfig config = task.Rtd("restart", 30, 45);
+                TestRunningManager manager = task.Manager(config, null);
+                Assert.True(manager.Start());
+                Assert.True(RunTask.Pump(() => manager.CurrentSetpointIndex == 1, 30));
+                manager.Stop();
+                // Left to itself the bath goes back to the ambient temperature.
+                Assert.True(RunTask.Pump(() => task.Bath.Temperature == task.Bath.Ambient, 5));
+
+                Assert.True(manager.Start());
+                Assert.True(RunTask.Pump(() => manager.Progress == RunningProgress.Complete, 30));
+                Assert.True(manager.CheckTestData());
+            }
+        }
     }
 }
