@@ -44,7 +44,14 @@ namespace LANTAFEN
             app.IsSupportHighPrecision = LANTAFENHost.IsSupportHighPrecision;
             ScpiListener.Entity.AddCommands(app.InitializeApplicationCommands());
             SerialClient link = new SerialClient(SerialPortSettings.PortName, SerialPortSettings.Baudrate, SerialPortSettings.Parity, SerialPortSettings.DataBits, SerialPortSettings.StopBits);
-            new RemoteClient(link).Start();
+            try
+            {
+                new RemoteClient(link).Start();
+            }
+            catch (System.IO.IOException)
+            {
+                // No remote link on this port: the instrument runs without remote control.
+            }
 
             main.Shown += delegate
             {
