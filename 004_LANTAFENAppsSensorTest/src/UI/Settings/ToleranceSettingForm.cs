@@ -608,7 +608,7 @@ namespace LANTAFEN.Apps.SensorTest.UI.Settings
 
         private void OnItemClicked(LBItem item)
         {
-            // DialogResult.Yes rather than OK tells the caller an industrial class was picked and
+            // DialogResult.Ignore rather than OK tells the caller an industrial class was picked and
             // the segments come from SelectError.
             SelectError = item.BindingContext as DITErrorDataInfo;
             // This toggle shows only briefly, because the form closes right after.
@@ -621,7 +621,7 @@ namespace LANTAFEN.Apps.SensorTest.UI.Settings
             segments = new List<ToleranceSegmentInfo>();
             segments.AddRange(ToleranceSegmentInfo.GetSegmentInfos(SelectError));
             //return to Reading
-            this.DialogResult = DialogResult.Yes;
+            this.DialogResult = DialogResult.Ignore;
         }
 
         private Image GetTailImage(LBItem item)

@@ -2,6 +2,7 @@ namespace LANTAFEN.UI.Base.Sensors
 {
     using System;
     using System.Collections.Generic;
+    using System.Windows.Forms;
     using LANTAFEN.Resources;
     using LANTAFEN.UI.Components;
     using LANTAFEN.Windows.Forms;
@@ -9,7 +10,8 @@ namespace LANTAFEN.UI.Base.Sensors
     using SelreFen.SensorLib.DataAccess;
 
     /// <summary>
-    /// The user's sensors of the library of the checked kinds; the ticked ones can be deleted.
+    /// The user's sensors of the library of the checked kinds, narrowed by a search text (name,
+    /// SN or note); the ticked ones can be deleted.
     /// </summary>
     public class SensorMgrForm : ucForm
     {
@@ -18,6 +20,7 @@ namespace LANTAFEN.UI.Base.Sensors
         private ucToolBar toolBar;
         private ucGridView grid;
         private GVItem[] ticked = new GVItem[0];
+        private string search = string.Empty;
 
         public SensorMgrForm(SensorsCheck check)
         {
@@ -26,6 +29,7 @@ namespace LANTAFEN.UI.Base.Sensors
             toolBar = FormParts.AddToolBar(this);
             toolBar.TitleButtons = TitleButtons.None;
             FormParts.AddToolButton(toolBar, 110, ImagesManager.File_Delete, btnDelete_Tapped);
+            FormParts.AddToolButton(toolBar, 210, ImagesManager.Search, btnSearch_Tapped);
             grid = FormParts.AddList(this, GVStyle.CheckBox);
             grid.OnMultiSelectedChanged += delegate(ucGridView sender, GVItem[] items) { ticked = items; };
             LoadSensors();
@@ -39,7 +43,11 @@ namespace LANTAFEN.UI.Base.Sensors
 
         private void LoadSensors()
         {
-            List<TemperatureSensorInfo> sensors = TableUUTSensor.GetSensorInfo(SensorsCheckTypes.Of(check), false);
+            SearchCondition condition = new SearchCondition();
+            condition.Types = SensorsCheckTypes.Of(check);
+            condition.IsReadOnlyEnable = true;
+            condition.SensorString = search;
+            List<TemperatureSensorInfo> sensors = TableUUTSensor.GetSensorInfo(condition);
             grid.Initialize(sensors.ConvertAll(x => string.Format("{0}    {1}", x.Name, x.SN)), sensors.ConvertAll(x => (object)x), -1);
             ticked = new GVItem[0];
         }
@@ -48,6 +56,19 @@ namespace LANTAFEN.UI.Base.Sensors
         {
             if (FormParts.DeleteTicked(ticked, Title, x => TableUUTSensor.DeleteSensor(((TemperatureSensorInfo)x).Id)))
                 LoadSensors();
+        }
+
+        private void btnSearch_Tapped(object sender, EventArgs e)
+        {
+            using (KeypadBox box = new KeypadBox())
+            {
+                box.Title = StringsManager.GetString("LANTAFEN_Search");
+                box.PadText = search;
+                if (box.ShowDialog() != DialogResult.OK)
+                    return;
+                search = box.PadText;
+                LoadSensors();
+            }
         }
     }
 }
