@@ -9,6 +9,7 @@ using LANTAFEN.Apps.SensorTest.ConfigNew;
 using LANTAFEN.Apps.SensorTest.Enum;
 using LANTAFEN.Apps.SensorTest.UI;
 using LANTAFEN.Apps.SensorTest.UI.Settings;
+using LANTAFEN.Core.Settings;
 using LANTAFEN.Module.Electric;
 using LANTAFEN.Module.Electric.FunctionConfig;
 using LANTAFEN.StandardResistanceLib;
@@ -18,6 +19,7 @@ using LANTAFEN.UI.Base.ElectricalParams.StandardResistance;
 using LANTAFEN.UI.Base.Sensors;
 using LANTAFEN.UI.Components;
 using LANTAFEN.Windows.Forms;
+using SelreFen.Application.Core;
 using SelreFen.SensorLib.DataAccess;
 using SelreFen.SensorLib.Sensors;
 using Xunit;
@@ -137,31 +139,41 @@ namespace LANTAFEN.Tests.Tables
             config.Creator = "ann";
             List<string> afterClass = null;
             int opened = 0;
+            // The form shows and takes values in the system's unit.
+            TemperatureUnit unit = SystemSettings.SystemTemperatureUnit;
+            SystemSettings.SystemTemperatureUnit = TemperatureUnit.C;
 
-            Drive(new SetpointEditForm(config), top =>
+            try
             {
-                if (top is SetpointEditForm)
+                Drive(new SetpointEditForm(config), top =>
                 {
-                    if (opened == 1) afterClass = config.SetpointsInfo.ErrorInfo.SegmentErrorStrs.ToList();
-                    if (opened++ < 2) Tap(top, new Point(580, 300));     // the tolerance button
-                    else top.DialogResult = DialogResult.Cancel;
-                }
-                else if (top is ToleranceSettingForm)
-                {
-                    if (opened == 1)
+                    if (top is SetpointEditForm)
                     {
-                        Tap(top, new Point(780, 27));                    // Industrial class
-                        Tap(top, new Point(500, 210));                   // PRT class B
+                        if (opened == 1) afterClass = config.SetpointsInfo.ErrorInfo.SegmentErrorStrs.ToList();
+                        if (opened++ < 2) Tap(top, new Point(580, 300));     // the tolerance button
+                        else top.DialogResult = DialogResult.Cancel;
                     }
-                    else
+                    else if (top is ToleranceSettingForm)
                     {
-                        Tap(top, new Point(618, 100));                   // the fixed part of segment 1
-                        Tap(top, Ok);
+                        if (opened == 1)
+                        {
+                            Tap(top, new Point(780, 27));                    // Industrial class
+                            Tap(top, new Point(500, 210));                   // PRT class B
+                        }
+                        else
+                        {
+                            Tap(top, new Point(618, 100));                   // the fixed part of segment 1
+                            Tap(top, Ok);
+                        }
                     }
-                }
-                else if (top is RadioListForm)
-                    Tap(top, new Point(576, 360));                       // 0.5
-            });
+                    else if (top is RadioListForm)
+                        Tap(top, new Point(576, 360));                       // 0.5
+                });
+            }
+            finally
+            {
+                SystemSettings.SystemTemperatureUnit = unit;
+            }
 
             Assert.Equal(new[] { "± (0.3+0.005*|t|) °C" }, afterClass);
             TestConfig.Save(config);
