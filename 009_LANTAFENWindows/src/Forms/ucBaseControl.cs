@@ -60,7 +60,7 @@ namespace LANTAFEN.Windows.Forms
                 }
                 return base.Text;
             }
-            set { base.Text = value; }
+            set { base.Text = value; Invalidate(); }
         }
 
         protected EventHandler TappedEvent;

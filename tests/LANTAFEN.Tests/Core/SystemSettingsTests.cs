@@ -11,8 +11,14 @@ namespace LANTAFEN.Tests.Core
     /// SystemSettings loads its profile once per program start; each start is run here in a fresh
     /// AppDomain whose folder is the test output (Utility.StartupPath).
     /// </summary>
-    public class SystemSettingsTests
+    public class SystemSettingsTests : IDisposable
     {
+        // The settings are the test folder's profile: later tests start from the defaults.
+        public void Dispose()
+        {
+            File.Delete(ProfilePath);
+        }
+
         private static readonly string Folder = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/', '\\');
         private static readonly string ProfilePath = Path.Combine(Folder, "Profiles", "Config", "System.config");
 

@@ -26,6 +26,7 @@ namespace LANTAFEN.Tests.Formulae
         {
             Assert.Equal(" 03.14", TextConverter.FormatEx(3.14, 4, 2, '-'));
             Assert.Equal("---", TextConverter.FormatEx(12345, 3, 1, '-'));
+            Assert.Equal("----", TextConverter.FormatEx(double.NaN, 4, 2, '-'));
         }
 
         [Fact]
