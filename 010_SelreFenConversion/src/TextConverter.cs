@@ -62,9 +62,10 @@ namespace SelreFen.Conversion
         /// <returns>文字</returns>
         public static string FormatEx(double value, int databits, int decimals, char replaceChar)
         {
-            // Casting to long drops the fraction, so this counts only the integer digits. NaN and
-            // Infinity have none (their cast to long is long.MinValue, which Integerbits refuses).
-            int valueBits = double.IsNaN(value) || double.IsInfinity(value) ? 0 : Integerbits((long)value);
+            // Casting to long drops the fraction, so this counts only the integer digits. It is
+            // computed before the NaN/Infinity check, and the result is not used when either of
+            // those is true.
+            int valueBits = Integerbits((long)value);
             if (double.IsNaN(value) || double.IsInfinity(value) || valueBits > databits)
             {
                 // When the value cannot fit, the result is `databits` copies of `replaceChar`.
@@ -240,9 +241,9 @@ namespace SelreFen.Conversion
         public static int Integerbits(Int64 value)
         {
             // Counts the decimal digits of the integer part, with 0 counting as 1 digit. For
-            // example, 999 gives 2+1 = 3 and 1000 gives 4. `Math.Abs` of `long.MinValue` throws
-            // `OverflowException`.
-            return Math.Abs(value) == 0 ? 1 : (int)(Math.Log10(Math.Abs((double)value))) + 1;
+            // example, 999 gives 2+1 = 3 and 1000 gives 4. `long.MinValue`, what NaN casts to on
+            // x86 (0 on the instrument's ARM), counts as 0 does.
+            return value == 0 || value == long.MinValue ? 1 : (int)(Math.Log10(Math.Abs((double)value))) + 1;
         }
 
         /// <summary>
