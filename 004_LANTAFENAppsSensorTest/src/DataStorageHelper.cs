@@ -173,7 +173,7 @@ namespace LANTAFEN.Apps.SensorTest
             // be split unambiguously. For example, test name "A_B" becomes "3_A_B".
             List<string> list = new List<string>
             {
-                ((int)config.TestChannelInfoConfig.TestType).ToString(),
+                config.TestChannelInfoConfig.TestType.ToString(),
                 config.TestName.Length.ToString(),config.TestName,
                 config.Creator.Length.ToString(),config.Creator,
                 lastUpdateTime.Length.ToString(),lastUpdateTime
@@ -301,7 +301,7 @@ namespace LANTAFEN.Apps.SensorTest
 #region 创建文件夹
             List<string> list = new List<string>
             {
-                ((int)config.TestChannelInfoConfig.TestType).ToString(),
+                config.TestChannelInfoConfig.TestType.ToString(),
                 config.TestName.Length.ToString(),config.TestName,
                 config.Creator.Length.ToString(),config.Creator,
                 lastUpdateTime.Length.ToString(),lastUpdateTime
