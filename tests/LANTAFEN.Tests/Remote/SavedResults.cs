@@ -27,14 +27,15 @@ namespace LANTAFEN.Tests.Remote
         private static readonly FieldInfo SaveDic = typeof(DataStorageHelper).GetField("DataSaveDic", BindingFlags.Static | BindingFlags.NonPublic);
         private static readonly FieldInfo TempDic = typeof(DataStorageHelper).GetField("DataTempDic", BindingFlags.Static | BindingFlags.NonPublic);
         private readonly object saveBefore = SaveDic.GetValue(null), tempBefore = TempDic.GetValue(null);
-        private readonly int commandsBefore = ScpiListener.Entity.GetCommands().Length;
+        private readonly SCommand[] commands = new SensorTestApp().InitializeApplicationCommands();
 
         public SavedResults()
         {
             SaveFolder = Path.Combine(Root, "SensorTest") + @"\";
             TempFolder = Path.Combine(Root, "SensorTestTemp") + @"\";
             SetFolders(SaveFolder, TempFolder);
-            ScpiListener.Entity.AddCommands(new SensorTestApp().InitializeApplicationCommands());
+            // First in the table, as in the program (other tests leave definitions of the same headers).
+            ScpiListener.Entity.InsertCommands(0, commands);
             ScpiListener.Entity.ClearErrorQueue();
         }
 
@@ -85,8 +86,8 @@ namespace LANTAFEN.Tests.Remote
         {
             Task.Dispose();
             SetFolders(saveBefore, tempBefore);
-            while (ScpiListener.Entity.GetCommands().Length > commandsBefore)
-                ScpiListener.Entity.RemoveCommandAt(commandsBefore);
+            foreach (SCommand command in commands)
+                ScpiListener.Entity.RemoveCommandAt(0);
             if (Directory.Exists(Root))
                 Directory.Delete(Root, true);
         }
