@@ -32,6 +32,7 @@ namespace LANTAFEN.TempControllers.Services
     {
         private const byte Address = 1;
         private const int ReadInterval = 500;
+        private const int JoinTimeout = 2000;
 
         private readonly IComm comm;
         private readonly AsciiDispatcher dispatcher;
@@ -123,8 +124,9 @@ namespace LANTAFEN.TempControllers.Services
                 readThread = null;
                 stopEvent.Set();
             }
-            // A handler of OnProcessVarChanged may stop the service from the read thread itself.
-            if (thread != null && thread != Thread.CurrentThread) thread.Join();
+            // A handler of OnProcessVarChanged may stop the service from the read thread itself,
+            // or wait (Control.Invoke) on the thread that stops it: the read ends after that pass.
+            if (thread != null && thread != Thread.CurrentThread) thread.Join(JoinTimeout);
             comm.Close();
         }
     }

@@ -73,11 +73,15 @@ namespace LANTAFEN.Tests.TempControllers
                 Assert.Same(controller, TempControlServiceManager.FindConnectedController(controller.ControllerInfo));
 
                 int updates = 0;
+                bool stopping = false;
+                ManualResetEvent stopped = new ManualResetEvent(false);
                 AutoResetEvent reached = new AutoResetEvent(false);
                 controller.OnProcessVarChanged += (sender, pvs) =>
                 {
                     Interlocked.Increment(ref updates);
                     if (Math.Abs(pvs[0].Value - 50) <= 0.05) reached.Set();
+                    // As a view's handler does (Control.Invoke), waits on the thread that stops.
+                    if (stopping) stopped.WaitOne();
                 };
                 controller.SetTarget(50, TemperatureUnit.C);
                 Assert.True(reached.WaitOne(5000));
@@ -85,7 +89,12 @@ namespace LANTAFEN.Tests.TempControllers
                 // The probes of the measurement stand-in sit in the bath.
                 Assert.InRange(SimulatedSource.Temperature, 49.95, 50.05);
 
-                TempControlServiceManager.StopService(service);
+                stopping = true;
+                Thread.Sleep(700);
+                Thread stopper = new Thread(() => TempControlServiceManager.StopService(service));
+                stopper.Start();
+                Assert.True(stopper.Join(5000));
+                stopped.Set();
                 Assert.DoesNotContain(service, TempControlServiceManager.ConnectedServices);
                 Assert.Null(TempControlServiceManager.FindConnectedController(controller.ControllerInfo));
                 int stoppedAt = updates;
