@@ -119,6 +119,10 @@ namespace LANTAFEN.Tests.Run
         {
             foreach (TestRunningManager manager in managers)
                 manager.Stop();
+            // A test-reading scan the run restarts on its own thread (after 100 ms) may start
+            // after the stop: it is stopped too, so no scan outlives the test.
+            Thread.Sleep(300);
+            LANTAFEN.Module.Scheduler.ScanScheduler.Entity.StopScan();
             foreach (ITempControlService service in TempControlServiceManager.ConnectedServices.ToArray())
                 TempControlServiceManager.StopService(service);
             Bath.Dispose();
