@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using LANTAFEN.Apps.SensorTest;
 using LANTAFEN.Apps.SensorTest.ConfigNew;
@@ -65,6 +66,42 @@ namespace LANTAFEN.Tests.Run
                 Assert.True(resumed.Start());
                 Assert.True(RunTask.Pump(() => resumed.Progress == RunningProgress.Complete, 60));
                 Assert.True(resumed.CheckTestData());
+            }
+        }
+
+        /// <summary>
+        /// The run form's Next and Prev move between setpoints (the bath follows; Prev at the first
+        /// one stops the run), and Accept reads the DUTs at once without waiting for stability.
+        /// </summary>
+        [Fact]
+        public void NextPrevAndAccept_DoWhatTheRunFormsButtonsSay()
+        {
+            using (RunTask task = new RunTask())
+            {
+                TestConfig config = task.Rtd("steps", 30, 45);
+                foreach (SetpointInfo sp in config.SetpointsInfo.SetpointsInfo)
+                    sp.StabilityTime = 60;
+                string dut = config.TestChannelInfoConfig.TestChannelsInfo[0].Id.ToString();
+                TestRunningManager manager = task.Manager(config, null);
+                Assert.True(manager.Start());
+                Assert.True(RunTask.Pump(() => manager.Progress == RunningProgress.RefReading && manager.CurrentSetpointIndex == 0, 10));
+
+                manager.NextSetpointStep();
+                Assert.Equal(1, manager.CurrentSetpointIndex);
+                Assert.True(RunTask.Pump(() => Math.Abs(task.Bath.Temperature - 45) < 0.5, 10));
+                manager.PrevSetpointStep();
+                Assert.Equal(0, manager.CurrentSetpointIndex);
+                Assert.True(RunTask.Pump(() => Math.Abs(task.Bath.Temperature - 30) < 0.5, 10));
+
+                manager.StartTestReading();
+                Assert.True(RunTask.Pump(() => manager.TestData.GetLoopData(dut, 0, 0, true) != null, 10));
+                Assert.Equal(30, manager.TestData.GetLoopData(dut, 0, 0, true).TempValueCelsius, 0);
+                Assert.Null(manager.TestData.GetLoopData(dut, 1, 0, true));
+
+                Assert.True(RunTask.Pump(() => manager.Progress == RunningProgress.RefReading && manager.CurrentSetpointIndex == 1, 10));
+                manager.PrevSetpointStep();
+                manager.PrevSetpointStep();
+                Assert.Equal(RunningProgress.Stop, manager.Progress);
             }
         }
 
