@@ -222,8 +222,8 @@ namespace LANTAFEN.Apps.SensorTest.UI
                 SetpointInfo si = r.BindingObject as SetpointInfo;
                 if (si != null)
                 {
-                    r[0].Text = string.Format("{0},{1}", si.ToString(), EnumDescription.GetEnumDescription(si.PointType));
-                    r[1].Text = string.Format("{0} Ω , {1} min ", Math.Round(si.StabilityTolerance, 5), si.StabilityTime);
+                    tableSp.SetCellText(r[0], string.Format("{0},{1}", si.ToString(), EnumDescription.GetEnumDescription(si.PointType)), Color.Empty);
+                    tableSp.SetCellText(r[1], string.Format("{0} Ω , {1} min ", Math.Round(si.StabilityTolerance, 5), si.StabilityTime), Color.Empty);
                     if (si.TestMethod == SPRTTestMethod.FixedPointMethod)
                     {
                         r[2].Image = ImagesManager.ItemChecked;
