@@ -134,9 +134,8 @@ namespace LANTAFEN.Apps.SensorTest.UI
             //BottomButton Image
             toolBar.BottomButton.Image = LANTAFEN.Resources.ImagesManager.AutoStep_NextStep;
             btnPrev.Image = LANTAFEN.Resources.ImagesManager.AutoStep_PrevStep;
-            // The back button closes the form with Retry, which is distinct from the OK returned
-            // by the bottom button.
-            btnPrev.DialogResult = DialogResult.Retry;
+            // The back button closes the form with No, which the wizard reads as the step back.
+            btnPrev.DialogResult = DialogResult.No;
 
             this.ResumeLayout(false);
         }

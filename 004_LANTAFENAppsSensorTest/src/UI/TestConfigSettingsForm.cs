@@ -43,8 +43,8 @@ namespace LANTAFEN.Apps.SensorTest.UI
             toolBar.BottomButton.Tapped += BottomButton_Tapped;
 
             this.btnPrev.Image = LANTAFEN.Resources.ImagesManager.AutoStep_PrevStep;
-            // Previous closes with Abort and skips the name check.
-            this.btnPrev.DialogResult = DialogResult.Abort;
+            // Previous closes with No and skips the name check.
+            this.btnPrev.DialogResult = DialogResult.No;
 
             pnlTest.Visible = false;
             // SPRT tests never auto-save. The option is hidden and IsAutoSave is forced false in

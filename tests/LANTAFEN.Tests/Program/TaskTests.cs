@@ -69,6 +69,41 @@ namespace LANTAFEN.Tests.ProgramStart
             Assert.False(loaded.IsUpdateToNew);
         }
 
+        /// <summary>
+        /// The wizard's Back on the setpoints and task-settings pages shows the step before.
+        /// </summary>
+        [Fact]
+        public void Wizard_BackOnSetpointsAndTaskSettings_ShowsTheStepBefore()
+        {
+            TestConfig config = TestConfig.CreateTestConfig(TestSensorType.RTD);
+            config.TestChannelInfoConfig.AddRefChannels(Channel(1, "ref001"));
+            config.TestChannelInfoConfig.SetTestChannelInfo(Channel(101, "dut1"));
+            List<string> shown = new List<string>();
+            HashSet<Form> seen = new HashSet<Form>();
+            using (Timer timer = new Timer { Interval = 300 })
+            {
+                timer.Tick += delegate
+                {
+                    Form top = Application.OpenForms.Cast<Form>().LastOrDefault(x => x.Visible);
+                    if (top == null || shown.Count > 12 || !seen.Add(top)) return;
+                    string name = top.GetType().Name;
+                    shown.Add(name);
+                    top.BeginInvoke(new MethodInvoker(delegate
+                    {
+                        if (shown.Count(x => x == name) == 1 && (top is SetpointEditForm || top is TestConfigSettingsForm))
+                            Touch.Tap(top, new System.Drawing.Point(1220, 630));       // Back
+                        else
+                            top.DialogResult = top is TestConfigSettingsForm ? DialogResult.Cancel : DialogResult.OK;
+                    }));
+                };
+                timer.Start();
+                config.TestChannelInfoConfig.StartConfigEdit(ref config);
+            }
+
+            string arrange = "ChannelsModuleArrangeForm", setpoints = "SetpointEditForm", running = "RunningInfoSettingsForm", task = "TestConfigSettingsForm";
+            Assert.Equal(new[] { arrange, arrange, setpoints, arrange, setpoints, running, task, running, task }, shown);
+        }
+
         [Fact]
         public void TaskFileOfTheOlderFormat_IsListedAndLoadsAsTheNewConfig()
         {
