@@ -37,9 +37,12 @@ namespace App.Updater
         }
 
         private string selectedItem = null;
+        /// <summary>
+        /// The tapped file once the dialog closed with OK; a cancelled dialog leaves it empty.
+        /// </summary>
         public string SelectedItem
         {
-            get { return selectedItem; }
+            get { return DialogResult == System.Windows.Forms.DialogResult.OK ? selectedItem : null; }
             set { selectedItem = value; }
         }
     }
