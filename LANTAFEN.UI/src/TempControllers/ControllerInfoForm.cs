@@ -12,15 +12,17 @@ namespace LANTAFEN.UI.TempControllers
 
     /// <summary>
     /// Stores a heat source (a new one when info is null, else info edited): name, SN, range and
-    /// how it is reached (network address and port, or COM port and baud rate). OK stores it and
-    /// connects it; the form then closes with OK for a new source, Retry for an edited one, and
-    /// ControllerInfo is the stored source with its reading controller.
+    /// how it is reached (network address and port, or COM port and baud rate). OK connects it
+    /// and, once connected, stores it under the form's one Id; the form then closes with OK for a
+    /// new source, Retry for an edited one, and ControllerInfo is the stored source with its
+    /// reading controller.
     /// </summary>
     public class ControllerInfoForm : ucForm
     {
         private static readonly string[] modes = { "LANTAFEN_Communication_Ethernet", "LANTAFEN_Controller_Connection_Port" };
 
         private readonly ControllerInfo edited;
+        private readonly Guid id;
         private ucTitleBar titleBar;
         private readonly ValueRow name, sn, lrv, urv, ipAddress, tcpPort, comPort, baudRate;
         private ucListItem liMode;
@@ -29,6 +31,7 @@ namespace LANTAFEN.UI.TempControllers
         public ControllerInfoForm(string title, ControllerInfo info)
         {
             edited = info;
+            id = info != null ? info.Id : Guid.NewGuid();
             titleBar = FormParts.AddTitleBar(this);
             titleBar.Title = title;
             ucToolBar toolBar = FormParts.AddToolBar(this);
@@ -94,7 +97,7 @@ namespace LANTAFEN.UI.TempControllers
             }
             DIControllerInfo data = new DIControllerInfo
             {
-                Id = edited != null ? edited.Id : Guid.NewGuid(),
+                Id = id,
                 Name = name.Text,
                 SN = sn.Text,
                 ServiceURN = edited != null ? edited.ServiceURN : AsciiServiceStub.URN,
@@ -108,10 +111,12 @@ namespace LANTAFEN.UI.TempControllers
                 if (old != null)
                     TempControlServiceManager.StopService(old.Service);
             }
-            ControllerTable.SaveBinaryData(data);
             ControllerInfo = new ControllerInfo(data);
             if (ControllerConnector.Connect(ControllerInfo) != null)
+            {
+                ControllerTable.SaveBinaryData(data);
                 DialogResult = edited != null ? DialogResult.Retry : DialogResult.OK;
+            }
         }
     }
 }
