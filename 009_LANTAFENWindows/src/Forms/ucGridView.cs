@@ -20,6 +20,11 @@ namespace LANTAFEN.Windows.Forms
         public event OnDrawGridHandler OnDrawGrid;
         public event OnSingleSelectedChangedHandler OnSingleSelectedChanged;
         public event OnMultiSelectedChangedHandler OnMultiSelectedChanged;
+        /// <summary>
+        /// In CheckBox style, when it has a handler, a tap on an item beside its check box comes
+        /// here instead of ticking the item.
+        /// </summary>
+        public event Action<GVItem> OnItemTapped;
 
         private readonly List<GVItem> items = new List<GVItem>();
         private AnimationScroller vScroller;
@@ -217,7 +222,10 @@ namespace LANTAFEN.Windows.Forms
                     if (ItemRectangle(i).Contains(e.X, e.Y))
                     {
                         Utils.TouchingSound();
-                        Select(items[i]);
+                        if (Style == GVStyle.CheckBox && OnItemTapped != null && e.X >= ItemRectangle(i).Left + ImagesManager.CheckBox_Checked.Width + 15)
+                            OnItemTapped(items[i]);
+                        else
+                            Select(items[i]);
                         break;
                     }
                 }
