@@ -184,6 +184,7 @@ namespace LANTAFEN.UI.Components
         public readonly ucListItem Item;
         public string Text;
         public double Number = double.NaN;
+        private int decimals;
 
         private ValueRow(Control parent, int index, string head)
         {
@@ -193,8 +194,7 @@ namespace LANTAFEN.UI.Components
         public static ValueRow ForText(Control parent, int index, string head, string value, int maxLength, bool emptyable)
         {
             ValueRow row = new ValueRow(parent, index, head);
-            row.Text = value ?? string.Empty;
-            row.Item.TailText = row.Text;
+            row.Set(value);
             row.Item.Tapped += delegate { FormParts.EditText(row.Item, ref row.Text, maxLength, emptyable); };
             return row;
         }
@@ -202,10 +202,28 @@ namespace LANTAFEN.UI.Components
         public static ValueRow ForNumber(Control parent, int index, string head, double value, int decimals)
         {
             ValueRow row = new ValueRow(parent, index, head);
-            row.Number = value;
-            row.Item.TailText = FormParts.Format(value, decimals);
+            row.decimals = decimals;
+            row.Set(value);
             row.Item.Tapped += delegate { FormParts.EditNumber(row.Item, ref row.Number, decimals, double.NaN, double.NaN); };
             return row;
+        }
+
+        /// <summary>
+        /// Puts a text into a text row.
+        /// </summary>
+        public void Set(string value)
+        {
+            Text = value ?? string.Empty;
+            Item.TailText = Text;
+        }
+
+        /// <summary>
+        /// Puts a number into a number row.
+        /// </summary>
+        public void Set(double value)
+        {
+            Number = value;
+            Item.TailText = FormParts.Format(value, decimals);
         }
     }
 }

@@ -188,13 +188,15 @@ namespace LANTAFEN.Tests.Tables
 
         /// <summary>
         /// DissectFunctionSelectForm's Add: a resistance thermometer with its own CVD
-        /// coefficients goes to the sensor library, is listed and picked into the channel.
+        /// coefficients goes to the sensor library; its R0 edited in the library (Edit, a tap on
+        /// it), it is listed and picked into the channel.
         /// </summary>
         [Fact]
-        public void NewCvdSensor_IsStoredWithItsCoefficientsAndPicked()
+        public void NewCvdSensor_IsStoredWithItsCoefficientsEditedAndPicked()
         {
             TableUUTSensor.InitializeTableUUTSensor(Path.Combine(folder, "Sensors.db"));
             List<string> listed = null;
+            bool editing = false;
             DissectFunctionSelectForm select = new DissectFunctionSelectForm(new List<SelectedSensorType> { SelectedSensorType.CVD, SelectedSensorType.CustomRTD });
 
             DialogResult result = Drive(select, top =>
@@ -202,14 +204,24 @@ namespace LANTAFEN.Tests.Tables
                 if (top is DissectFunctionSelectForm)
                 {
                     if (listed != null) Tap(top, FirstItem);
-                    else Tap(top, Add);
-                    listed = Drawn(top);
+                    else
+                    {
+                        Tap(top, Add);
+                        Tap(top, Edit);
+                        listed = Drawn(top);
+                    }
+                }
+                else if (top is SensorMgrForm)
+                {
+                    editing = true;
+                    Tap(top, new Point(575, 120));                       // the sensor's name
+                    Tap(top, Cancel);
                 }
                 else if (top is SensorsCVDInfoForm)
                 {
-                    Tap(top, Row(0));                                    // Name
+                    if (!editing) Tap(top, Row(0));                      // Name
                     Tap(top, Row(4));                                    // R0
-                    Tap(top, Row(5));                                    // A
+                    if (!editing) Tap(top, Row(5));                      // A
                     Tap(top, Ok);
                 }
                 else if (top is KeypadBox)
@@ -220,7 +232,7 @@ namespace LANTAFEN.Tests.Tables
                 else if (top is NumericBox)
                 {
                     NumericBox box = (NumericBox)top;
-                    box.Value = box.Title == "A" ? 3.9101E-3 : 100.021;
+                    box.Value = box.Title == "A" ? 3.9101E-3 : editing ? 100.052 : 100.021;
                     top.DialogResult = DialogResult.OK;
                 }
             });
@@ -233,22 +245,23 @@ namespace LANTAFEN.Tests.Tables
             Assert.Equal(ElectricalFunctionType.CVD, config.ElectricalFuncType);
             Assert.Equal("Pt100-B7", picked.SensorName);
             RTDCVDSensor stored = Assert.IsType<RTDCVDSensor>(TableUUTSensor.GetSensor(new Guid(picked.Id)));
-            Assert.Equal(100.021, stored.R0);
+            Assert.Equal(100.052, stored.R0);
             Assert.Equal(3.9101E-3, stored.A);
             Assert.Equal(-5.775E-7, stored.B);
         }
 
         /// <summary>
         /// The standard resistor of RunningInfoSettingsForm: a new one added through the library
-        /// dialog, found by the library's search among the others, and picked with its value.
+        /// dialog, found by the library's search among the others, its value edited there (a tap
+        /// on it), and picked with that value.
         /// </summary>
         [Fact]
-        public void NewStandardResistor_IsFoundBySearchAndPickedWithItsValue()
+        public void NewStandardResistor_IsFoundBySearchEditedAndPickedWithItsValue()
         {
             TableStandardResistance.InitializeTable(Path.Combine(folder, "StandardResistance.db"));
             TableStandardResistance.AddStandardRestance(new StandardResInfo { Id = Guid.NewGuid(), Name = "Rs100", SN = "R-1", Note = "", ResistanceValue = 100, CalibrateDate = DateTime.Today, IndateDays = 365 });
             List<string> found = null;
-            bool added = false;
+            bool added = false, editing = false;
             DissectFunctionSelectForm select = new DissectFunctionSelectForm(new List<SelectedSensorType> { SelectedSensorType.StandardResistance });
 
             DialogResult result = Drive(select, top =>
@@ -261,7 +274,7 @@ namespace LANTAFEN.Tests.Tables
                 }
                 else if (top is SResInfoForm)
                 {
-                    Tap(top, Row(0));                                    // Name
+                    if (!editing) Tap(top, Row(0));                      // Name
                     Tap(top, Row(2));                                    // Resistance
                     added = true;
                     Tap(top, Ok);
@@ -269,6 +282,8 @@ namespace LANTAFEN.Tests.Tables
                 else if (top is SResManagerForm)
                 {
                     Tap(top, new Point(1220, 260));                      // Search
+                    editing = true;
+                    Tap(top, new Point(575, 120));                       // the resistor found
                     found = Drawn(top);
                     Tap(top, Cancel);
                 }
@@ -280,7 +295,7 @@ namespace LANTAFEN.Tests.Tables
                 }
                 else if (top is NumericBox)
                 {
-                    ((NumericBox)top).Value = 25.00042;
+                    ((NumericBox)top).Value = editing ? 25.00051 : 25.00042;
                     top.DialogResult = DialogResult.OK;
                 }
             });
@@ -288,10 +303,11 @@ namespace LANTAFEN.Tests.Tables
             Assert.Equal(DialogResult.OK, result);
             Assert.Single(found);
             Assert.StartsWith("Rs25", found[0]);
+            Assert.Contains("25.00051", found[0]);
             ElectricalFuncConfig config = ElectricalFuncConfig.GetEmtryConfig(ElectricalFunctionType.StandardResistance);
             select.SetFunctionConfigInfo(ref config);
             StandardResistanceConfig picked = Assert.IsType<StandardResistanceConfig>(config);
-            Assert.Equal(25.00042, picked.ResValue);
+            Assert.Equal(25.00051, picked.ResValue);
             Assert.Equal("Rs25", TableStandardResistance.GetStandardResInfo(new Guid(picked.Id)).Name);
         }
     }

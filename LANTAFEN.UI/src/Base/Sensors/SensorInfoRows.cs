@@ -11,8 +11,9 @@ namespace LANTAFEN.UI.Base.Sensors
     using SelreFen.SensorLib.Sensors;
 
     /// <summary>
-    /// What the new-sensor forms share: name, SN and temperature range rows, and OK adding the
-    /// sensor the form builds to the sensor library (valid one year from today).
+    /// What the sensor forms share: name, SN and temperature range rows, and OK adding the
+    /// sensor the form builds to the sensor library (valid one year from today), or, for a stored
+    /// sensor the form was filled with, updating it (its id, calibration and note kept).
     /// </summary>
     internal class SensorInfoRows
     {
@@ -24,6 +25,7 @@ namespace LANTAFEN.UI.Base.Sensors
         public readonly ValueRow SN;
         public readonly ValueRow TMin;
         public readonly ValueRow TMax;
+        private TemperatureSensorInfo stored;
 
         /// <summary>
         /// build gives the sensor to add, or null while a value it needs is missing.
@@ -50,6 +52,19 @@ namespace LANTAFEN.UI.Base.Sensors
             get { return DateTimeEx.Now.DateTime.Date; }
         }
 
+        /// <summary>
+        /// Fills the rows with a stored sensor, which OK then updates.
+        /// </summary>
+        public void Fill(TemperatureSensorInfo sensor)
+        {
+            stored = sensor;
+            Title = string.Format("{0} {1}", StringsManager.GetString("LANTAFEN_Edit"), sensor.Name);
+            Name.Set(sensor.Name);
+            SN.Set(sensor.SN);
+            TMin.Set(sensor.TMin);
+            TMax.Set(sensor.TMax);
+        }
+
         private bool Save()
         {
             TemperatureSensorInfo sensor = string.IsNullOrEmpty(Name.Text) ? null : build();
@@ -57,7 +72,16 @@ namespace LANTAFEN.UI.Base.Sensors
             {
                 if (sensor != null)
                 {
-                    TableUUTSensor.AddSensor(sensor);
+                    if (stored == null)
+                        TableUUTSensor.AddSensor(sensor);
+                    else
+                    {
+                        sensor.Id = stored.Id;
+                        sensor.CalibrateDate = stored.CalibrateDate;
+                        sensor.IndateDays = stored.IndateDays;
+                        sensor.Note = stored.Note;
+                        TableUUTSensor.UpdateSensor(sensor);
+                    }
                     return true;
                 }
             }

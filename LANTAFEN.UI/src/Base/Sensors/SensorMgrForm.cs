@@ -8,10 +8,12 @@ namespace LANTAFEN.UI.Base.Sensors
     using LANTAFEN.Windows.Forms;
     using SelreFen.SensorLib;
     using SelreFen.SensorLib.DataAccess;
+    using SelreFen.SensorLib.Sensors;
 
     /// <summary>
     /// The user's sensors of the library of the checked kinds, narrowed by a search text (name,
-    /// SN or note); the ticked ones can be deleted.
+    /// SN or note); the ticked ones can be deleted, a tapped one is edited in the form that adds
+    /// its kind.
     /// </summary>
     public class SensorMgrForm : ucForm
     {
@@ -32,6 +34,7 @@ namespace LANTAFEN.UI.Base.Sensors
             FormParts.AddToolButton(toolBar, 210, ImagesManager.Search, btnSearch_Tapped);
             grid = FormParts.AddList(this, GVStyle.CheckBox);
             grid.OnMultiSelectedChanged += delegate(ucGridView sender, GVItem[] items) { ticked = items; };
+            grid.OnItemTapped += grid_OnItemTapped;
             LoadSensors();
         }
 
@@ -50,6 +53,24 @@ namespace LANTAFEN.UI.Base.Sensors
             List<TemperatureSensorInfo> sensors = TableUUTSensor.GetSensorInfo(condition);
             grid.Initialize(sensors.ConvertAll(x => string.Format("{0}    {1}", x.Name, x.SN)), sensors.ConvertAll(x => (object)x), -1);
             ticked = new GVItem[0];
+        }
+
+        private void grid_OnItemTapped(GVItem item)
+        {
+            TemperatureSensorInfo sensor = TableUUTSensor.GetSensor(((TemperatureSensorInfo)item.BindingContext).Id);
+            Form form = sensor is RTDCVDSensor ? new SensorsCVDInfoForm((RTDCVDSensor)sensor)
+                : sensor is RTDSensor ? new SensorsRTDInfoForm((RTDSensor)sensor)
+                : sensor is SPRTSensor ? new SensorsSPRTInfoForm((SPRTSensor)sensor)
+                : sensor is NTCSensor ? new SensorsNTCInfoForm((NTCSensor)sensor)
+                : sensor is TCSStandardSensor ? new SensorsStandardTCInfoForm((TCSStandardSensor)sensor)
+                : (Form)null;
+            if (form == null)
+                return;
+            using (form)
+            {
+                if (form.ShowDialog() == DialogResult.OK)
+                    LoadSensors();
+            }
         }
 
         private void btnDelete_Tapped(object sender, EventArgs e)

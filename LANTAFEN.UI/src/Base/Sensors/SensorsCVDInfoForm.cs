@@ -10,7 +10,7 @@ namespace LANTAFEN.UI.Base.Sensors
 
     /// <summary>
     /// Adds a platinum resistance thermometer of the Callendar-Van Dusen model (R0, A, B, C) to
-    /// the sensor library.
+    /// the sensor library, or edits a stored one.
     /// </summary>
     public class SensorsCVDInfoForm : ucForm
     {
@@ -24,6 +24,16 @@ namespace LANTAFEN.UI.Base.Sensors
             a = ValueRow.ForNumber(this, 5, "A", 3.9083E-3, -1);
             b = ValueRow.ForNumber(this, 6, "B", -5.775E-7, -1);
             c = ValueRow.ForNumber(this, 7, "C", -4.183E-12, -1);
+        }
+
+        public SensorsCVDInfoForm(RTDCVDSensor sensor)
+            : this()
+        {
+            rows.Fill(sensor);
+            r0.Set(sensor.R0);
+            a.Set(sensor.A);
+            b.Set(sensor.B);
+            c.Set(sensor.C);
         }
 
         public string Title

@@ -8,7 +8,8 @@ namespace LANTAFEN.UI.Base.Sensors
     using SelreFen.SensorLib.Sensors;
 
     /// <summary>
-    /// Adds a thermistor of the Beta model (R = Rn at Tn, B) to the sensor library.
+    /// Adds a thermistor of the Beta model (R = Rn at Tn, B) to the sensor library, or edits a
+    /// stored one.
     /// </summary>
     public class SensorsNTCInfoForm : ucForm
     {
@@ -21,6 +22,15 @@ namespace LANTAFEN.UI.Base.Sensors
             rn = ValueRow.ForNumber(this, 4, "Rn (Ω)", double.NaN, 4);
             tn = ValueRow.ForNumber(this, 5, "Tn (°C)", 25, 2);
             b = ValueRow.ForNumber(this, 6, "B", double.NaN, 2);
+        }
+
+        public SensorsNTCInfoForm(NTCSensor sensor)
+            : this()
+        {
+            rows.Fill(sensor);
+            rn.Set(sensor.Rn);
+            tn.Set(sensor.Tn);
+            b.Set(sensor.B);
         }
 
         public string Title

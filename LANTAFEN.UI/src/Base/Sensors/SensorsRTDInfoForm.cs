@@ -12,7 +12,7 @@ namespace LANTAFEN.UI.Base.Sensors
 
     /// <summary>
     /// Adds a resistance thermometer of a built-in curve (its R0 the sensor's own) to the sensor
-    /// library. A copied RTD, R0 and official name fill the form in.
+    /// library, or edits a stored one. A copied RTD, R0 and official name fill the form in.
     /// </summary>
     public class SensorsRTDInfoForm : ucForm
     {
@@ -32,6 +32,12 @@ namespace LANTAFEN.UI.Base.Sensors
             rows.TMin.Item.Visible = rows.TMax.Item.Visible = false;
             FormParts.AddRow(this, 2, StringsManager.GetString("LANTAFEN_Sensor_RTD"), curve != null ? curve.Name : null, Curve_Tapped);
             this.r0 = ValueRow.ForNumber(this, 3, "R0 (Ω)", !double.IsNaN(r0) || curve == null ? r0 : curve.R0, 4);
+        }
+
+        public SensorsRTDInfoForm(RTDSensor sensor)
+            : this(null, sensor.R0, sensor.BaseSensorName)
+        {
+            rows.Fill(sensor);
         }
 
         public string Title

@@ -12,22 +12,34 @@ namespace LANTAFEN.UI.Base.Sensors
 
     /// <summary>
     /// Adds a standard thermocouple to the sensor library: a built-in type and its deviation
-    /// emf = a + b·t + c·t² (mV).
+    /// emf = a + b·t + c·t² (mV); or edits a stored one.
     /// </summary>
     public class SensorsStandardTCInfoForm : ucForm
     {
         private readonly SensorInfoRows rows;
         private readonly ValueRow a, b, c;
         private readonly List<TC> baseTCs = TC.InnerTCs.FindAll(x => x.IsTemperatureConvertible);
+        private readonly ucListItem baseTCRow;
         private TC baseTC;
 
         public SensorsStandardTCInfoForm()
         {
             rows = new SensorInfoRows(this, 0, 1300, Build);
-            FormParts.AddRow(this, 4, StringsManager.GetString("LANTAFEN_Sensor_TC"), null, BaseTC_Tapped);
+            baseTCRow = FormParts.AddRow(this, 4, StringsManager.GetString("LANTAFEN_Sensor_TC"), null, BaseTC_Tapped);
             a = ValueRow.ForNumber(this, 5, "a (mV)", 0, -1);
             b = ValueRow.ForNumber(this, 6, "b", 0, -1);
             c = ValueRow.ForNumber(this, 7, "c", 0, -1);
+        }
+
+        public SensorsStandardTCInfoForm(TCSStandardSensor sensor)
+            : this()
+        {
+            rows.Fill(sensor);
+            baseTC = baseTCs.Find(x => x.Name == sensor.BaseTCName);
+            baseTCRow.TailText = baseTC != null ? baseTC.Name : null;
+            a.Set(sensor.a);
+            b.Set(sensor.b);
+            c.Set(sensor.c);
         }
 
         public string Title

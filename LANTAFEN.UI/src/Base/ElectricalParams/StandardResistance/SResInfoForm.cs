@@ -10,7 +10,8 @@ namespace LANTAFEN.UI.Base.ElectricalParams.StandardResistance
 
     /// <summary>
     /// Adds a standard resistor (name, SN, calibrated value) to the standard resistor library,
-    /// calibrated today and valid one year.
+    /// calibrated today and valid one year; or edits a stored one (its id, calibration and note
+    /// kept).
     /// </summary>
     public class SResInfoForm : ucForm
     {
@@ -18,6 +19,7 @@ namespace LANTAFEN.UI.Base.ElectricalParams.StandardResistance
 
         private ucTitleBar titleBar;
         private readonly ValueRow name, sn, value;
+        private StandardResInfo stored;
 
         public SResInfoForm()
         {
@@ -29,6 +31,16 @@ namespace LANTAFEN.UI.Base.ElectricalParams.StandardResistance
             value = ValueRow.ForNumber(this, 2, StringsManager.GetString("LANTAFEN_Sensor_Resistance") + " (Ω)", double.NaN, 6);
         }
 
+        public SResInfoForm(StandardResInfo resistor)
+            : this()
+        {
+            stored = resistor;
+            titleBar.Title = string.Format("{0} {1}", StringsManager.GetString("LANTAFEN_Edit"), resistor.Name);
+            name.Set(resistor.Name);
+            sn.Set(resistor.SN);
+            value.Set(resistor.ResistanceValue);
+        }
+
         private bool Save()
         {
             if (!string.IsNullOrEmpty(name.Text) && value.Number > 0)
@@ -36,7 +48,7 @@ namespace LANTAFEN.UI.Base.ElectricalParams.StandardResistance
                 DateTime date = DateTimeEx.Now.DateTime.Date;
                 try
                 {
-                    TableStandardResistance.AddStandardRestance(new StandardResInfo
+                    StandardResInfo resistor = new StandardResInfo
                     {
                         Id = Guid.NewGuid(),
                         Name = name.Text,
@@ -46,7 +58,17 @@ namespace LANTAFEN.UI.Base.ElectricalParams.StandardResistance
                         CalibrateDate = date,
                         IndateDays = IndateDays,
                         NextCalDate = date.AddDays(IndateDays)
-                    });
+                    };
+                    if (stored == null)
+                        TableStandardResistance.AddStandardRestance(resistor);
+                    else
+                    {
+                        resistor.Id = stored.Id;
+                        resistor.Note = stored.Note;
+                        resistor.CalibrateDate = stored.CalibrateDate;
+                        resistor.IndateDays = stored.IndateDays;
+                        TableStandardResistance.UpdateSResInfo(resistor);
+                    }
                     return true;
                 }
                 catch (Exception)

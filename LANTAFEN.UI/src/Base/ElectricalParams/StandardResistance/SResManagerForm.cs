@@ -10,7 +10,7 @@ namespace LANTAFEN.UI.Base.ElectricalParams.StandardResistance
 
     /// <summary>
     /// The standard resistors of the library, narrowed by a search text (name, SN or note); the
-    /// ticked ones can be deleted.
+    /// ticked ones can be deleted, a tapped one is edited in the form that adds one.
     /// </summary>
     public class SResManagerForm : ucForm
     {
@@ -29,6 +29,7 @@ namespace LANTAFEN.UI.Base.ElectricalParams.StandardResistance
             FormParts.AddToolButton(toolBar, 210, ImagesManager.Search, btnSearch_Tapped);
             grid = FormParts.AddList(this, GVStyle.CheckBox);
             grid.OnMultiSelectedChanged += delegate(ucGridView sender, GVItem[] items) { ticked = items; };
+            grid.OnItemTapped += grid_OnItemTapped;
             LoadResistors();
         }
 
@@ -44,6 +45,15 @@ namespace LANTAFEN.UI.Base.ElectricalParams.StandardResistance
             grid.Initialize(resistors.ConvertAll(x => string.Format("{0}    {1}    {2} Ω", x.Name, x.SN, x.ResistanceValue)),
                 resistors.ConvertAll(x => (object)x), -1);
             ticked = new GVItem[0];
+        }
+
+        private void grid_OnItemTapped(GVItem item)
+        {
+            using (SResInfoForm form = new SResInfoForm((StandardResInfo)item.BindingContext))
+            {
+                if (form.ShowDialog() == DialogResult.OK)
+                    LoadResistors();
+            }
         }
 
         private void btnDelete_Tapped(object sender, EventArgs e)
