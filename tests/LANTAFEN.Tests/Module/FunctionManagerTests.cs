@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Threading;
 using LANTAFEN.Module;
 using LANTAFEN.Module.Channels;
@@ -7,6 +9,8 @@ using LANTAFEN.Module.Electric.FunctionConfig;
 using SelreFen.Application.Core;
 using SelreFen.Formulae.Temperature.RTDS;
 using SelreFen.Formulae.Temperature.TCS;
+using SelreFen.SensorLib.DataAccess;
+using SelreFen.SensorLib.Sensors;
 using Xunit;
 
 namespace LANTAFEN.Tests.Module
@@ -71,6 +75,28 @@ namespace LANTAFEN.Tests.Module
             Assert.Same(ElectricUnit.mV, ch.SV.Unit);
             Assert.Equal(TC.K.ConvertToElectrical(400) - TC.K.ConvertToElectrical(junction), ch.SV.Value, 0.001);
             Assert.Equal(400, ch.PV.Value, 0.01);
+        }
+
+        /// <summary>
+        /// A standard thermocouple of the sensor library (base type S, a = b = c = 0) on REF1
+        /// reads the S emf and the bath temperature through it.
+        /// </summary>
+        [Fact]
+        public void StandardTcOfTheLibraryReadsTheSourceTemperature()
+        {
+            TableUUTSensor.InitializeTableUUTSensor(Path.Combine(Path.GetTempPath(), "stc-" + Guid.NewGuid().ToString("N") + ".db"));
+            var stc = new TCSStandardSensor(Guid.NewGuid(), "STC-S1", ElectricUnit.mV.Id, TemperatureUnit.C.Id, 0, 1300, DateTime.Now, 365, "S-001", "", "S", StandardTCType.A_B_C, 0, 0, 0);
+            TableUUTSensor.AddSensor(stc);
+            SimulatedSource.Temperature = 150;
+            var config = (TCConfig)ElectricalFuncConfig.GetEmtryConfig(ElectricalFunctionType.StandardTC);
+            config.Id = stc.Id.ToString();
+            config.SensorName = stc.Name;
+            ModuleChannels.Apply(ModuleChannels.Config("REF1", config));
+
+            FunctionChannel ch = ReadOnce(FunctionManager.Entity.Ref1);
+
+            Assert.Equal(TC.S.ConvertToElectrical(150) - TC.S.ConvertToElectrical(23), ch.SV.Value, 0.001);
+            Assert.Equal(150, ch.PV.Value, 0.01);
         }
 
         [Fact]

@@ -148,7 +148,8 @@ namespace LANTAFEN.Module.Electric.Functions
 
         /// <summary>
         /// The model of a library record: RTD (an R0 over a built-in curve), Callendar-Van Dusen,
-        /// SPRT (ITS-90 deviation coefficients) and beta thermistor; null for other records.
+        /// SPRT (ITS-90 deviation coefficients), beta thermistor and standard thermocouple (its base
+        /// type with the deviation a + b·t + c·t²); null for other records.
         /// </summary>
         private static TemperatureSensor ToSensorModel(TemperatureSensorInfo info)
         {
@@ -174,6 +175,12 @@ namespace LANTAFEN.Module.Electric.Functions
             {
                 NTCSensor n = (NTCSensor)info;
                 return new NTC(id, n.SN, n.Name, n.Name, n.TemperatureUnitId, n.TMin, n.TMax, n.Rn, n.Tn, n.B);
+            }
+            if (info is TCSStandardSensor)
+            {
+                TCSStandardSensor t = (TCSStandardSensor)info;
+                TC tc = TC.GetTCByName(t.BaseTCName);
+                return tc == null ? null : new StandardTC_S(id, t.SN, t.Name, tc, t.a, t.b, t.c);
             }
             return null;
         }
