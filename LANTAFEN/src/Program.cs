@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.Windows.Forms;
 using LANTAFEN.Apps.SensorTest;
+using LANTAFEN.ComputingLib.Transducer;
 using LANTAFEN.Core.Settings;
 using LANTAFEN.Module.Channels;
 using LANTAFEN.Resources.Themes;
@@ -39,6 +40,7 @@ namespace LANTAFEN
             // The measurement modules are found and started (Electricity.Entity.ModuleStatus).
             FunctionManager.Entity.GetAllModules();
             StartHeatSource(new iProfile(string.Format(@"{0}\Profiles\Config\VirtualBath.config", Utility.StartupPath)));
+            StoreTransducers(new iProfile(string.Format(@"{0}\Profiles\Config\Transducers.config", Utility.StartupPath)));
 
             ucForm main = new ucForm();
             ucStatusBar.Entity.Parent = main;
@@ -64,6 +66,25 @@ namespace LANTAFEN
             // Mono's exit waits for a read pending on the link; ScpiListener's worker never ends.
             link.Close();
             Environment.Exit(0);
+        }
+
+        /// <summary>
+        /// With the transducer library empty, stores the transducers the setting names, separated
+        /// by ';': "name,SN,Current|Voltage,input low,input high,output low,output high" (deg C
+        /// onto mA or V).
+        /// </summary>
+        private static void StoreTransducers(iProfile settings)
+        {
+            if (TableUUTTransducer.GetSensorHeaders(OutputType.Current, InputType.Temperature).Count
+                + TableUUTTransducer.GetSensorHeaders(OutputType.Voltage, InputType.Temperature).Count > 0)
+                return;
+            foreach (string item in settings.GetValue("Transducers", "List").Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                string[] f = item.Split(',');
+                Func<int, double> n = i => double.Parse(f[i], CultureInfo.InvariantCulture);
+                TableUUTTransducer.AddTransducer(new TransducerInfo(Guid.NewGuid(), f[0], f[1], (OutputType)Enum.Parse(typeof(OutputType), f[2]),
+                    InputType.Temperature, n(3), n(4), n(5), n(6)));
+            }
         }
 
         /// <summary>

@@ -3,6 +3,7 @@
 // in one simulated heat source (SimulatedSource.Temperature); a channel reads what the sensor its
 // function is configured for would give there, with a little noise.
 using System;
+using LANTAFEN.ComputingLib.Transducer;
 using LANTAFEN.Core.Settings;
 using LANTAFEN.Module.Electric;
 using LANTAFEN.Module.Electric.FunctionConfig;
@@ -47,7 +48,8 @@ namespace LANTAFEN.Module
         }
 
         /// <summary>
-        /// The modules that answer: the reference board and four modules of ten terminals.
+        /// The modules that answer: the reference board and four modules of ten terminals, CH1..CH3
+        /// meter modules and CH4 a transducer module (transmitters).
         /// </summary>
         internal static MeasurementModule[] Detect()
         {
@@ -57,7 +59,7 @@ namespace LANTAFEN.Module
                 new MeasurementModule(1, ModuleCategory.Meter, 10),
                 new MeasurementModule(2, ModuleCategory.Meter, 10),
                 new MeasurementModule(3, ModuleCategory.Meter, 10),
-                new MeasurementModule(4, ModuleCategory.Meter, 10),
+                new MeasurementModule(4, ModuleCategory.Transducer, 10),
             };
         }
 
@@ -79,8 +81,8 @@ namespace LANTAFEN.Module
             }
             if (function is TransmitterFunction)
             {
-                TransmitterFunction transmitter = function as TransmitterFunction;
-                return transmitter.Transmitter == null ? double.NaN : transmitter.Transmitter.GetNominalOutput(celsius);
+                TransducerInfo t = (function as TransmitterFunction).Transmitter;
+                return t == null ? double.NaN : t.OutputLower + (celsius - t.InputLower) * (t.OutputUpper - t.OutputLower) / (t.InputUpper - t.InputLower);
             }
             if (!(function is TemperatureFunction))
                 return double.NaN;

@@ -1,8 +1,9 @@
 #!/usr/bin/env bash
 # Starts LANTAFEN.exe as on the instrument, with the stand-ins: copies the program to RUN/app
 # (its profiles and databases stay there between runs), writes the settings that point it at the
-# stand-ins (the remote link COM1, the virtual bath's port and rate, and the address of this
-# machine for the heat source stored on first start), starts the remote link (a socat pty pair:
+# stand-ins (the remote link COM1, the virtual bath's port and rate, the address of this
+# machine for the heat source stored on first start, and the sample transmitters stored into an
+# empty transducer library), starts the remote link (a socat pty pair:
 # the program opens RUN/COM1, a remote controller uses RUN/remote), then the program under Xvfb
 # (or on $DISPLAY when set) with MONO_IOMAP=all.
 #   usage: stubs/Program/start.sh [RUN]   RUN defaults to /tmp/lantafen
@@ -19,6 +20,7 @@ mkdir -p "$run/app/Profiles/Config"
 cp -r "$bin/." "$run/app/"
 printf '[SerialPort]\nPortName=%s\n' "$run/COM1" > "$run/app/Profiles/Config/Serialport.config"
 printf '[VirtualBath]\nPort=%s\nRate=%s\nAddress=127.0.0.1\n' "${BATH_PORT:-5100}" "${BATH_RATE:-1}" > "$run/app/Profiles/Config/VirtualBath.config"
+printf '[Transducers]\nList=TT-200,TX-001,Current,0,200,4,20;TT-260,TX-002,Current,-40,260,4,20\n' > "$run/app/Profiles/Config/Transducers.config"
 
 # Mono 6.8's SerialPort sets DTR/RTS on open, which a pty refuses (ENOTTY): as stubs/Updater/start.sh,
 # this Mono config maps that call to a harmless one of the same library, for this run only.

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Threading;
+using LANTAFEN.ComputingLib.Transducer;
 using LANTAFEN.Module;
 using LANTAFEN.Module.Channels;
 using LANTAFEN.Module.Electric;
@@ -96,6 +97,29 @@ namespace LANTAFEN.Tests.Module
             FunctionChannel ch = ReadOnce(FunctionManager.Entity.Ref1);
 
             Assert.Equal(TC.S.ConvertToElectrical(150) - TC.S.ConvertToElectrical(23), ch.SV.Value, 0.001);
+            Assert.Equal(150, ch.PV.Value, 0.01);
+        }
+
+        /// <summary>
+        /// A 4-20 mA transmitter over 0..200 deg C of the transducer library on the transducer
+        /// module: 16 mA at 150 deg C, converted back to 150 deg C.
+        /// </summary>
+        [Fact]
+        public void TransmitterReadsItsOutputAndTheSourceTemperature()
+        {
+            TableUUTTransducer.InitializeTable(Path.Combine(Path.GetTempPath(), "tt-" + Guid.NewGuid().ToString("N") + ".db"));
+            var tt = new TransducerInfo(Guid.NewGuid(), "TT-200", "TX-001", OutputType.Current, InputType.Temperature, 0, 200, 4, 20);
+            TableUUTTransducer.AddTransducer(tt);
+            SimulatedSource.Temperature = 150;
+            var config = (TransmitterConfig)ElectricalFuncConfig.GetEmtryConfig(ElectricalFunctionType.CurrentTransmitter);
+            config.Id = tt.Id.ToString();
+            ModuleChannels.Apply(ModuleChannels.Config("CH4-01A", config));
+
+            FunctionChannel ch = ReadOnce(FunctionManager.Entity.GetChannel("CH4-01A"));
+
+            Assert.Same(ElectricUnit.mA, ch.SV.Unit);
+            Assert.Equal(16, ch.SV.Value, 0.001);
+            Assert.Same(TemperatureUnit.C, ch.PV.Unit);
             Assert.Equal(150, ch.PV.Value, 0.01);
         }
 

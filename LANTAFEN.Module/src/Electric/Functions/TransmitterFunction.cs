@@ -2,11 +2,13 @@ using System;
 using System.Collections.Generic;
 using LANTAFEN.ComputingLib.Transducer;
 using LANTAFEN.Module.Electric.FunctionConfig;
+using SelreFen.Application.Core;
 
 namespace LANTAFEN.Module.Electric.Functions
 {
     /// <summary>
-    /// Temperature transmitter: the readings are its output current or voltage.
+    /// Temperature transmitter: the readings are its output current or voltage; the process
+    /// value is the temperature the library record's range maps them to.
     /// </summary>
     public class TransmitterFunction : ElectricalFunction
     {
@@ -29,6 +31,16 @@ namespace LANTAFEN.Module.Electric.Functions
         public TransducerInfo Transmitter
         {
             get { return _transmitter; }
+        }
+
+        internal override Unit ProcessValueUnit
+        {
+            get { return _transmitter == null ? ElectricalUnit : TemperatureUnit.C; }
+        }
+
+        internal override double ToProcessValue(double electrical)
+        {
+            return _transmitter == null ? electrical : _transmitter.GetNominalOutput(electrical);
         }
 
         private static TransducerInfo FindTransducer(TransmitterConfig config)
