@@ -1,5 +1,8 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Threading;
+using LANTAFEN.ComputingLib.Transducer;
 using LANTAFEN.Module;
 using LANTAFEN.Module.Channels;
 using LANTAFEN.Module.Electric;
@@ -7,6 +10,8 @@ using LANTAFEN.Module.Electric.FunctionConfig;
 using SelreFen.Application.Core;
 using SelreFen.Formulae.Temperature.RTDS;
 using SelreFen.Formulae.Temperature.TCS;
+using SelreFen.SensorLib.DataAccess;
+using SelreFen.SensorLib.Sensors;
 using Xunit;
 
 namespace LANTAFEN.Tests.Module
@@ -71,6 +76,51 @@ namespace LANTAFEN.Tests.Module
             Assert.Same(ElectricUnit.mV, ch.SV.Unit);
             Assert.Equal(TC.K.ConvertToElectrical(400) - TC.K.ConvertToElectrical(junction), ch.SV.Value, 0.001);
             Assert.Equal(400, ch.PV.Value, 0.01);
+        }
+
+        /// <summary>
+        /// A standard thermocouple of the sensor library (base type S, a = b = c = 0) on REF1
+        /// reads the S emf and the bath temperature through it.
+        /// </summary>
+        [Fact]
+        public void StandardTcOfTheLibraryReadsTheSourceTemperature()
+        {
+            TableUUTSensor.InitializeTableUUTSensor(Path.Combine(Path.GetTempPath(), "stc-" + Guid.NewGuid().ToString("N") + ".db"));
+            var stc = new TCSStandardSensor(Guid.NewGuid(), "STC-S1", ElectricUnit.mV.Id, TemperatureUnit.C.Id, 0, 1300, DateTime.Now, 365, "S-001", "", "S", StandardTCType.A_B_C, 0, 0, 0);
+            TableUUTSensor.AddSensor(stc);
+            SimulatedSource.Temperature = 150;
+            var config = (TCConfig)ElectricalFuncConfig.GetEmtryConfig(ElectricalFunctionType.StandardTC);
+            config.Id = stc.Id.ToString();
+            config.SensorName = stc.Name;
+            ModuleChannels.Apply(ModuleChannels.Config("REF1", config));
+
+            FunctionChannel ch = ReadOnce(FunctionManager.Entity.Ref1);
+
+            Assert.Equal(TC.S.ConvertToElectrical(150) - TC.S.ConvertToElectrical(23), ch.SV.Value, 0.001);
+            Assert.Equal(150, ch.PV.Value, 0.01);
+        }
+
+        /// <summary>
+        /// A 4-20 mA transmitter over 0..200 deg C of the transducer library on the transducer
+        /// module: 16 mA at 150 deg C, converted back to 150 deg C.
+        /// </summary>
+        [Fact]
+        public void TransmitterReadsItsOutputAndTheSourceTemperature()
+        {
+            TableUUTTransducer.InitializeTable(Path.Combine(Path.GetTempPath(), "tt-" + Guid.NewGuid().ToString("N") + ".db"));
+            var tt = new TransducerInfo(Guid.NewGuid(), "TT-200", "TX-001", OutputType.Current, InputType.Temperature, 0, 200, 4, 20);
+            TableUUTTransducer.AddTransducer(tt);
+            SimulatedSource.Temperature = 150;
+            var config = (TransmitterConfig)ElectricalFuncConfig.GetEmtryConfig(ElectricalFunctionType.CurrentTransmitter);
+            config.Id = tt.Id.ToString();
+            ModuleChannels.Apply(ModuleChannels.Config("CH4-01A", config));
+
+            FunctionChannel ch = ReadOnce(FunctionManager.Entity.GetChannel("CH4-01A"));
+
+            Assert.Same(ElectricUnit.mA, ch.SV.Unit);
+            Assert.Equal(16, ch.SV.Value, 0.001);
+            Assert.Same(TemperatureUnit.C, ch.PV.Unit);
+            Assert.Equal(150, ch.PV.Value, 0.01);
         }
 
         [Fact]
