@@ -9,9 +9,10 @@ namespace LANTAFEN.Windows.Forms
     /// <summary>
     /// Borderless pop-up window holding menu items. Show(owner, direction) keeps room for the
     /// arrow on the side the direction names (the _Menu*Offset margins, drawn by DrawArrow) and
-    /// moves the items by it unless IsMenuItemsFixed. Losing the focus hides the menu.
+    /// moves the items by it unless IsMenuItemsFixed; it is moved onto the screen where it would
+    /// stand off it. Losing the focus, or a tap outside it, hides the menu.
     /// </summary>
-    public class ucMenu : Form
+    public class ucMenu : Form, IMessageFilter
     {
         protected int _MenuTopOffset;
         protected int _MenuBottomOffset;
@@ -99,6 +100,9 @@ namespace LANTAFEN.Windows.Forms
             _MenuRightOffset = right;
             _MenuBottomOffset = 0;
             Size = new Size(bodyWidth + left + right, bodyHeight + top);
+            // As a pop-up menu, it stays on the screen.
+            Rectangle screen = Screen.PrimaryScreen.Bounds;
+            Location = new Point(Math.Max(screen.Left, Math.Min(Left, screen.Right - Width)), Math.Max(screen.Top, Math.Min(Top, screen.Bottom - Height)));
 
             Form ownerForm = owner != null ? owner.FindForm() : null;
             if (ownerForm != null && ownerForm != this)
@@ -112,6 +116,24 @@ namespace LANTAFEN.Windows.Forms
         {
             base.OnDeactivate(e);
             Hide();
+        }
+
+        // A tap outside the shown menu hides it too, as losing the focus does: a window without a
+        // window manager is never deactivated.
+        protected override void OnVisibleChanged(EventArgs e)
+        {
+            base.OnVisibleChanged(e);
+            if (Visible)
+                Application.AddMessageFilter(this);
+            else
+                Application.RemoveMessageFilter(this);
+        }
+
+        public bool PreFilterMessage(ref Message m)
+        {
+            if (m.Msg == (int)SelreFen.OS.WM.LBUTTONDOWN && !Bounds.Contains(MousePosition))
+                Hide();
+            return false;
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using LANTAFEN.Tests.Windows;
@@ -126,6 +127,27 @@ namespace LANTAFEN.Tests.UI
             Assert.Equal(expected, result);
             Assert.NotEqual(0, workThread);
             Assert.NotEqual(System.Threading.Thread.CurrentThread.ManagedThreadId, workThread);
+        }
+
+        /// <summary>
+        /// A pop-up menu placed past the screen's edge, as the settings button places it, shows on
+        /// the screen; a tap outside it hides it.
+        /// </summary>
+        [Fact]
+        public void ContextMenu_PlacedOffTheScreen_ShowsOnIt_AndATapOutsideHidesIt()
+        {
+            using (Form owner = new Form { StartPosition = FormStartPosition.Manual, Bounds = new Rectangle(0, 0, 1280, 800) })
+            using (ucContextMenu menu = new ucContextMenu(new Dictionary<string, EventHandler> { { "LANTAFEN_Ok", delegate { } } }))
+            {
+                owner.Show();
+                menu.Location = new Point(2128, 68);
+                menu.Show(owner);
+                Touch.Pump(300);
+                Assert.True(Screen.PrimaryScreen.Bounds.Contains(menu.Bounds));
+                Touch.Tap(owner, new Point(100, 500));
+                Touch.Pump(300);
+                Assert.False(menu.Visible);
+            }
         }
     }
 }
