@@ -90,6 +90,17 @@ namespace LANTAFEN.Windows.Forms
             return FindForm();
         }
 
+        /// <summary>
+        /// A window made before the control had a parent window (its handle taken in a constructor)
+        /// stays outside the parent's window under Mono while hidden: it is put there when shown.
+        /// </summary>
+        protected override void SetVisibleCore(bool value)
+        {
+            if (value && IsHandleCreated && Parent != null && Parent.IsHandleCreated)
+                Native.SetParent(Handle, Parent.Handle);
+            base.SetVisibleCore(value);
+        }
+
         protected override void WndProc(ref Message m)
         {
             m.Result = DefWndProc(m.HWnd, (WM)m.Msg, m.WParam, m.LParam);

@@ -39,6 +39,9 @@ namespace LANTAFEN.Windows.Forms
         /// </summary>
         public void InitializeScrollBar()
         {
+            // Before the panel is shown no child is Visible: the range is then taken at the first drag.
+            if (!Visible)
+                return;
             int pos = scroller != null ? scroller.Pos : 0;
             int bottom = 0;
             foreach (Control control in Controls)

@@ -1056,6 +1056,9 @@ namespace LANTAFEN.Windows.Forms
             switch (gi.dwID)
             {
                 case GID.PAN:
+                    // A pan more up and down than sideways (and its begin) goes on to the parent
+                    // when only the columns scroll.
+                    bool sideways = (gi.dwFlags & GF.BEGIN) == 0 && Math.Abs(_PanStartPt.X - gi.ptsLocation.X) > Math.Abs(_PanStartPt.Y - gi.ptsLocation.Y);
                     if ((gi.dwFlags & GF.BEGIN) != 0)
                     {
                         // starting point
@@ -1081,7 +1084,7 @@ namespace LANTAFEN.Windows.Forms
                         VScroller.Scroll(_PanStartPt.Y - gi.ptsLocation.Y);
                     }
                     // scroller scrollable? 
-                    ret = VScroller.Scrollable || HScroller.Scrollable;
+                    ret = VScroller.Scrollable || (HScroller.Scrollable && sideways);
                     break;
                 case GID.PRESSANDTAP:
                     GID_SCROLL_DIR direction = Native.GetGIDScrollDirection(gi.ullArguments);

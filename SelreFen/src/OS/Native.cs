@@ -119,6 +119,17 @@ namespace SelreFen.OS
             }
         }
 
+        private static readonly MethodInfo XplatSetParent = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUI").GetMethod("SetParent", BindingFlags.Static | BindingFlags.NonPublic);
+
+        /// <summary>
+        /// Puts the child's window into the new parent's window (Mono's own reparenting, which it
+        /// does for a shown control only).
+        /// </summary>
+        public static IntPtr SetParent(IntPtr hWndChild, IntPtr hWndNewParent)
+        {
+            return (IntPtr)XplatSetParent.Invoke(null, new object[] { hWndChild, hWndNewParent });
+        }
+
         public static Point LParamToPoint(int lParam)
         {
             return new Point((short)(lParam & 0xFFFF), (short)((lParam >> 16) & 0xFFFF));

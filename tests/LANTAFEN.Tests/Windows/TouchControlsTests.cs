@@ -146,6 +146,42 @@ namespace LANTAFEN.Tests.Windows
             Assert.True(table.ClientPointToFrame(Point.Empty).Y > 0);
         }
 
+        /// <summary>
+        /// The results view: its range taken before the form is shown, a drag over a table that
+        /// scrolls sideways only scrolls the panel.
+        /// </summary>
+        [Fact]
+        public void Panel_DragOverATableOfAllItsRowsScrollsThePanel()
+        {
+            ucPanel panel = Add(new ucPanel { AutoScroll = true }, 0, 0, 800, 400);
+            ucTable table = new ucTable { Location = new Point(0, 100), Size = new Size(600, 500), Parent = panel };
+            for (int i = 0; i < 4; i++)
+                table.AddColumn("C" + i, 200);
+            panel.InitializeScrollBar();
+            Show();
+
+            Touch.Drag(table, new Point(300, 250), new Point(300, 50));
+            Touch.Pump(300);
+
+            Assert.True(table.Top < 100);
+        }
+
+        /// <summary>
+        /// A table (its window made in its constructor) shown only after the form paints.
+        /// </summary>
+        [Fact]
+        public void Table_ShownAfterTheFormPaints()
+        {
+            ucPanel panel = Add(new ucPanel(), 0, 0, 800, 400);
+            ucTable table = new ucTable { Location = new Point(20, 20), Size = new Size(300, 200), BackColor = Color.Green, Parent = panel, Visible = false };
+            Show();
+
+            table.Visible = true;
+            Touch.Pump(200);
+
+            Assert.Equal(Color.Green.ToArgb(), Touch.ScreenColor(table, new Point(5, 150)).ToArgb());
+        }
+
         [Fact]
         public void ListBox_TapOnARowGivesItsItem()
         {
