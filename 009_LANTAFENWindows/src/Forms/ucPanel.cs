@@ -50,7 +50,7 @@ namespace LANTAFEN.Windows.Forms
                     bottom = Math.Max(bottom, control.Bottom + pos);
             }
             if (scroller == null)
-                scroller = new AnimationScroller(true, IsHandleCreated ? Handle : IntPtr.Zero, Height, 0, bottom);
+                scroller = new AnimationScroller(true, Handle, Height, 0, bottom);
             else
                 scroller.SetScrollInfo(pos, Height, 0, bottom < Height ? Height : bottom);
         }
@@ -61,18 +61,9 @@ namespace LANTAFEN.Windows.Forms
         public void SetScrollInfo(SCROLLINFO info)
         {
             if (scroller == null)
-                scroller = new AnimationScroller(true, IsHandleCreated ? Handle : IntPtr.Zero, info.nPage, info.nMin, info.nMax);
+                scroller = new AnimationScroller(true, Handle, info.nPage, info.nMin, info.nMax);
             else
                 scroller.SetScrollInfo(scroller.Pos, info.nPage, info.nMin, info.nMax);
-        }
-
-        // The scroller gets the handle once it is made: making it earlier, before the parent's,
-        // would leave the window outside its parent's.
-        protected override void OnHandleCreated(EventArgs e)
-        {
-            base.OnHandleCreated(e);
-            if (scroller != null)
-                scroller.ParentHandle = Handle;
         }
 
         protected override void OnPaintBackground(PaintEventArgs e)
