@@ -11,19 +11,21 @@ namespace SelreFen.OS
     public static class UIHelper
     {
         /// <summary>
-        /// Runs code at once when no invoke is required, else waits for the owner thread to run it.
+        /// Runs code at once when no invoke is required, else posts it to the owner thread and
+        /// returns without waiting: a caller raising an event from a worker thread finishes its own
+        /// work (e.g. a run manager's reset after a completed pass) before the form's handler runs.
         /// </summary>
         public static void UIThread(this Control control, UIThreadDelegate code)
         {
             if (control.InvokeRequired)
-                control.Invoke(code);
+                control.BeginInvoke(code);
             else
                 code();
         }
 
         /// <summary>
-        /// As UIThread; once the control is disposed (or is disposed meanwhile), disposedCode runs
-        /// instead, on the calling thread.
+        /// As UIThread; once the control is disposed, disposedCode runs instead, on the calling
+        /// thread.
         /// </summary>
         public static void UIThread(this Control control, UIThreadDelegate code, UIThreadDelegate disposedCode)
         {

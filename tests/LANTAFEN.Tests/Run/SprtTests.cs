@@ -6,6 +6,7 @@ using LANTAFEN.Apps.SensorTest.ConfigNew;
 using LANTAFEN.Apps.SensorTest.Data;
 using LANTAFEN.Apps.SensorTest.Enum;
 using LANTAFEN.Apps.SensorTest.UI.Result;
+using LANTAFEN.Apps.SensorTest.UI.Running;
 using SelreFen.Formulae.Temperature.SPRTS;
 using Xunit;
 
@@ -106,6 +107,37 @@ namespace LANTAFEN.Tests.Run
             Assert.Contains("SPRT-1", csv);
             Assert.Contains((Rtp * W(FixedPoints.Zn_FP)).ToString("0.0000", System.Globalization.CultureInfo.InvariantCulture), csv);
             Assert.Contains("a8", csv);
+        }
+
+        /// <summary>
+        /// SPRTTestRunningForm at the second fixed point (zero-power results on): the √2 mA pass the
+        /// form starts when the 1 mA pass completes is filed under that point, not the first.
+        /// </summary>
+        [Fact]
+        public void FixedPoint_Root2PassAtASecondPoint_IsFiledUnderIt()
+        {
+            using (RunTask task = new RunTask())
+            {
+                SprtRunningManager manager = FixedPointReadings("root2");
+                TestConfig config = manager.TaskInfo.Config;
+                ((SprtDUTConfig)config.TestChannelInfoConfig).EnableZeroPower = true;
+                foreach (SetpointInfo sp in config.SetpointsInfo.SetpointsInfo)
+                    sp.StabilityTime = 0;
+                manager = new SprtRunningManager(new TaskInfo(config), null);
+                TestChannelInfo uut = config.TestChannelInfoConfig.TestChannelsInfo[0];
+                Func<int, DataCell[]> root2 = i => manager.TestData.GetTestResult(uut.Id.ToString(), i, false, true).GetAllDataCell();
+                using (SPRTTestRunningForm form = new SPRTTestRunningForm(manager, config.SetpointsInfo.GetSetpoint(1), uut))
+                using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 })
+                {
+                    DateTime end = DateTime.Now.AddSeconds(30);
+                    timer.Tick += delegate { if (root2(0).Length + root2(1).Length > 0 || DateTime.Now > end) form.DialogResult = System.Windows.Forms.DialogResult.Cancel; };
+                    timer.Start();
+                    form.ShowDialog();
+                }
+                DataStorageHelper.Entity.DeleteTempFile(config.ConfigFileName);
+                Assert.Empty(root2(0));
+                Assert.NotEmpty(root2(1));
+            }
         }
 
         /// <summary>
