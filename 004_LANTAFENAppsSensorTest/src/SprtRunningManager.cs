@@ -1298,9 +1298,11 @@ namespace LANTAFEN.Apps.SensorTest
                             {
                                 // Moving to the next running setpoint also sets IsRoot2Test from
                                 // it, so readings taken after this are filed under the root-2 data
-                                // set whenever that setpoint is a root-2 pass.
+                                // set, and read at the root-2 current, whenever that setpoint is a
+                                // root-2 pass.
                                 CurrentSetpointIndex+=1;
                                 this.IsRoot2Test = CurrentSetpoint.IsRoot2;
+                                ApplyCompareTestChannelSettings(IsRoot2Test);
                                 StartCompareRefReading();
                                 
                             }

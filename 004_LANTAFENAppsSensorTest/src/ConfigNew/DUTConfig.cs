@@ -307,6 +307,11 @@ namespace LANTAFEN.Apps.SensorTest.ConfigNew
         }
 
         /// <summary>
+        /// The config's file name when the edit began: the file that OK on the last step replaces.
+        /// </summary>
+        protected string editedFileName;
+
+        /// <summary>
         /// 
         ///<para>StartConfigEdit,return true means test is started</para>
         /// <para>is start the test</para>
@@ -315,6 +320,7 @@ namespace LANTAFEN.Apps.SensorTest.ConfigNew
         {
             // Always starts the dialog sequence at reference selection; the return value is true
             // only if the final settings step was accepted and saved.
+            editedFileName = config.ConfigFileName;
             return StepTestSettings(ref config, TestStep.SelectRef);
         }
 
@@ -762,9 +768,10 @@ namespace LANTAFEN.Apps.SensorTest.ConfigNew
                     }
                     break;
                 case TestStep.TestInfo:
-                    // The old file name is captured before the dialog opens, because the user may
-                    // rename the config and the old file is deleted only on OK.
-                    string previousFileName = config.ConfigFileName;
+                    // The old file name is the one captured when the edit began, because the user
+                    // may rename the config (and Back renews its time) and the old file is deleted
+                    // only on OK.
+                    string previousFileName = editedFileName;
                     using (TestConfigSettingsForm infoForm = new TestConfigSettingsForm(config))
                     {
                         infoForm.Title = StringsManager.GetString("LANTAFEN_Apps_ConfigSettings");

@@ -553,6 +553,7 @@ namespace LANTAFEN.Apps.SensorTest.ConfigNew
 
         public override bool StartConfigEdit(ref TestConfig config)
         {
+            editedFileName = config.ConfigFileName;
             return StepTestSettings(ref config, TestStep.SelectDUT);
         }
         /// <summary>
@@ -675,10 +676,10 @@ namespace LANTAFEN.Apps.SensorTest.ConfigNew
                     }
                     break;
                 case TestStep.TestInfo:
-                    // The file name is read before the dialog opens. If the user renames the test,
-                    // the old file is deleted before saving. A failed delete is ignored so that
-                    // the save still goes ahead.
-                    string fileName = config.ConfigFileName;
+                    // The file name is the one read when the edit began. If the user renames the
+                    // test (or goes Back, which renews its time), the old file is deleted before
+                    // saving. A failed delete is ignored so that the save still goes ahead.
+                    string fileName = editedFileName;
                     using (TestConfigSettingsForm dialog = new TestConfigSettingsForm(config))
                     {
                         dialog.Title = StringsManager.GetString("LANTAFEN_Apps_ConfigSettings");

@@ -64,6 +64,12 @@ namespace LANTAFEN.Module.Channels
                     {
                         AddChannel(module, (ushort)n, string.Format("REF{0}", n));
                     }
+                    else if (device.Category == ModuleCategory.Transducer)
+                    {
+                        // Named as a transmitter channel is, without a row letter: 411 is "CH4-11".
+                        AddChannel(module, (ushort)n, string.Format("CH{0}-{1:00}", device.Index, n));
+                        AddChannel(module, (ushort)(ROW_B_OFFSET + n), string.Format("CH{0}-{1:00}", device.Index, ROW_B_OFFSET + n));
+                    }
                     else
                     {
                         AddChannel(module, (ushort)n, string.Format("CH{0}-{1:00}A", device.Index, n));

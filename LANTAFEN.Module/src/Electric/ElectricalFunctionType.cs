@@ -3,7 +3,8 @@ namespace LANTAFEN.Module.Electric
     /// <summary>
     /// Electrical function a channel measures with. Several spellings name the same function:
     /// TYPE_RDTR2 and NumValue are the standard resistor, PRT the SPRT, MeasureTemp the
-    /// thermistor.
+    /// thermistor, mV_Cold and mV the thermocouple and standard TC (read in mV with cold-junction
+    /// compensation), Mix_Cold the voltage and mA the current transmitter.
     /// </summary>
     public enum ElectricalFunctionType
     {
@@ -35,18 +36,16 @@ namespace LANTAFEN.Module.Electric
         StandardTC,
         Thermocouple,
         ThermocoupleEmulation,
-        mV,
-        mV_Cold,
-        Mix_Cold,
-        EMF,
+        // The three values that mV, mV_Cold and Mix_Cold held are skipped, so a stored task keeps
+        // its function types.
+        EMF = ThermocoupleEmulation + 4,
         EMFMultiChannel,
         Voltage,
         VoltageMultiChannel,
         MonitorVoltage,
 
         // currents, frequency, supplies
-        mA,
-        Current,
+        Current = MonitorVoltage + 2,
         Frequency,
         PowerSupply24V,
         ExtCurrentSupplyPass,
@@ -73,5 +72,9 @@ namespace LANTAFEN.Module.Electric
         NumValue = StandardResistance,
         PRT = SPRT,
         MeasureTemp = Thermistor,
+        mV_Cold = TC,
+        mV = StandardTC,
+        Mix_Cold = VoltageTransmitter,
+        mA = CurrentTransmitter,
     }
 }

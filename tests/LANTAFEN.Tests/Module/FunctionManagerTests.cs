@@ -113,9 +113,9 @@ namespace LANTAFEN.Tests.Module
             SimulatedSource.Temperature = 150;
             var config = (TransmitterConfig)ElectricalFuncConfig.GetEmtryConfig(ElectricalFunctionType.CurrentTransmitter);
             config.Id = tt.Id.ToString();
-            ModuleChannels.Apply(ModuleChannels.Config("CH4-01A", config));
+            ModuleChannels.Apply(ModuleChannels.Config("CH4-01", config));
 
-            FunctionChannel ch = ReadOnce(FunctionManager.Entity.GetChannel("CH4-01A"));
+            FunctionChannel ch = ReadOnce(FunctionManager.Entity.GetChannel("CH4-01"));
 
             Assert.Same(ElectricUnit.mA, ch.SV.Unit);
             Assert.Equal(16, ch.SV.Value, 0.001);
@@ -147,8 +147,8 @@ namespace LANTAFEN.Tests.Module
         [InlineData("REF2", 2)]
         [InlineData("CH1-01A", 101)]
         [InlineData("CH2-03B", 213)]
-        [InlineData("CH4-10A", 410)]
-        [InlineData("CH4-10B", 420)]
+        [InlineData("CH4-10", 410)]
+        [InlineData("CH4-20", 420)]
         public void ChannelsAreFoundByNameAndIndex(string name, int index)
         {
             FunctionChannel ch = FunctionManager.Entity.GetChannel((ushort)index);

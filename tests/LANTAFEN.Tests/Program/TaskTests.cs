@@ -70,14 +70,19 @@ namespace LANTAFEN.Tests.ProgramStart
         }
 
         /// <summary>
-        /// The wizard's Back on the setpoints and task-settings pages shows the step before.
+        /// The wizard's Back on the setpoints and task-settings pages shows the step before; a
+        /// saved task renamed before Back is saved again in place of its file.
         /// </summary>
         [Fact]
         public void Wizard_BackOnSetpointsAndTaskSettings_ShowsTheStepBefore()
         {
+            EmptyTaskFolder();
             TestConfig config = TestConfig.CreateTestConfig(TestSensorType.RTD);
+            config.ConfigName = "saved";
+            config.TestLastAccessedTime = new DateTime(2020, 1, 2, 3, 4, 5);
             config.TestChannelInfoConfig.AddRefChannels(Channel(1, "ref001"));
             config.TestChannelInfoConfig.SetTestChannelInfo(Channel(101, "dut1"));
+            TestConfig.Save(config);
             List<string> shown = new List<string>();
             HashSet<Form> seen = new HashSet<Form>();
             using (Timer timer = new Timer { Interval = 300 })
@@ -90,18 +95,20 @@ namespace LANTAFEN.Tests.ProgramStart
                     shown.Add(name);
                     top.BeginInvoke(new MethodInvoker(delegate
                     {
+                        if (top is TestConfigSettingsForm) ((TestConfigSettingsForm)top).TestConfigInfo.ConfigName = "renamed";
                         if (shown.Count(x => x == name) == 1 && (top is SetpointEditForm || top is TestConfigSettingsForm))
                             Touch.Tap(top, new System.Drawing.Point(1220, 630));       // Back
                         else
-                            top.DialogResult = top is TestConfigSettingsForm ? DialogResult.Cancel : DialogResult.OK;
+                            top.DialogResult = DialogResult.OK;
                     }));
                 };
                 timer.Start();
-                config.TestChannelInfoConfig.StartConfigEdit(ref config);
+                Assert.True(config.TestChannelInfoConfig.StartConfigEdit(ref config));
             }
 
             string arrange = "ChannelsModuleArrangeForm", setpoints = "SetpointEditForm", running = "RunningInfoSettingsForm", task = "TestConfigSettingsForm";
             Assert.Equal(new[] { arrange, arrange, setpoints, arrange, setpoints, running, task, running, task }, shown);
+            Assert.Equal("renamed", TestConfig.GetAllConfig().Single().ConfigName);
         }
 
         [Fact]

@@ -4,6 +4,9 @@ using LANTAFEN.Apps.SensorTest;
 using LANTAFEN.Apps.SensorTest.ConfigNew;
 using LANTAFEN.Apps.SensorTest.Data;
 using LANTAFEN.Apps.SensorTest.UI;
+using LANTAFEN.Apps.SensorTest.Enum;
+using LANTAFEN.Module.Electric;
+using LANTAFEN.Module.Electric.FunctionConfig;
 using SelreFen.Formulae.Temperature.RTDS;
 using Xunit;
 
@@ -101,6 +104,40 @@ namespace LANTAFEN.Tests.Run
                 Assert.Contains("REF-1", csv);
                 Assert.Contains(Dut(100).ToString(System.Globalization.CultureInfo.InvariantCulture), csv);
                 Assert.Contains("R0,1.0008E+02", csv);
+            }
+        }
+
+        /// <summary>
+        /// A thermocouple under test (its channel as the TC task makes it) is saved in mV with
+        /// cold-junction compensation.
+        /// </summary>
+        [Fact]
+        public void Save_OfATcTask_GivesItsUutInMvWithColdJunctionCompensation()
+        {
+            using (RunTask task = new RunTask())
+            {
+                string name = "tc " + System.Guid.NewGuid().ToString("N").Substring(0, 8);
+                TestConfig config = task.Rtd(name, 200);
+                DUTConfig tc = TestConfig.CreateTestConfig(TestSensorType.TC).TestChannelInfoConfig;
+                tc.AddRefChannels(config.TestChannelInfoConfig.RefChannels.Single());
+                TestChannelInfo uut = tc.GetNotEmtryChannelInfo(101);
+                uut.SensorSN = "TC-1";
+                tc.SetTestChannelInfo(uut);
+                config.TestChannelInfoConfig = tc;
+                config.LastUpdateTime = System.DateTime.Now;
+                TestRunningManager manager = task.Manager(config, null);
+                manager.TestData.AddPoint(TestData.REF1CHANNEL_NAME, 0, 0, true, new DataCell(RTD.Pt100_385.ConvertToElectrical(200), 200), false, false);
+                manager.TestData.AddPoint(uut.Id.ToString(), 0, 0, true, new DataCell(8.138, 200), false, false);
+
+                Assert.True(manager.ResultSave(new Dictionary<ushort, CoefficientResult>(), true, false));
+
+                string folder = System.IO.Directory.GetDirectories(@"\Storage_Card\ApplicationData\SensorTest").Single(x => x.Contains(name));
+                SEPBDataSaveModel model;
+                using (System.IO.Stream file = System.IO.File.OpenRead(System.IO.Directory.GetFiles(folder, "*.pb").Single()))
+                    model = ProtoBuf.Serializer.Deserialize<SEPBDataSaveModel>(file);
+                System.IO.Directory.Delete(folder, true);
+                Assert.Equal("mV", model.UUTElecUnitName);
+                Assert.True(model.IsUUTWithCjc);
             }
         }
     }

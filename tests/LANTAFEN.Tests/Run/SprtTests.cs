@@ -143,7 +143,7 @@ namespace LANTAFEN.Tests.Run
         /// <summary>
         /// A comparison point as SPRTTestForm starts it (StartCompareRunning): reference and UUT
         /// channels confirmed, the pre-run check passed, Start on SensorSPRTTestForm; the bath goes
-        /// to the point and each UUT is read against the reference there.
+        /// to the point and each UUT is read against the reference there, at 1 mA and then √2 mA.
         /// </summary>
         [Fact]
         public void ComparisonPoint_ReadsEachUutAgainstTheReferenceInTheBath()
@@ -167,6 +167,7 @@ namespace LANTAFEN.Tests.Run
                 dut.StandardResEConfig = (LANTAFEN.Module.Electric.FunctionConfig.StandardResistanceConfig)LANTAFEN.Module.Electric.FunctionConfig.ElectricalFuncConfig.GetEmtryConfig(LANTAFEN.Module.Electric.ElectricalFunctionType.StandardResistance);
                 TestChannelInfo reference = RunTask.Channel(1, "REF-1", SelreFen.Formulae.Temperature.RTDS.RTD.Pt100_385);
                 dut.AddRefChannels(reference);
+                dut.EnableZeroPower = true;     // a √2 mA pass follows the 1 mA pass
                 SetpointInfo point = new SetpointInfo(40, config.SetpointsInfo.Count) { TestMethod = SPRTTestMethod.ComparisonMethod, StabilityTime = 0, StabilityTolerance = 0.01, Ref1 = reference };
                 config.SetpointsInfo.AddSetpoints(point);
                 foreach (SetpointInfo sp in config.SetpointsInfo.SetpointsInfo)
@@ -217,6 +218,8 @@ namespace LANTAFEN.Tests.Run
                     DataCell standard = manager.TestData.GetTestResult(uut.Id.ToString(), point.Index, true, false).GetAllDataCell().Single();
                     Assert.Equal(40, standard.TempValueCelsius, 1);
                     Assert.Equal(25.5 * SPRT.TemperatureAboveZeroToWr(40), reading.ElectricalValue, 2);
+                    DataCell root2 = manager.TestData.GetTestResult(uut.Id.ToString(), point.Index, false, true).GetAllDataCell().Single();
+                    Assert.InRange(root2.ElectricalValue - reading.ElectricalValue, 0.00005, 0.0002);
                 }
                 manager.Stop();
             }

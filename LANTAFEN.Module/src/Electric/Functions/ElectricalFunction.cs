@@ -58,21 +58,17 @@ namespace LANTAFEN.Module.Electric.Functions
                     case ElectricalFunctionType.StandardTC:
                     case ElectricalFunctionType.Thermocouple:
                     case ElectricalFunctionType.ThermocoupleEmulation:
-                    case ElectricalFunctionType.mV:
-                    case ElectricalFunctionType.mV_Cold:
                     case ElectricalFunctionType.EMF:
                     case ElectricalFunctionType.EMFMultiChannel:
                         return ElectricUnit.mV;
                     case ElectricalFunctionType.Voltage:
                     case ElectricalFunctionType.VoltageMultiChannel:
                     case ElectricalFunctionType.MonitorVoltage:
-                    case ElectricalFunctionType.Mix_Cold:
                     case ElectricalFunctionType.PowerSupply24V:
                     case ElectricalFunctionType.VoltageTransmitter:
                     case ElectricalFunctionType.TransmitterVoltage:
                     case ElectricalFunctionType.UD_R2W:
                         return ElectricUnit.V;
-                    case ElectricalFunctionType.mA:
                     case ElectricalFunctionType.Current:
                     case ElectricalFunctionType.ExtCurrentSupplyPass:
                     case ElectricalFunctionType.CurrentTransmitter:
