@@ -17,11 +17,19 @@ namespace App.Updater
                 destPath += Path.DirectorySeparatorChar;
             if (!Directory.Exists(destPath)) Directory.CreateDirectory(destPath);
             String[] fileList = Directory.GetFileSystemEntries(sourcePath);
+            Exception failure = null;
             foreach (string file in fileList)
             {
                 if (Directory.Exists(file))
                 {
-                    Copy(file, destPath + Path.GetFileName(file));
+                    try
+                    {
+                        Copy(file, destPath + Path.GetFileName(file));
+                    }
+                    catch (Exception ex)
+                    {
+                        if (failure == null) failure = ex;
+                    }
                 }
                 else
                 {
@@ -29,17 +37,19 @@ namespace App.Updater
                     {
                         FileInfo fi = new FileInfo(file);
                         // Clears read-only on the source file so the overwriting copy keeps no
-                        // read-only attribute; failures for this file are swallowed so one bad
-                        // file never stops the rest.
+                        // read-only attribute; a failure for this file is rethrown only after the
+                        // rest are copied, so one bad file never stops the rest.
                         if ((fi.Attributes & FileAttributes.ReadOnly) == FileAttributes.ReadOnly)
                             fi.Attributes = fi.Attributes & ~FileAttributes.ReadOnly;
                         File.Copy(file, destPath + Path.GetFileName(file), true);
                     }
-                    catch
+                    catch (Exception ex)
                     {
+                        if (failure == null) failure = ex;
                     }
                 }
             }
+            if (failure != null) throw failure;
 
         }
     }

@@ -181,7 +181,14 @@ namespace App.Updater
                 Log.WriteLine(scLogTitle, scUpdate_logo_start);
 
                 Log.WriteLine(scLogTitle, scUpdate_logo_copyfiles);
-                DirectoryEx.Copy(string.Format(@"{0}\Logo", servicePath), targetPath);
+                try
+                {
+                    DirectoryEx.Copy(string.Format(@"{0}\Logo", servicePath), targetPath);
+                }
+                catch (Exception ex)
+                {
+                    Log.WriteLine(scLogTitle, "Copy Logo Exception:" + ex.Message);
+                }
                 Log.WriteLine(scLogTitle, scUpdate_logo_complete);
             }
         }
@@ -301,7 +308,14 @@ namespace App.Updater
             if (Directory.Exists(soureDir))
             {
                 Log.WriteLine(scLogTitle, "Copy Directory: from" + soureDir + " to " + targetDir);
-                DirectoryEx.Copy(soureDir, targetDir);
+                try
+                {
+                    DirectoryEx.Copy(soureDir, targetDir);
+                }
+                catch (Exception ex)
+                {
+                    Log.WriteLine(scLogTitle, "Copy Directory Exception:" + ex.Message);
+                }
                 Log.WriteLine(scLogTitle, "Copy Directory  Commpleted.");
             }
         }
@@ -446,9 +460,16 @@ namespace App.Updater
 
                 Splash.Entity.ShowMessage(Resources.GetString("AppUpdater_UpdatingApplicationMessage"));
                 Log.WriteLine(scLogTitle, scUpdate_logo_copyfiles);
-                DirectoryEx.Copy(string.Format(@"{0}\Application", servicePath), targetPath);
-
-                updRslut = UpdateResult.Success;
+                try
+                {
+                    DirectoryEx.Copy(string.Format(@"{0}\Application", servicePath), targetPath);
+                    updRslut = UpdateResult.Success;
+                }
+                catch (Exception ex)
+                {
+                    Log.WriteLine(scLogTitle, "Copy Application Exception:" + ex.Message);
+                    updRslut = UpdateResult.Fail;
+                }
                 Log.WriteLine(scLogTitle, scUpdate_app_complete);
             }
             return updRslut;
