@@ -210,7 +210,7 @@ namespace App.Updater
                 if (!Directory.Exists(string.Format(@"{0}\Application\Profiles", servicePath)))
                     Directory.CreateDirectory(string.Format(@"{0}\Application\Profiles", servicePath));
                 File.Copy(string.Format(@"{0}\Profiles\LANTAFEN.Host", profileDir),
-                         string.Format(@"{0}\Application\Profiles\LANTAFEN.Host", servicePath));
+                         string.Format(@"{0}\Application\Profiles\LANTAFEN.Host", servicePath), true);
                 string[] paths = Directory.GetFileSystemEntries(profileDir);
                 foreach (string path in paths)
                 {
