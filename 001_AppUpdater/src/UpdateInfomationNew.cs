@@ -190,7 +190,7 @@ namespace App.Updater
                     if (!string.IsNullOrEmpty(info.PedestalFilePath[i]))
                     {
                         table.AddRow(65, new string[] { string.Format("{0} {1}", Resources.GetString("AppUpdate_Pedestal"), (i + 2)), 
-                                        string.IsNullOrEmpty(info.PedestalFWVersion[i]) ? "N/A" : string.Format("{0}\r\n{1}",  info.PedestalFWVersion[i], info.PedestalHWVersion[i]),
+                                        string.IsNullOrEmpty(ServiceVersionInfo.LocalPedestalHWVersion[i]) ? "N/A" : string.Format("{0}\r\n{1}",  ServiceVersionInfo.LocalPedestalFWVersion[i], ServiceVersionInfo.LocalPedestalHWVersion[i]),
                                         Resources.GetString("AppUpdate_MsgMorePedestal") });
                     }
                 }
