@@ -136,13 +136,13 @@ namespace App.Updater.Ware
                     int count = client.Available;
 
 
-                    // Received bytes are collected but never returned, so the result is always
-                    // empty once the timeout expires.
+                    // Received bytes are collected and returned together once the timeout
+                    // expires.
                     if (count > 0)
                     {
                         while (client.Available > 0)
                         {
-                            received.Add(client.ReadByte());
+                            returnMessage.Add(client.ReadByte());
                         }
                     }
 
