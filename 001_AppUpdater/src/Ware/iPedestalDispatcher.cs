@@ -136,10 +136,8 @@ namespace App.Updater.Ware
                     }
                 }
 
-                // The bytes are read into readBytessBuffer, but receivedBuffer is what gets
-                // returned, so the result is always empty. The incoming bytes are drained and
-                // dropped until the timeout.
-                return receivedBuffer.ToArray();
+                // The bytes read into readBytessBuffer until the timeout are returned.
+                return readBytessBuffer.ToArray();
             }
         }
     }
