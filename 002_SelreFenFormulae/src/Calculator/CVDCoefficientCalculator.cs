@@ -26,13 +26,12 @@ namespace SelreFen.Formulae.Calculator
             for (int i = 0; i < allPoints.Length; i++)
             {
                 // Points below -5 °C go to the negative set, points above 5 °C to the positive
-                // set, and -5 up to, but not including, 5 go to the R0 set; a point at exactly 5
-                // °C falls into none of them.
+                // set, and -5 up to and including 5 go to the R0 set.
                 if (allPoints[i].SetTemperatureCelsius < -5)
                     negPointValues.Add(allPoints[i]);
                 else if (allPoints[i].SetTemperatureCelsius > 5)
                     posPointValues.Add(allPoints[i]);
-                else if (allPoints[i].SetTemperatureCelsius >= -5 && allPoints[i].SetTemperatureCelsius < 5)
+                else if (allPoints[i].SetTemperatureCelsius >= -5 && allPoints[i].SetTemperatureCelsius <= 5)
                     r0PointValues.Add(allPoints[i]);
             }
             return GetCoefficients(r0PointValues.ToArray(), posPointValues.ToArray(), negPointValues.ToArray(), out paramDes, out cvdSensor);
@@ -173,7 +172,7 @@ namespace SelreFen.Formulae.Calculator
             var r100PointAvg = GetPointValueAvg(r100Points);//假设只有一个R100的铂电阻
             var posPointsAvg = GetPointValueAvg(posPoints);
             var negPointsAvg = GetPointValueAvg(negPoints);
-            if (r0PointsAvg != null && r100PointAvg != null)
+            if (r0PointsAvg != null && r100PointAvg != null && posPointsAvg != null)
             {
 
                 double a = 0, b = 0, c = 0, cvdC = 0, δ = 0, β = 0;
@@ -182,8 +181,7 @@ namespace SelreFen.Formulae.Calculator
                 // The slope over the 0 to R100 interval, for example R0 of 100 and R100 of 138.5
                 // at 100 °C give 0.385.
                 b = (r100PointAvg.ElectricValue - r0) / ((r100PointAvg.SetTemperatureCelsius) * r0);
-                // posPointsAvg is null when posPoints is empty or null, and this line then throws
-                // NullReferenceException.
+                // posPointsAvg is not null here; an empty or null posPoints returns false above.
                 double partT = posPointsAvg.SetTemperatureCelsius / 100;
                 c = (posPointsAvg.SetTemperatureCelsius - (posPointsAvg.ElectricValue - r0) / (r0 * b)) / ((partT - 1) * partT);
                 a = b + b * c / 100;
