@@ -355,16 +355,14 @@ namespace SelreFen.Formulae.Calculator
                             break;
                         default:
                             {
-                                // FindMaxValueInLessThanX returns the first Rtp index not below i,
-                                // not the greatest one below it. For a non-Rtp i, that is the same
-                                // as the first Rtp after i, so index and index2 normally point to
-                                // the same reading.
+                                // FindMaxValueInLessThanX returns the greatest Rtp index below i,
+                                // and index2 is the first Rtp after i, so the two bracket the
+                                // reading.
                                 int index = FindMaxValueInLessThanX(rtpPIndex, i);
                                 int index2 = rtpPIndex.FindIndex(x => x > i);
                                 if (index2 < 0)
                                 {
-                                    // When no Rtp lies after i, the helper has fallen back to the
-                                    // first Rtp in the list, and that reading is used on both
+                                    // When no Rtp lies after i, the preceding Rtp is used on both
                                     // sides.
                                     dPreSufRtp[i] = new SetTestPointValue(allPoints[i], allPoints[index], allPoints[index]);
                                 }
@@ -613,21 +611,22 @@ namespace SelreFen.Formulae.Calculator
         }
 
         /// <summary>
-        /// 找到第一个不小于待校准点下标的Rtp点，如果没有找到就选取第一个点
+        /// 找到小于待校准点下标的最大Rtp点，如果没有找到就选取第一个点
         /// </summary>
         private static int FindMaxValueInLessThanX(List<int> points, int index)
         {
             if (points.Count > 0)
             {
+                int max = -1;
                 for (int i = 0; i < points.Count; i++)
                 {
-                    if (points[i] >= index)
+                    if (points[i] < index && points[i] > max)
                     {
-                        return points[i];
+                        max = points[i];
                     }
 
                 }
-                return points[0];
+                return max >= 0 ? max : points[0];
             }
             else
             {
