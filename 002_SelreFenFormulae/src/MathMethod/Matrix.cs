@@ -158,9 +158,11 @@ namespace SelreFen.Formulae.MathMethod
             MatrixMultiplication(T, B2, out A_T_Mul_B, column, 1, row);//矩阵T和矩阵B相乘
             double[] tempResultX;
             // The normal equations (A transpose A) x = A transpose y are solved; a false result
-            // here is not checked, so an empty solution leaves resultX all zeros and the method
-            // still returns true.
-            GaussEliminationMethod(A_T_Mul_A, A_T_Mul_B, column, column, out tempResultX);
+            // here makes the method return false with resultX left all zeros.
+            if (!GaussEliminationMethod(A_T_Mul_A, A_T_Mul_B, column, column, out tempResultX))
+            {
+                return false;
+            }
             for (int i = 0; i < tempResultX.Length; i++)
             {
                 resultX[i] = tempResultX[i];
