@@ -153,6 +153,9 @@ namespace SelreFen.Formulae.Temperature.SPRTS
 			SPRT other = obj as SPRT;
 			if (other != null)
 				return base.Equals(obj)
+					&& DoubleEqule(Rtp, other.Rtp)
+					&& LRType == other.LRType
+					&& HRType == other.HRType
 					&& DoubleEqule(a, other.a)
 					&& DoubleEqule(b, other.b)
 					&& DoubleEqule(c, other.c)
@@ -192,7 +195,7 @@ namespace SelreFen.Formulae.Temperature.SPRTS
 					// A5B5 reuses the above-zero form with a4 and b4 as its a and b, and no c or
 					// d.
 					case SPRT_LR_Type.A5B5: result = RToTemperatureAboveZero(ohm, Rtp, 0, a4, b4, 0, 0); break;
-					default: result = RToTemperatureAboveZero(ohm, Rtp, 0, a, b, 0, 0); break;
+					default: result = RToTemperatureMinus(ohm, Rtp, this.a4, this.b4); break;
 				}
 			}
 			else
