@@ -220,6 +220,8 @@ namespace SelreFen.SensorLib.DataAccess
                 // keeps the SQL valid when only value2 is given.
                 if (!string.IsNullOrEmpty(value1))
                     commandText.Append(" and ");
+                else
+                    commandText.Append(" where ");
                 commandText.AppendFormat(CultureInfo.InvariantCulture, "{0} = '{1}'", columnName2, EscapeSqlValue(value2));
             }
             commandText.Append(" order by rowid");
@@ -253,6 +255,8 @@ namespace SelreFen.SensorLib.DataAccess
             {
                 if (value1.Count > 0)
                     commandText.Append(" and ");
+                else
+                    commandText.Append(" where ");
                 commandText.AppendFormat(CultureInfo.InvariantCulture, "{0} = '{1}'", columnName2, EscapeSqlValue(value2));
             }
             commandText.Append(" order by rowid");
