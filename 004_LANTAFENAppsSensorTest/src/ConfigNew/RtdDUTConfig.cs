@@ -377,7 +377,7 @@ namespace LANTAFEN.Apps.SensorTest.ConfigNew
                 ModuleCount = this.ModuleCount,
                 TestChannels = this.DicChannelsClone(),
                 EnableStandardRes = this.EnableStandardRes,
-                StandardResEConfig = (StandardResEConfig as ElectricalFuncConfig).Clone() as StandardResistanceConfig,
+                StandardResEConfig = StandardResEConfig == null ? null : (StandardResEConfig as ElectricalFuncConfig).Clone() as StandardResistanceConfig,
                 R0SelectedIndex = this.R0SelectedIndex
             };
         }

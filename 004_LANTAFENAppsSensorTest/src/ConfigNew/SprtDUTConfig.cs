@@ -743,7 +743,7 @@ namespace LANTAFEN.Apps.SensorTest.ConfigNew
                 TestChannels = this.DicChannelsClone(),
                 TestChannelsInfo = this.ListChannelsClone(),
                 EnableStandardRes = this.EnableStandardRes,
-                StandardResEConfig = this.StandardResEConfig.Clone() as StandardResistanceConfig,
+                StandardResEConfig = this.StandardResEConfig == null ? null : this.StandardResEConfig.Clone() as StandardResistanceConfig,
                 R0SelectedIndex = this.R0SelectedIndex,
                 PosCoefficientType = this.PosCoefficientType,
                 NegCoefficientType = this.NegCoefficientType,
