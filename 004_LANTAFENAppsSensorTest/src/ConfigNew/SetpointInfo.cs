@@ -22,7 +22,7 @@ namespace LANTAFEN.Apps.SensorTest.ConfigNew
         /// <summary>
         /// Celsius
         /// </summary>
-        [ProtoMember(1)]
+        [ProtoMember(1, IsRequired = true)]
         public double Setpoint { get { return this._setpoint; } set { this._setpoint = value; } }
 
         private uint _sampleInterval = 0;
