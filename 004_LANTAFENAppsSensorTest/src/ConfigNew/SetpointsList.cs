@@ -248,11 +248,12 @@ namespace LANTAFEN.Apps.SensorTest.ConfigNew
             SetpointsInfo = list;
         }
         /// <summary>
-        /// Takes over the caller's list and renumbers it in place; the old list is cleared first.
+        /// Takes over the caller's list and renumbers it in place; the old list, if a different one, is cleared first.
         /// </summary>
         public void UpdateAllPoints(List<SetpointInfo> points)
         {
-            SetpointsInfo.Clear();
+            if (!ReferenceEquals(SetpointsInfo, points))
+                SetpointsInfo.Clear();
             for (int i = 0; i < points.Count; i++)
             {
                 points[i].Index = i;
