@@ -226,9 +226,9 @@ namespace LANTAFEN.Apps.SensorTest.ConfigNew
             foreach (TestChannelInfo chInfo in TestChannelsInfo)
             {
                 SelreFen.Formulae.Temperature.TemperatureSensor sensor = TestSensor != null ? TestSensor : GetTestChannelSensor(chInfo);
-                // Both reference arguments are given the REF1 channel results.
+                // Each reference argument is given its own reference channel results.
                 DUTResults r = new DUTStandardTCResults(isWithRef2, rRefChs, chInfo, sensor, TestType, runningInfo, testData.GetChannelResults(TestData.REF1CHANNEL_NAME, false, false),
-                    testData.GetChannelResults(TestData.REF1CHANNEL_NAME, false, false), testData.GetChannelResults(chInfo.Id.ToString(), false, false), chInfo.WithTolerance, setpointsInfo);
+                    testData.GetChannelResults(TestData.REF2CHANNEL_NAME, false, false), testData.GetChannelResults(chInfo.Id.ToString(), false, false), chInfo.WithTolerance, setpointsInfo);
                 list.Add(r);
             }
             return list;
