@@ -88,6 +88,13 @@ namespace LANTAFEN.Apps.SensorTest.ConfigNew
                             }
                         }
                     }
+                    // Without any convertible channel, fall back to the same span used when there
+                    // are no channels.
+                    if (double.IsInfinity(temp_max) || double.IsInfinity(temp_min))
+                    {
+                        temp_max = -273.15;
+                        temp_min = 2000;
+                    }
                     rangeLow = temp_max;
                     rangeHigh = temp_min;
                     errorInfo = new DITErrorDataInfo("", "None", MarkSensor, TestSensorType.TC, false,
