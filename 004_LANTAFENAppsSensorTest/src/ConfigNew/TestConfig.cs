@@ -519,8 +519,7 @@ namespace LANTAFEN.Apps.SensorTest.ConfigNew
         /// <returns></returns>
         public TestConfig Clone()
         {
-            // The clone always gets LastVersion. IsRef2StandardEnable and IsMultiReference are not
-            // copied. The setpoints are taken from the field, so a list that was never built stays
+            // The clone always gets LastVersion. The setpoints are taken from the field, so a list that was never built stays
             // unbuilt and is made lazily from the cloned DUT config. A null TestChannelInfoConfig
             // throws here.
             TestConfig config = new TestConfig(TestConfig.LastVersion)
@@ -529,6 +528,8 @@ namespace LANTAFEN.Apps.SensorTest.ConfigNew
                 Creator = this.Creator,
                 ConfigNote = this.ConfigNote,
                 IsAutoSave = this.IsAutoSave,
+                IsRef2StandardEnable = this.IsRef2StandardEnable,
+                IsMultiReference = this.IsMultiReference,
                 HeatSourcesList = this.HeatSourcesList.Clone(),
                 LabHumidity = this.LabHumidity,
                 LabTemperature = this.LabTemperature,
