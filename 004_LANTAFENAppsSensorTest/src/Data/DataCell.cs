@@ -12,7 +12,7 @@ namespace LANTAFEN.Apps.SensorTest.Data
 	[ProtoContract]
 	public class DataCell
 	{
-		[ProtoMember(1)]
+		[ProtoMember(1, IsRequired = true)]
 		public double TempValueCelsius
 		{
 			get
@@ -25,7 +25,7 @@ namespace LANTAFEN.Apps.SensorTest.Data
 			}
 		}
 
-		[ProtoMember(2)]
+		[ProtoMember(2, IsRequired = true)]
 		public double ElectricalValue
 		{
 			get
@@ -38,7 +38,7 @@ namespace LANTAFEN.Apps.SensorTest.Data
 			}
 		}
 
-		[ProtoMember(3)]
+		[ProtoMember(3, IsRequired = true)]
 		public double CJCValueCelsius
 		{
 			get
