@@ -149,7 +149,10 @@ namespace LANTAFEN.Apps.SensorTest.Data
             matrixMul(AT, A, out ATA, column, column, row);
             matrixMul(AT, B1, out ATB, column, 1, row);
             //Gauss解
-            Gauss(ATA, ATB, column, column, out double[] re);
+            if (!Gauss(ATA, ATB, column, column, out double[] re))
+            {
+                return false;
+            }
             for (int i = 0; i < re.Length; i++)
             {
                 result[i] = re[i];
