@@ -368,10 +368,10 @@ namespace LANTAFEN.Apps.SensorTest.Data
             }
             // Setpoint 0 always gets an IsRef1Onlines entry when there is at least one setpoint.
             // However, RefElecUnitNames gets key 0 only when setpoint 0 had an online reference,
-            // so otherwise the indexing on the next line throws KeyNotFoundException.
+            // so otherwise RefElecUnitName is left null.
             if (this.IsRef1Onlines.ContainsKey(0))
             {
-                this.RefElecUnitName = this.RefElecUnitNames[0];
+                this.RefElecUnitName = this.RefElecUnitNames.ContainsKey(0) ? this.RefElecUnitNames[0] : null;
                 this.IsRefWithCjc = IsRefWithCjcs[0];
                 this.IsRef1Online = this.IsRef1Onlines[0];
                 this.Ref1SensorName = this.Ref1SensorNames[0];
