@@ -1133,8 +1133,8 @@ namespace LANTAFEN.Apps.SensorTest
                         csv.Append("Ref-2 " + StringsManager.GetString("LANTAFEN_SN"));
 
                         // Multi-reference rows list Ref-1 and then Ref-2 per set point. When Ref-1
-                        // is offline its cells are skipped entirely, so Ref-2 values shift left
-                        // under the Ref-1 headings.
+                        // is offline its cells are left empty, so Ref-2 values stay under the
+                        // Ref-2 headings.
                         for (int i = 0; i < readingData.SetpointsInfo.Count; i++)
                         {
                             csv.Append(newline);
@@ -1147,6 +1147,12 @@ namespace LANTAFEN.Apps.SensorTest
                                 csv.Append(readingData.Ref1SensorNames[i]);
                                 csv.Append(separator);
                                 csv.Append(readingData.Ref1SensorSNs[i]);
+                                csv.Append(separator);
+                            }
+                            else
+                            {
+                                csv.Append(separator);
+                                csv.Append(separator);
                                 csv.Append(separator);
                             }
 
@@ -1449,11 +1455,15 @@ namespace LANTAFEN.Apps.SensorTest
                                     // Whether Ref-2 gets a raw value column depends on
                                     // Ref1IsTempController, not on a per-set-point flag. The
                                     // header always writes a "REF-2" column, so rows where this is
-                                    // true have one cell fewer than the header.
+                                    // true get an empty cell there.
                                     if (!readingData.Ref1IsTempController)
                                     {
                                         csv.Append(separator);
                                         csv.Append(GetValueExportStr(DataRefRoot[j].ElectricalValue, EnableRounding, 6, true));
+                                    }
+                                    else
+                                    {
+                                        csv.Append(separator);
                                     }
                                     if (readingData.IsRef2WithCjc)
                                     {
