@@ -136,8 +136,12 @@ namespace LANTAFEN.Apps.SensorTest
                 {
                     // Creating a new channel sizes its array from whichever entry enumerates
                     // first, so it assumes InitializeTestData has already filled the store; on an
-                    // empty store this throws. The new slots stay null, so the AddData call below
+                    // empty store the point is dropped. The new slots stay null, so the AddData call below
                     // throws for an unknown channel name.
+                    if (testData.Count == 0)
+                    {
+                        return;
+                    }
                     testData[chName] = new DataCollection[testData.Values.ToList()[0].Length];
                 }
 
