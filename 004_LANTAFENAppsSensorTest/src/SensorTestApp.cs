@@ -266,6 +266,12 @@ namespace LANTAFEN.Apps.SensorTest
                     }
                     else
                     {
+                        if (Path.GetFullPath(folderPath).TrimEnd('\\', '/').Equals(Path.GetFullPath(DataStorageHelper.DataSaveDic).TrimEnd('\\', '/'), StringComparison.OrdinalIgnoreCase))
+                        {
+                            AddMessageToErrorQueue(ExecutionError.Parameter_error, commandInfo);
+                            ScpiListener.Entity.WriteToOutBuffer("False");
+                            return false;
+                        }
                         Directory.Delete(folderPath, true);
                         ScpiListener.Entity.WriteToOutBuffer("True");
                         return true; 
@@ -415,9 +421,9 @@ namespace LANTAFEN.Apps.SensorTest
             }
 
             // Paging is 1-based: items with index i where first <= i < first + max are kept. For
-            // example, 3,5 returns items 3 to 7. First greater than max is rejected, so for
-            // example 10,5 fails.
-            if (firstFileNum < 0 || maxFileNumber < 0 || firstFileNum > maxFileNumber)
+            // example, 3,5 returns items 3 to 7, and 11,5 returns items 11 to 15. Negative values
+            // are rejected.
+            if (firstFileNum < 0 || maxFileNumber < 0)
             {
                 AddMessageToErrorQueue(ExecutionError.Parameter_error, commandInfo);
                 return false; 
