@@ -279,9 +279,8 @@ namespace LANTAFEN.Apps.SensorTest
                         else
                         {
                             // Cleared before connecting so StartControl defers SetTarget to a
-                            // waiting thread. It is set back to true only when connect and start
-                            // both succeed; on any failure it stays false and that thread keeps
-                            // waiting.
+                            // waiting thread. It is set back to true once the attempt ends; on
+                            // any failure no controller is left current, so nothing is sent.
                             IsControllerInitializeFinished = false;
                             // All controller records are loaded, from 0 up to the total count, and
                             // searched by id. This gives the full ControllerInfo including its
@@ -300,6 +299,11 @@ namespace LANTAFEN.Apps.SensorTest
                                         IsControllerInitializeFinished = true;
                                     }
                                 }
+                            }
+                            if (!IsControllerInitializeFinished)
+                            {
+                                CurrentController = null;
+                                IsControllerInitializeFinished = true;
                             }
                         }
                     }
