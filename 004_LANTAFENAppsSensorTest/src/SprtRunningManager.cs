@@ -862,6 +862,11 @@ namespace LANTAFEN.Apps.SensorTest
                                 {
                                     DataCollection root2DataCollection = TestData.GetTestResult(id, setpoint.SetpointInfo.Index, false, true);
                                     DataCollection root2StandardCollection = TestData.GetTestResult(id, setpoint.SetpointInfo.Index, true, true);
+                                    if (root2DataCollection == null || root2StandardCollection == null)
+                                    {
+                                        isLost = false;
+                                        break;
+                                    }
                                     if (root2DataCollection != null && root2StandardCollection != null)
                                     {
                                         DataCell[] root2DataCell = root2DataCollection.GetAllDataCell();
@@ -910,6 +915,11 @@ namespace LANTAFEN.Apps.SensorTest
                                 {
                                     DataCollection root2DataCollection = TestData.GetTestResult(id, setpoint.SetpointInfo.Index, false, true);
                                     DataCollection root2StandardCollection = TestData.GetTestResult(fixedCh.ToString(), setpoint.SetpointInfo.Index, false, true);
+                                    if (root2DataCollection == null || root2StandardCollection == null)
+                                    {
+                                        isLost = false;
+                                        break;
+                                    }
                                     if (root2DataCollection != null && root2StandardCollection != null)
                                     {
                                         DataCell[] root2DataCell = root2DataCollection.GetAllDataCell();
