@@ -661,7 +661,7 @@ namespace LANTAFEN.Apps.SensorTest
                     }
                     if (Reference2Channel!=null && preChannel.Name.Contains(Reference2Channel.Name))
                     {
-                        Reference2Channel.SetProcessValues(temp.TempValueCelsius, temp.ElectricalValue, Reference2Channel.TV == null ? double.NaN : preChannel.TV.Value, Reference2Channel.FV == null ? double.NaN : Reference2Channel.FV.Value);
+                        Reference2Channel.SetProcessValues(temp.TempValueCelsius, temp.ElectricalValue, preChannel.TV == null ? double.NaN : preChannel.TV.Value, preChannel.FV == null ? double.NaN : preChannel.FV.Value);
                     }
             }
         }
