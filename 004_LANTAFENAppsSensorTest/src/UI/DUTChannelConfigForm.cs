@@ -212,7 +212,7 @@ namespace LANTAFEN.Apps.SensorTest.UI
                             {
                                 if (radioListFrom.ShowDialog() == DialogResult.OK)
                                 {
-                                    _channelInfo.EConfig.Wire = (radioListFrom.SelectedIndex == 0) ? Wires.TwoWire : Wires.FourWire;
+                                    _channelInfo.EConfig.Wire = (Wires)(radioListFrom.SelectedIndex + 1);
                                     wire = _channelInfo.EConfig.Wire;
                                     btnWires.Text = GetItemDescription("LANTAFEN_Param_Wire", wiresText[(int)wire]);
                                 }
