@@ -362,6 +362,8 @@ namespace LANTAFEN.Apps.SensorTest.UI
         /// </summary>
         public List<DPoint> GetDisplayPoints()
         {
+            lock (locker)
+            {
             List<DPoint> retList = new List<DPoint>();
             for (int i = 0; i < _displayPointsList.Count; i++)
             {
@@ -386,6 +388,7 @@ namespace LANTAFEN.Apps.SensorTest.UI
                 retList.AddRange(dpoints);
             }
             return retList;
+            }
         }
 
         public List<DPoint> GetDisplayPointsByObservation(double start/*x*/,double end/*x*/)
