@@ -252,7 +252,7 @@ namespace LANTAFEN.Apps.SensorTest.UI
                 // the division is 0/0, so both results are NaN. This uses the population form,
                 // E[x²] − mean².
                 average = sum / _count;
-                standardDeviation = Math.Pow((squareSum / _count - Math.Pow(average, 2)), 0.5);
+                standardDeviation = Math.Pow(Math.Max(0, (squareSum / _count - Math.Pow(average, 2))), 0.5);
             }
         }
 
@@ -329,7 +329,7 @@ namespace LANTAFEN.Apps.SensorTest.UI
                     squareSum += _datas[i].TempSquareSum;
                 }
                 // GetAverage re-enters the lock and sums the temperature totals a second time.
-                double grsv = Math.Pow((squareSum / _count - Math.Pow(GetAverage(), 2)), 0.5);
+                double grsv = Math.Pow(Math.Max(0, (squareSum / _count - Math.Pow(GetAverage(), 2))), 0.5);
                 return grsv;
             }
         }
@@ -615,7 +615,7 @@ namespace LANTAFEN.Apps.SensorTest.UI
                     // GetObservationAverage takes the same lock again, which a Monitor allows on
                     // the same thread. It also recomputes and overwrites the observation indices
                     // for the same start and end.
-                    result = Math.Pow((squareSum - count * Math.Pow(GetObservationAverage(start, end), 2)) / (count - 1), 0.5);
+                    result = Math.Pow(Math.Max(0, (squareSum - count * Math.Pow(GetObservationAverage(start, end), 2)) / (count - 1)), 0.5);
                 }
                 return result;
             }

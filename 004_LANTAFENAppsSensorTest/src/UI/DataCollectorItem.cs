@@ -153,8 +153,8 @@ namespace LANTAFEN.Apps.SensorTest.UI
                 _tempPeakToPeak = _tempMax - _tempMin;
                 // Population deviation computed as sqrt(E[x²] − mean²). Example: readings 1 and 3
                 // give 10/2 − 2² = 1, so deviation 1. Rounding can push the difference slightly
-                // below zero for near-constant data, and Math.Pow then returns NaN.
-                _tempStandardDeviation = Math.Pow(((_tempSquareSum / _itemPoints.Count) - Math.Pow(_tempAverage, 2)), 0.5);
+                // below zero for near-constant data, so the difference is clamped at zero.
+                _tempStandardDeviation = Math.Pow(Math.Max(0, ((_tempSquareSum / _itemPoints.Count) - Math.Pow(_tempAverage, 2))), 0.5);
 
                 _elecSum += point.ElectricalValue;
                 _elecSquareSum += Math.Pow(point.ElectricalValue, 2);
@@ -163,7 +163,7 @@ namespace LANTAFEN.Apps.SensorTest.UI
                 _elecMin = point.ElectricalValue < _elecMin ? point.ElectricalValue : _elecMin;
                 _elecAverage = _elecSum / _itemPoints.Count;
                 _elecPeakToPeak = _elecMax - _elecMin;
-                _elecStandardDeviation = Math.Pow(((_elecSquareSum / _itemPoints.Count) - Math.Pow(_elecAverage, 2)), 0.5);
+                _elecStandardDeviation = Math.Pow(Math.Max(0, ((_elecSquareSum / _itemPoints.Count) - Math.Pow(_elecAverage, 2))), 0.5);
 
                 _kSum += point.KRxdivRs;
                 _kSquareSum += Math.Pow(point.KRxdivRs, 2);
@@ -172,7 +172,7 @@ namespace LANTAFEN.Apps.SensorTest.UI
                 _kMin = point.KRxdivRs < _kMin ? point.KRxdivRs : _kMin;
                 _kAverage = _kSum / _itemPoints.Count;
                 _kPeakToPeak = _kMax - _kMin;
-                _kStandardDeviation = Math.Pow(((_kSquareSum / _itemPoints.Count) - Math.Pow(_kAverage, 2)), 0.5);
+                _kStandardDeviation = Math.Pow(Math.Max(0, ((_kSquareSum / _itemPoints.Count) - Math.Pow(_kAverage, 2))), 0.5);
             }
         }
 
