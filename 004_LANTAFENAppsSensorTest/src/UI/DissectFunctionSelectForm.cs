@@ -930,7 +930,7 @@ namespace LANTAFEN.Apps.SensorTest.UI
         /// </summary>
         private static void GetThermistorInfo(out List<object> objList, out List<string> strList, bool isTemperatureConvertable)
         {
-            // Reads YSI400, NTC10k and NTC30k records. When conversion is allowed, a synthetic
+            // Reads YSI400, NTC5k, NTC10k and NTC30k records. When conversion is allowed, a synthetic
             // auto-range NTC that is not stored in the database is put first, so it always sits at
             // grid index 0.
             var result = new List<TemperatureSensorInfo>();
@@ -939,6 +939,7 @@ namespace LANTAFEN.Apps.SensorTest.UI
             searchCondition.IsReadOnly = false;
             searchCondition.IsReadOnlyEnable = false;
             searchCondition.Types.Add(SensorType.YSI400);
+            searchCondition.Types.Add(SensorType.NTC5k);
             searchCondition.Types.Add(SensorType.NTC10k);
             searchCondition.Types.Add(SensorType.NTC30k);
 
