@@ -91,8 +91,10 @@ namespace LANTAFEN.Apps.SensorTest.UI
             {
                 // A previous SPRT calculator's coefficient choice is restored by matching its
                 // types against the items available for this range.
-                negCalItem = itemsForNeg.Find(x => x.CoefficientType == (calculator as SPRTCoefficientCalculator).NegCoefficient);
-                posCalItem = itemsForPos.Find(x => x.CoefficientType == (calculator as SPRTCoefficientCalculator).PosCoefficient);
+                negCalItem = itemsForNeg.Find(x => x.CoefficientType == (calculator as SPRTCoefficientCalculator).NegCoefficient)
+                    ?? (itemsForNeg.Count > 0 ? itemsForNeg[0] : SPRTCalItemInfo.a4b4);
+                posCalItem = itemsForPos.Find(x => x.CoefficientType == (calculator as SPRTCoefficientCalculator).PosCoefficient)
+                    ?? (itemsForPos.Count > 0 ? itemsForPos[0] : SPRTCalItemInfo.a7b7c7);
             }
             else if (calculator is CVDCoefficientCalculator)
             {
@@ -117,7 +119,7 @@ namespace LANTAFEN.Apps.SensorTest.UI
 
             // The first call fills the candidate lists that the check-list dialogs offer. The
             // second fills the selections from the same grouping, so every candidate starts out
-            // selected. The candidate lists are filled only here.
+            // selected. The candidate lists are filled here and again when the range types change.
             SeparationSprtSetpoints(negCalItem.CoefficientType,
                 posCalItem.CoefficientType, _setpoints, out pointsSprtRtpsIndex,
                 out pointsSprtNegIndex, out pointsSprtPosIndex);
@@ -165,8 +167,10 @@ namespace LANTAFEN.Apps.SensorTest.UI
             }
             else if (calculator is SPRTCoefficientCalculator)
             {
-                negCalItem = itemsForNeg.Find(x => x.CoefficientType == (calculator as SPRTCoefficientCalculator).NegCoefficient);
-                posCalItem = itemsForPos.Find(x => x.CoefficientType == (calculator as SPRTCoefficientCalculator).PosCoefficient);
+                negCalItem = itemsForNeg.Find(x => x.CoefficientType == (calculator as SPRTCoefficientCalculator).NegCoefficient)
+                    ?? (itemsForNeg.Count > 0 ? itemsForNeg[0] : SPRTCalItemInfo.a4b4);
+                posCalItem = itemsForPos.Find(x => x.CoefficientType == (calculator as SPRTCoefficientCalculator).PosCoefficient)
+                    ?? (itemsForPos.Count > 0 ? itemsForPos[0] : SPRTCalItemInfo.a7b7c7);
             }
             else if (calculator is CVDCoefficientCalculator)
             {
@@ -337,9 +341,17 @@ namespace LANTAFEN.Apps.SensorTest.UI
                     SPRTCalculator.NegCoefficient = negCalItem.CoefficientType;
                     SPRTCalculator.PosCoefficient = posCalItem.CoefficientType;
 
-                    // Only the selections are regrouped for the new coefficient types, and any
-                    // manual picks are lost. The candidate lists keep the grouping made at
-                    // construction.
+                    // The candidates and the selections are regrouped for the new coefficient
+                    // types, and any manual picks are lost.
+                    List<int> rtps, negs, poss;
+                    SeparationSprtSetpoints(negCalItem.CoefficientType,
+                        posCalItem.CoefficientType, _setpoints, out rtps, out negs, out poss);
+                    pointsSprtRtpsIndex.Clear();
+                    pointsSprtRtpsIndex.AddRange(rtps);
+                    pointsSprtNegIndex.Clear();
+                    pointsSprtNegIndex.AddRange(negs);
+                    pointsSprtPosIndex.Clear();
+                    pointsSprtPosIndex.AddRange(poss);
                     SeparationSprtSetpoints(negCalItem.CoefficientType,
                         posCalItem.CoefficientType, _setpoints, out selectedPointSprtRtpsIndex,
                         out selectedPointSprtNegIndex, out selectedPointSprtPosIndex);
