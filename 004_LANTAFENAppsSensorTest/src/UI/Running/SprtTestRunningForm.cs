@@ -519,11 +519,11 @@ namespace LANTAFEN.Apps.SensorTest.UI.Running
 
             if (cellRoot == null)
             {
-                showR = string.Format(" R(1mA) = {0} Ω", cell.TempValueCelsius.Format(6, true));
+                showR = string.Format(" R(1mA) = {0} Ω", cell.ElectricalValue.Format(6, true));
             }
             else
             {
-                showR = string.Format(" R(1mA) = {0} Ω \r\n R(√2mA) = {1} Ω", cell.TempValueCelsius.Format(6, true), cellRoot.TempValueCelsius.Format(6, true));
+                showR = string.Format(" R(1mA) = {0} Ω \r\n R(√2mA) = {1} Ω", cell.ElectricalValue.Format(6, true), cellRoot.ElectricalValue.Format(6, true));
             }
 
             lblReadingProgress.Visible = false;
@@ -609,7 +609,7 @@ namespace LANTAFEN.Apps.SensorTest.UI.Running
                 // Live values go to the √2 mA row while a root-2 run is active, and to the 1 mA
                 // row otherwise.
                 int rowIndex = testManager.IsRoot2Test ? currentRootRowIndex : currentRowIndex;
-                double newValue = value.TempValueCelsius;
+                double newValue = value.ElectricalValue;
                 int colNum = 2;
                 this.table.SetCellInfo(this.table[rowIndex, colNum], newValue.Format(6, false), cellActiveForeClr, cellActiveBackClr, activedFont);
             }, () =>
@@ -624,8 +624,8 @@ namespace LANTAFEN.Apps.SensorTest.UI.Running
             this.UIThread(() =>
             {
                 int rowIndex = testManager.IsRoot2Test ? currentRootRowIndex : currentRowIndex;
-                double newValue = value.TempValueCelsius;
-                int colNum = 2;
+                double newValue = sysUnit.ConvertFromCelsius(value.TempValueCelsius);
+                int colNum = 1;
                 this.table.SetCellInfo(this.table[rowIndex, colNum], newValue.Format(6, false), cellActiveForeClr, cellActiveBackClr, activedFont);
             }, () =>
             {
