@@ -69,6 +69,7 @@ namespace LANTAFEN.Apps.SensorTest.UI
                 liTargetTolerance.Visible = false;
 
                 liStabilityTolerance.Top = lblStabilityHead.Bottom;
+                liStabilityTolerance.TailText = TextConverter.Format(RunningInfo.SetpointsInfo.AllStabilityTolerance, 5, false);
                 liStabilityTolerance.TailAdditionalText = "Ω";
 
                 liStabilityTime.Top = liStabilityTolerance.Bottom;
