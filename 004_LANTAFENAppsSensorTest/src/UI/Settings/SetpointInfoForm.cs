@@ -304,6 +304,11 @@ namespace LANTAFEN.Apps.SensorTest.UI.Settings
             liResidenceTime.TailText = TextConverter.Format(currentSetpoint.ResidenceSeconds / 60d, 1, false);
         }
 
+        private double DisplayToCelsius(double value)
+        {
+            return TemperatureUnit.ConvertDiffToCelsius(value - sysUnit.ConvertFromCelsius(0), sysUnit);
+        }
+
         private void liPointValue_Tapped(object sender, EventArgs e)
         {
             NumericBox nBox;
@@ -325,7 +330,7 @@ namespace LANTAFEN.Apps.SensorTest.UI.Settings
                     if (nBox.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                     {
                         liPointValue.TailText = nBox.ValueText;
-                        currentSetpoint.Setpoint = nBox.Value;
+                        currentSetpoint.Setpoint = DisplayToCelsius(nBox.Value);
                     }
                 }
                 
@@ -343,7 +348,7 @@ namespace LANTAFEN.Apps.SensorTest.UI.Settings
                     if (nBox.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                     {
                         liPointValue.TailText = nBox.ValueText;
-                        currentSetpoint.Setpoint = nBox.Value;
+                        currentSetpoint.Setpoint = DisplayToCelsius(nBox.Value);
                     }
                 }
             }
