@@ -568,7 +568,9 @@ namespace LANTAFEN.Apps.SensorTest.UI.Settings
             _listBox.Size = new Size(1140, 730);
             _listBox.Visible = true;
 
-            _listBox.TotalItemCount = ErrorDataInfoHelper.Entity.GetCategoryCount(category);
+            _listBox.TotalItemCount = category == TestSensorType.RTD
+                ? ErrorDataInfoHelper.Entity.GetCategoryCount(category)
+                : ErrorDataInfoHelper.Entity.GetCountByMark(category, typeMark);
             _listBox.Parent = tpClass;
         }
 
