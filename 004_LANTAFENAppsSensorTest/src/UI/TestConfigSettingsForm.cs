@@ -252,7 +252,10 @@ namespace LANTAFEN.Apps.SensorTest.UI
 
                 if (box.ShowDialog() == DialogResult.OK)
                 {
-                    this.liTestName.TailText = this.TestConfigInfo.TestName = box.PadText;
+                    if (LANTAFEN.UI.Components.TestSaveForm.CheckInvalidFileName(box.PadText))
+                    {
+                        this.liTestName.TailText = this.TestConfigInfo.TestName = box.PadText;
+                    }
                 }
             }
         }
