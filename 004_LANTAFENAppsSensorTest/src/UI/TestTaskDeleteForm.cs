@@ -164,9 +164,17 @@ namespace LANTAFEN.Apps.SensorTest.UI
             format.Alignment = StringAlignment.Near;
             format.LineAlignment = StringAlignment.Center;
             int drawFlags = 0x48000 | 0x4;
-            Native.DrawText(g, config.Creator, new Font("Lucida Sans Unicode", 20f, FontStyle.Bold), Color.Orange, new Rectangle(textLeft + 65, item.Rect.Top, textWidth, titleHeight), drawFlags);
-            g.DrawString(config.LastUpdateTime.ToString("yyyy-MM-dd HH:mm"), new Font("Lucida Sans Unicode", 14f, FontStyle.Regular), textBrush, new RectangleF(textLeft + 65, (float)(item.Rect.Top + 50), (float)textWidth, (float)dateHeight), format);
-            Native.DrawText(g, config.ConfigName, new Font("Lucida Sans Unicode", 28f, FontStyle.Bold), Color.YellowGreen, new Rectangle(textLeft + 65, item.Rect.Top + 90, textWidth, titleHeight), drawFlags);
+            Font creatorFont = new Font("Lucida Sans Unicode", 20f, FontStyle.Bold);
+            Font dateFont = new Font("Lucida Sans Unicode", 14f, FontStyle.Regular);
+            Font nameFont = new Font("Lucida Sans Unicode", 28f, FontStyle.Bold);
+            Native.DrawText(g, config.Creator, creatorFont, Color.Orange, new Rectangle(textLeft + 65, item.Rect.Top, textWidth, titleHeight), drawFlags);
+            g.DrawString(config.LastUpdateTime.ToString("yyyy-MM-dd HH:mm"), dateFont, textBrush, new RectangleF(textLeft + 65, (float)(item.Rect.Top + 50), (float)textWidth, (float)dateHeight), format);
+            Native.DrawText(g, config.ConfigName, nameFont, Color.YellowGreen, new Rectangle(textLeft + 65, item.Rect.Top + 90, textWidth, titleHeight), drawFlags);
+            creatorFont.Dispose();
+            dateFont.Dispose();
+            nameFont.Dispose();
+            format.Dispose();
+            attributes.Dispose();
             textBrush.Dispose();
         }
 

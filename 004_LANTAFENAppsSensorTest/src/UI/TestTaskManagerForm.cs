@@ -166,11 +166,18 @@ namespace LANTAFEN.Apps.SensorTest.UI
                 StringFormat textFormat = new StringFormat() { Alignment = StringAlignment.Near, LineAlignment = StringAlignment.Center };
                 int textFlags = Native.DT_END_ELLIPSIS | Native.DT_WORD_ELLIPSIS;
                 textFlags = textFlags | Native.DT_VCENTER;
-                Native.DrawText(g, mModel.Creator, new Font("Lucida Sans Unicode", 20, FontStyle.Bold), Color.Orange, new Rectangle(ItemLeft + 65, item.Rect.Top, textWidth, namegeight), textFlags);
-                g.DrawString(mModel.LastUpdateTime.ToString("yyyy-MM-dd HH:mm"),new Font("Lucida Sans Unicode", 14),ItemTextbrush,new RectangleF(ItemLeft+65,item.Rect.Top+50,textWidth,TimeHeight),textFormat );
-                Native.DrawText(g, mModel.ConfigName, new Font("Lucida Sans Unicode", 24, FontStyle.Bold), Color.YellowGreen, new Rectangle(ItemLeft + 65, item.Rect.Top + 90, textWidth, namegeight), textFlags);
-
+                Font creatorFont = new Font("Lucida Sans Unicode", 20, FontStyle.Bold);
+                Font timeFont = new Font("Lucida Sans Unicode", 14);
+                Font nameFont = new Font("Lucida Sans Unicode", 24, FontStyle.Bold);
+                Native.DrawText(g, mModel.Creator, creatorFont, Color.Orange, new Rectangle(ItemLeft + 65, item.Rect.Top, textWidth, namegeight), textFlags);
+                g.DrawString(mModel.LastUpdateTime.ToString("yyyy-MM-dd HH:mm"),timeFont,ItemTextbrush,new RectangleF(ItemLeft+65,item.Rect.Top+50,textWidth,TimeHeight),textFormat );
+                Native.DrawText(g, mModel.ConfigName, nameFont, Color.YellowGreen, new Rectangle(ItemLeft + 65, item.Rect.Top + 90, textWidth, namegeight), textFlags);
+                creatorFont.Dispose();
+                timeFont.Dispose();
+                nameFont.Dispose();
+                textFormat.Dispose();
             }
+            ItemTextbrush.Dispose();
             
         }
 
