@@ -143,6 +143,7 @@ namespace LANTAFEN.Apps.SensorTest.UI
 				}
 				// Only a font created by the loop is disposed, since the control's own Font
 				// belongs to the control.
+				brh.Dispose();
 				if (changedFont) fnt.Dispose();
 			}
 
