@@ -158,6 +158,8 @@ namespace LANTAFEN.Apps.SensorTest.UI
         /// </summary>
         public void InitializeChannels(SensorTestManager testManager)
         {
+            this.lblReadingProgress.Parent = ucTest;
+            this.lblTime.Parent = ucTest;
             this.ucRef1.FuncChannel = null;
             this.ucRef1.Dispose();
             this.ucRef2.FuncChannel = null;
