@@ -981,7 +981,7 @@ namespace LANTAFEN.Apps.SensorTest.UI
                     }
                     if (isVUnit && isOUnit)
                         UnitsString = string.Format("{0}/{1}", elecRefUnit.Name, "mV");
-                    else if(isOUnit)
+                    else if(isVUnit)
                         UnitsString = "mV";
                 }
 
