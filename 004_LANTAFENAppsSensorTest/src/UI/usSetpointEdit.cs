@@ -30,6 +30,7 @@ namespace LANTAFEN.Apps.SensorTest.UI
                 // A null config leaves the segments, the grid and the layout as they were.
                 if (_config != null)
                 {
+                    segments = new List<ToleranceSegmentInfo>();
                     if (_config.TestChannelInfoConfig.WithTolerance&&_config.SetpointsInfo.ErrorInfo!=null)
                     {
                         for (int i = 0; i < _config.SetpointsInfo.ErrorInfo.SegmentErrorStrs.Length; i++)
