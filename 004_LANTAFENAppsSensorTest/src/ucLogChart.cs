@@ -196,7 +196,10 @@ namespace LANTAFEN.Apps.SensorTest
                 lines[lineName].Update(points);
             }
             else
+            {
                 lines.Add(lineName, new DLine(lineName, color, width, isLeftY));
+                lines[lineName].Update(points);
+            }
         }
         public void UpdateXAxis(int start, int end)
         {
