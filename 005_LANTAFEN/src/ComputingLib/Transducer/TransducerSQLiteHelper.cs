@@ -128,6 +128,8 @@ namespace LANTAFEN.ComputingLib.Transducer
             {
                 if(!string.IsNullOrEmpty(value1))
                     sb.Append(" and ");
+                else
+                    sb.Append(" where ");
                 sb.AppendFormat(CultureInfo.InvariantCulture, "{0} = '{1}'", columnName2, EscapeValue(value2));
             }
             sb.Append(" order by rowid");
