@@ -222,6 +222,8 @@ namespace LANTAFEN.Core.Platform
 				return false;
 			}
 
+			try
+			{
 			FLASH_INFO flashInfo = GetFlashInfo(GhFile);
 			#endregion
 
@@ -299,6 +301,11 @@ namespace LANTAFEN.Core.Platform
 			}
 			#endregion
 			return true;
+			}
+			finally
+			{
+				Native.CloseHandle(GhFile);
+			}
 		}
 
 		/// <summary>
@@ -310,14 +317,13 @@ namespace LANTAFEN.Core.Platform
 		{
 			byte[] lpInBuf, lpOutBuf;
 
-			// Sized to FLASH_INFO so ByteToStruct has enough bytes to convert.
 			int structSize = Marshal.SizeOf(typeof(FLASH_INFO));
 			int nBytesReturned = 0;
 			lpInBuf = new byte[structSize];
 			lpOutBuf = new byte[5000];
 
 			int iRet = Native.DeviceIoControl(GhFile, FMD_IOCTL_GETINFO, lpInBuf, 0, lpOutBuf, 0, ref nBytesReturned, NullPtr);
-			FLASH_INFO flashInfo = (FLASH_INFO)ByteToStruct(lpInBuf, typeof(FLASH_INFO));
+			FLASH_INFO flashInfo = (FLASH_INFO)ByteToStruct(lpOutBuf, typeof(FLASH_INFO));
 
 			return flashInfo;
 		}
@@ -489,8 +495,10 @@ namespace LANTAFEN.Core.Platform
 			lpInBuf = BitConverter.GetBytes(BlockID);
 			//fill inbuffer with block ID
 			int iRet = Native.DeviceIoControl(GhFile, FMD_IOCTL_GETBLOCKSTATUS, lpInBuf, 0, lpOutBuf, 0, ref nBytesReturned, NullPtr);
+			if (iRet == 0)
+				return true;
 			Status = BitConverter.ToUInt32(lpOutBuf, 0);
-			// If the IOCTL fails, lpOutBuf stays zero and the block counts as usable. Other status
+			// If the IOCTL fails, the block counts as unusable. Other status
 			// bits do not affect the result.
 			status = Status & 2;
 
