@@ -54,9 +54,9 @@ namespace LANTAFEN.Core.Platform
         /// <returns></returns>
         private static Boolean SetWaveOutVolume(UInt16 volume)
         {
-            // The upper 16 bits are always forced to 0xFFFF; only the low word carries the level.
-            // For example, 0x8000 is sent as 0xFFFF8000.
-            if (Native.WaveOutSetVolume(IntPtr.Zero, volume | 0xFFFF0000u) == Native.MMSYSERR_NOERROR)
+            // The level is copied into both the low (left) and high (right) words.
+            // For example, 0x8000 is sent as 0x80008000.
+            if (Native.WaveOutSetVolume(IntPtr.Zero, (UInt32)volume | ((UInt32)volume << 16)) == Native.MMSYSERR_NOERROR)
                 return true;
             else
                 return false;
@@ -104,7 +104,7 @@ namespace LANTAFEN.Core.Platform
         {
             // Uses the same high-word packing as SetWaveOutVolume, so the registry holds the same
             // value the device receives.
-            SetAudioRegister(volume | 0xFFFF0000u);
+            SetAudioRegister((UInt32)volume | ((UInt32)volume << 16));
         }
 
         /// <summary>
@@ -115,7 +115,7 @@ namespace LANTAFEN.Core.Platform
             RegistryKey key = Registry.CurrentUser.OpenSubKey("ControlPanel\\Volume", true);
             if (key != null)
             {
-                // The cast is unchecked and wraps, so 0xFFFF8000 is stored as a negative Int32
+                // The cast is unchecked and wraps, so 0x80008000 is stored as a negative Int32
                 // DWORD.
                 key.SetValue("Volume", (Int32)vol);
                 key.Close();
