@@ -165,8 +165,8 @@ namespace LANTAFEN.Windows.Forms.Chart
 
             // The start is aligned down to a grid step measured from the axis origin. For example,
             // Lower 17, origin 0 and grid 5 start at 15. 15 is skipped because it is below Lower,
-            // then 20 is added. A Lower of Double.MinValue starts at 0.
-            double val1 = this.Lower == Double.MinValue ? 0 : this.Lower - this.chart.AxisX.OriginVale - (this.Lower - this.chart.AxisX.OriginVale) % this.chart.AxisX.GridValue;
+            // then 20 is added. A Lower of Double.MinValue starts at the origin.
+            double val1 = this.Lower == Double.MinValue ? this.chart.AxisX.OriginVale : this.Lower - this.chart.AxisX.OriginVale - (this.Lower - this.chart.AxisX.OriginVale) % this.chart.AxisX.GridValue + this.chart.AxisX.OriginVale;
             // Caps the loop by how many grid steps fit in the pixel length. For example, (600 +
             // 20) / 50 = 12 gives at most 13 values.
             int gridCount = (this.chart.AxisX.PixelLength + this.chart.AxisX.OffsetPixel) / this.chart.AxisX.GridPixelLength;
