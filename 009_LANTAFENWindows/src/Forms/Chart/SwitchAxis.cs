@@ -57,7 +57,7 @@ namespace LANTAFEN.Windows.Forms.Chart
                         // area lies wholly below it, and the result is 60. An area of [40,80]
                         // straddles 50 and adds (50 - 40) * 0.5 = 5, giving 55.
                         double diffValue = (horizontalArea.Upper - horizontalArea.Lower) * (1 - horizontalArea.Scale);
-                        if (horizontalArea.Upper - valueTotal <= base.MinimumValue)
+                        if (horizontalArea.Upper - valueTotal - diffValue <= base.MinimumValue)
                             valueTotal += diffValue;
                         else
                             valueTotal += (base.MinimumValue - (horizontalArea.Lower - valueTotal)) * (1 - horizontalArea.Scale);
@@ -90,7 +90,7 @@ namespace LANTAFEN.Windows.Forms.Chart
                         if (horizontalArea.Lower - valueTotal >= base.MaximumValue)
                             break;
                         double diffValue = (horizontalArea.Upper - horizontalArea.Lower) * (1 - horizontalArea.Scale);
-                        // Unlike the minimum, the full diffValue counts once Upper - valueTotal -
+                        // As for the minimum, the full diffValue counts once Upper - valueTotal -
                         // diffValue is at or below the base maximum.
                         if (horizontalArea.Upper - valueTotal - diffValue <= base.MaximumValue)
                             valueTotal += diffValue;
