@@ -263,7 +263,7 @@ namespace LANTAFEN.Windows.Forms.Chart
 
             // Grid, lines and markers go into a separate bitmap the size of GridArea. Anything
             // drawn outside the plot is clipped there rather than spilling onto the labels.
-            Bitmap bitmap = new Bitmap(areaWidth, areaHeight);
+            Bitmap bitmap = new Bitmap(Math.Max(areaWidth, 1), Math.Max(areaHeight, 1));
             using (Graphics graphics = Graphics.FromImage(bitmap))
             {
                 graphics.Clear(this.BackColor);
@@ -316,10 +316,10 @@ namespace LANTAFEN.Windows.Forms.Chart
                 // of 70 with 30-pixel cells gives 2 cells and a remainder of 10. The first line
                 // then starts 10 pixels below the plot and is skipped, and labeling starts at cell
                 // 3.
-                int startZeroOffsetY = this.AxisY.OffsetPixel % this.AxisY.GridPixelLength;
-                int startGridY = this.AxisY.OffsetPixel / this.AxisY.GridPixelLength;
+                int startZeroOffsetY = ((this.AxisY.OffsetPixel % this.AxisY.GridPixelLength) + this.AxisY.GridPixelLength) % this.AxisY.GridPixelLength;
+                int startGridY = (this.AxisY.OffsetPixel - startZeroOffsetY) / this.AxisY.GridPixelLength;
                 int yIndex = areaHeight + Math.Abs(startZeroOffsetY);
-                double yTick = startZeroOffsetY == 0 ? startGridY * this.AxisY.GridValue : (startGridY + 1) * this.AxisY.GridValue;
+                double yTick = this.AxisY.OriginVale + (startZeroOffsetY == 0 ? startGridY * this.AxisY.GridValue : (startGridY + 1) * this.AxisY.GridValue);
 
                 // The loop walks upward from the bottom because pixel rows grow downward; only
                 // lines inside 0..areaHeight are drawn and labeled.
@@ -338,11 +338,11 @@ namespace LANTAFEN.Windows.Forms.Chart
                 StringFormat xaxisSF = new StringFormat();
                 xaxisSF.Alignment = StringAlignment.Center;
 
-                int startZeroOffsetX = this.AxisX.OffsetPixel % this.AxisX.GridPixelLength;
-                int startGridX = this.AxisX.OffsetPixel / this.AxisX.GridPixelLength;
+                int startZeroOffsetX = ((this.AxisX.OffsetPixel % this.AxisX.GridPixelLength) + this.AxisX.GridPixelLength) % this.AxisX.GridPixelLength;
+                int startGridX = (this.AxisX.OffsetPixel - startZeroOffsetX) / this.AxisX.GridPixelLength;
                 // Mirrors the Y pass, but walks left to right starting at or before the left edge.
                 int xIndex = -Math.Abs(startZeroOffsetX);
-                double xTick = startZeroOffsetX == 0 ? startGridX * this.AxisX.GridValue : (startGridX + 1) * this.AxisX.GridValue;
+                double xTick = this.AxisX.OriginVale + (startZeroOffsetX == 0 ? startGridX * this.AxisX.GridValue : (startGridX + 1) * this.AxisX.GridValue);
 
                 for (; xIndex <= areaWidth; xIndex += this.AxisX.GridPixelLength)
                 {
