@@ -94,7 +94,7 @@ namespace LANTAFEN.Windows.Forms.Chart
             Graphics buffer = Graphics.FromImage(bmpBuffer);
             buffer.Clear(this.BackColor);
 
-            Bitmap bmpGrid = new Bitmap(w, h);
+            Bitmap bmpGrid = new Bitmap(Math.Max(w, 1), Math.Max(h, 1));
             Graphics graphics = Graphics.FromImage(bmpGrid);
             try
             {
@@ -148,8 +148,8 @@ namespace LANTAFEN.Windows.Forms.Chart
 
                 StringFormat gridStringFormat = new StringFormat();
                 gridStringFormat.Alignment = StringAlignment.Far;
-                int offsetY = this.AxisY.OffsetPixel % this.AxisY.GridPixelLength;
-                int stepsY = this.AxisY.OffsetPixel / this.AxisY.GridPixelLength;
+                int offsetY = ((this.AxisY.OffsetPixel % this.AxisY.GridPixelLength) + this.AxisY.GridPixelLength) % this.AxisY.GridPixelLength;
+                int stepsY = (this.AxisY.OffsetPixel - offsetY) / this.AxisY.GridPixelLength;
                 // First Y label value. With GridPixelLength 50 and OffsetPixel 120: offsetY = 20
                 // and stepsY = 2. The first line that gets drawn is at h - 30 px, and it is
                 // labelled OriginVale + 3 × GridValue.
@@ -243,7 +243,7 @@ namespace LANTAFEN.Windows.Forms.Chart
                             if (gridLine.Value <= minY || gridLine.Value >= maxY)
                                 continue;
 
-                            int y_2 = (int)((gridLine.Value - minY) / this.AxisY.Scale);
+                            int y_2 = h - (int)((gridLine.Value - minY) / this.AxisY.Scale);
                             int x_2 = 0;
                             int x_3 = AxisX.PixelLength;
                             if (!gridLine.IsBroken)
@@ -624,6 +624,8 @@ namespace LANTAFEN.Windows.Forms.Chart
             if (needSplitLine)
             {
                 double splitX = double.NaN;
+                if (((DataLine)Series[lineName]).Count == 0)
+                    return;
                 DataPoint lastP = ((DataLine)Series[lineName]).Last();
 
                 // A split is placed where the step from the last point to the new one crosses the
