@@ -185,8 +185,8 @@ namespace LANTAFEN.Windows.Forms.Keyboard
                             if (y >= this.KeyButtons[yi][i].DestinateRec.Top)
                                 if (y <= (this.KeyButtons[yi][i].DestinateRec.Top + this.KeyButtons[yi][i].DestinateRec.Height))
                                 {
-                                    // Key is recorded even when disabled, so releasing on it still
-                                    // returns its value.
+                                    // Key is recorded even when disabled; OnMouseUp returns 0 for a
+                                    // disabled key.
                                     this.ActiveKeyButton = this.KeyButtons[yi][i];
 
                                     // Pressed look comes from the key's own ActiveImage when it is
@@ -239,7 +239,7 @@ namespace LANTAFEN.Windows.Forms.Keyboard
             int pack = 0;
             if (this.ActiveKeyButton != null)
             {
-                if (x >= this.ActiveKeyButton.DestinateRec.Left)
+                if (this.ActiveKeyButton.Enable && x >= this.ActiveKeyButton.DestinateRec.Left)
                     if (x <= (this.ActiveKeyButton.DestinateRec.Left + this.ActiveKeyButton.DestinateRec.Width))
                         if (y >= this.ActiveKeyButton.DestinateRec.Top)
                             if (y <= (this.ActiveKeyButton.DestinateRec.Top + this.ActiveKeyButton.DestinateRec.Height))
@@ -333,6 +333,10 @@ namespace LANTAFEN.Windows.Forms.Keyboard
                         {
                             if (this.KeyButtons[i][j].IsCover && this.KeyButtons[i][j].DisableImage != null)
                                 g.DrawImage(this.KeyButtons[i][j].DisableImage,
+                                    this.KeyButtons[i][j].DestinateRec,
+                                    this.KeyButtons[i][j].SourceRec, GraphicsUnit.Pixel);
+                            else
+                                g.DrawImage(this.DisableBackground,
                                     this.KeyButtons[i][j].DestinateRec,
                                     this.KeyButtons[i][j].SourceRec, GraphicsUnit.Pixel);
                         }
