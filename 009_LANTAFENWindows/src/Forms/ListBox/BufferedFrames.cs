@@ -225,7 +225,7 @@ namespace LANTAFEN.Windows.Forms.ListBox
                 // جلب الاطار العائم الخاص بفهرسة العنصر
                 Frame frame2 = GetFrame(frame.OffsetTotalItemIndex + FrameCount, isCreate);
                 if (frame2 != null)
-                    graphics.DrawImage(frame2.Buffer, 0, enDist);
+                    graphics.DrawImage(frame2.Buffer, 0, y + enDist);
             }
             return true;
 		}
