@@ -6,7 +6,7 @@ using System.Windows.Forms;
 namespace LANTAFEN.Windows.Forms.ListBox
 {
     /// <summary>
-    /// One block of rows drawn into a bitmap whose height is the row count times ItemHeight.
+    /// One block of rows drawn into a bitmap whose height is the row count times ItemHeight (at least one pixel).
     /// </summary>
     internal class Frame : IDisposable
     {
@@ -57,7 +57,7 @@ namespace LANTAFEN.Windows.Forms.ListBox
                     this.Items = null;
                 }
             }
-            this.Buffer = new Bitmap(this.ListBox.Width, (dataList != null ? dataList.Count * this.ListBox.ItemHeight : 0));
+            this.Buffer = new Bitmap(this.ListBox.Width, Math.Max(1, (dataList != null ? dataList.Count * this.ListBox.ItemHeight : 0)));
             this.Items = new List<LBItem>();
 
             Graphics g = Graphics.FromImage(Buffer);
