@@ -139,14 +139,14 @@ namespace LANTAFEN.Windows.Forms.ListView
             {
                 //判断，如果是上面，就滚动到最上边，如果是下面，就滚动到最下边
                 Point clientPT = FramePointToClient(new Point(row.X, row.Y));
-                if (clientPT.Y < 0)
+                if (clientPT.Y < (ColumnHeadAlwaysVisible ? ScrollWindowTop : 0))
                 {
                     // Scrolls so the row sits 5 pixels below the top of the scrolling area, with
                     // the fixed header height taken off.
                     this.VScroller.Pos = row.Y - (ColumnHeadAlwaysVisible ? ColumnHeight : 0) - 5;
                     this.Invalidate();
                 }
-                else if (clientPT.Y + row.Height > this.VScroller.ScrollInfo.nPage)
+                else if (clientPT.Y + row.Height > ScrollWindowTop + this.VScroller.ScrollInfo.nPage)
                 {
                     // Scrolls so the row's bottom sits 5 pixels above the bottom of the visible
                     // page.
@@ -707,6 +707,7 @@ namespace LANTAFEN.Windows.Forms.ListView
             }
             Rows.Clear();
             Columns.Clear();
+            modifiedNumber++;
 
             this.HScroller.Pos = 0;
             this.VScroller.Pos = 0;
@@ -827,9 +828,9 @@ namespace LANTAFEN.Windows.Forms.ListView
                         // minus current, so dragging up scrolls down.
                         int vOffset = panStartPt.Y - gestureInfo.ptsLocation.Y;
                         int hOffset = panStartPt.X - gestureInfo.ptsLocation.X;
-                        // Vertical is tried first. Horizontal scrolls only when vertical did not
-                        // move. The anchor advances only after a scroll, so small moves add up.
-                        if (VScroller.Scroll(vOffset) || HScroller.Scroll(hOffset))
+                        // Both axes are scrolled. The anchor advances only after a scroll, so
+                        // small moves add up.
+                        if (VScroller.Scroll(vOffset) | HScroller.Scroll(hOffset))
                         {
                             panStartPt = gestureInfo.ptsLocation;
                         }
