@@ -224,7 +224,7 @@ namespace LANTAFEN.Windows.Forms
                 x -= BorderWidth;
                 width += BorderWidth;
             }
-            if (!Row.IsFristRow && y > 0)
+            if (Row != null && !Row.IsFristRow && y > 0)
             {
                 y -= BorderWidth;
                 height += BorderWidth;
