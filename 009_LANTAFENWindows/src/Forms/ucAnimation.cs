@@ -153,10 +153,11 @@ namespace LANTAFEN.Windows.Forms
         {
             // This runs on a thread-pool thread. Images are cleared and set to null during
             // Dispose, so both are checked before indexing.
-            if (this.images != null && this.images.Count != 0)
+            List<Image> images = this.images;
+            if (images != null && images.Count != 0)
             {
                 // The frame index wraps to 0 after the last image, so the frames loop forever.
-                if (this.index + 1 < this.images.Count)
+                if (this.index + 1 < images.Count)
                 {
                     this.index++;
                 }
