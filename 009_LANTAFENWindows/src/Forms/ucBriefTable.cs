@@ -144,7 +144,7 @@ namespace LANTAFEN.Windows.Forms
 
         private bool ShouldSerializeColumnHeadAlwaysVisible()
         {
-            return !_ColumnHeadAlwaysVisible;
+            return _ColumnHeadAlwaysVisible;
         }
         /***************************************************************/
 
@@ -276,7 +276,10 @@ namespace LANTAFEN.Windows.Forms
 
                     g.Dispose();
 
-                    InvalidateFrame(invalidateFrameRect);
+                    if (ColumnHeadAlwaysVisible)
+                        Invalidate();
+                    else
+                        InvalidateFrame(invalidateFrameRect);
                 }
                 else
                 {
@@ -698,17 +701,16 @@ namespace LANTAFEN.Windows.Forms
         {
             if (row != null)
             {
-                // Here client Y is compared with the page size, with no allowance for a frozen
-                // head, so rows under the frozen head count as visible.
+                // Client Y is compared with the scroll window, which starts below a frozen head.
                 Point rowClientPt = FramePointToClient(new Point(row.X, row.Y));
 
-                if (rowClientPt.Y < 0)
+                if (rowClientPt.Y < ScrollWindowTop)
                 {
                     // Scrolls so the row sits 5 px below the top of the scroll window.
                     VScroller.Pos = row.Y - (ColumnHeadAlwaysVisible ? ColumnHeadHeight : 0) - 5;
                     Invalidate();
                 }
-                else if (rowClientPt.Y + row.Height > VScroller.ScrollInfo.nPage)
+                else if (rowClientPt.Y + row.Height > ScrollWindowTop + VScroller.ScrollInfo.nPage)
                 {
                     // Scrolls so the row's bottom edge (plus its 1 px border) sits 5 px above the
                     // bottom of the page.
@@ -1012,8 +1014,7 @@ namespace LANTAFEN.Windows.Forms
         /// </summary>
         public void Clear()
         {
-            // Unlike RemoveAllRows, this also removes the columns and disposes the rows, but
-            // leaves the frame and modifiedNumber unchanged.
+            // Unlike RemoveAllRows, this also removes the columns and disposes the rows.
             foreach (TableRow tr in Rows)
             {
                 if (tr != null)
@@ -1024,6 +1025,8 @@ namespace LANTAFEN.Windows.Forms
 
             Rows.Clear();
             ColumnHead.Clear();
+            Frame = null;
+            modifiedNumber++;
             HScroller.Pos = 0;
             VScroller.Pos = 0;
         }
@@ -1155,6 +1158,8 @@ namespace LANTAFEN.Windows.Forms
         {
             int x = clientPt.X + HScroller.Pos - PaddingLeft;
             int y = clientPt.Y + VScroller.Pos - PaddingTop;
+            if (ColumnHeadAlwaysVisible && clientPt.Y < PaddingTop + ColumnHeadHeight)
+                y = clientPt.Y - PaddingTop;
             return new Point(x, y);
         }
 
@@ -1361,9 +1366,8 @@ namespace LANTAFEN.Windows.Forms
                         int dvy = _PanStartPt.Y - gi.ptsLocation.Y;
                         int dvx = _PanStartPt.X - gi.ptsLocation.X;
 
-                        // With ||, the horizontal scroll runs only when the vertical one reports
-                        // no scroll, so a pan moves one axis per step.
-                        if (VScroller.Scroll(dvy) || HScroller.Scroll(dvx))
+                        // Both axes scroll on each step, so a diagonal pan keeps its sideways part.
+                        if (VScroller.Scroll(dvy) | HScroller.Scroll(dvx))
                         {
                             // Scroll 完了
                             _PanStartPt = gi.ptsLocation;
@@ -1522,8 +1526,8 @@ namespace LANTAFEN.Windows.Forms
         protected override void OnTap(GestureEventArgs e)
         {
             // The cell is found from the current mouse position, not from e. Screen coordinates
-            // are turned into client ones by taking away each Location up the parent chain.
-            Point p = GetPositionInThisControl(this, Control.MousePosition);
+            // are turned into client ones by PointToClient.
+            Point p = PointToClient(Control.MousePosition);
 
             Point framPt = ClientPointToFrame(p);
             TableCell cell = GetCellFromFramePoint(framPt.X, framPt.Y);
