@@ -546,7 +546,12 @@ namespace LANTAFEN.Windows.Forms
                             szText = new SizeF(sz.Width,sz.Height);
                             break;
                         }
+                        Font previousFont = labelFont;
                         labelFont = new Font(labelFont.Name, labelFont.Size - 1, labelFont.Style);
+                        if (adjustment)
+                        {
+                            previousFont.Dispose();
+                        }
                         szText = e.Graphics.MeasureString(text, labelFont);
                         adjustment = true;
                     }
@@ -599,6 +604,7 @@ namespace LANTAFEN.Windows.Forms
                                                  ((textRect.Width - 4f) > szText.Width) ? szText.Width : (textRect.Width-4f),
                                                  szText.Height);
                 g.DrawString(text, labelFont, solidBrush, rect, sf);
+                solidBrush.Dispose();
 
                 // Only fonts created while shrinking are disposed. The control's own Font is left
                 // alone.

@@ -246,7 +246,8 @@ namespace LANTAFEN.Windows.Forms
             {
                 StringFormat stringFormat = new StringFormat();
                 stringFormat.LineAlignment = StringAlignment.Center;
-                gp.DrawString(this.IndexText, indexTextFont, new SolidBrush(indexTextColor), rect, stringFormat);
+                using (SolidBrush indexBrush = new SolidBrush(indexTextColor))
+                    gp.DrawString(this.IndexText, indexTextFont, indexBrush, rect, stringFormat);
             }
 
 			//绘制文字
@@ -337,7 +338,8 @@ namespace LANTAFEN.Windows.Forms
 				// The width is capped at txtRect.Width - 4, so the text stays inside the area left
 				// of the head image.
 				RectangleF rectangle = new RectangleF(txtRect.Left + x, txtRect.Top + y, (txtRect.Width - 4) > size.Width ? size.Width : (txtRect.Width - 4), size.Height);
-                gp.DrawString(this.Text, font, new SolidBrush(ForeColor), rectangle, stringFormat);
+                using (SolidBrush textBrush = new SolidBrush(ForeColor))
+                    gp.DrawString(this.Text, font, textBrush, rectangle, stringFormat);
 
                 if (alloced)
                 {

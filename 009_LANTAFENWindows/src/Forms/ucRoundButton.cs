@@ -135,7 +135,10 @@ namespace LANTAFEN.Windows.Forms
                         }
                         else
                         {
+                            Font previousFont = font;
                             font = new Font(font.Name, font.Size - 1, font.Style);
+                            if (adapterFont)
+                                previousFont.Dispose();
                             sz = e.Graphics.MeasureString(text, font);
                             // Marks the font as one made here, so it is disposed after drawing;
                             // the control's own Font is never disposed.
@@ -189,6 +192,7 @@ namespace LANTAFEN.Windows.Forms
                 RectangleF rect = new RectangleF(textRectangle.Left + x, textRectangle.Top + y,
                     (textRectangle.Width - 4) > sz.Width ? sz.Width : (textRectangle.Width - 4), sz.Height);
                 buffer.DrawString(text, font, brush, rect, sf);
+                brush.Dispose();
                 if (adapterFont)
                     font.Dispose();
             }

@@ -260,9 +260,12 @@ namespace LANTAFEN.Windows.Forms
                         }
                         else
                         { 
+                            Font previousFont = textFont;
                             textFont = new Font(textFont.Name,
                             textFont.Size - 1,
                             textFont.Style);
+                            if (neededDispose)
+                                previousFont.Dispose();
                             textSize = e.Graphics.MeasureString(text, textFont);
                             // Only fonts created here are disposed; the control's own Font is
                             // never disposed.
@@ -325,6 +328,7 @@ namespace LANTAFEN.Windows.Forms
                     g.DrawString(text,
                         textFont,
                         brush, textBoundF, format);
+                    brush.Dispose();
 
                     if (neededDispose)
                     {
