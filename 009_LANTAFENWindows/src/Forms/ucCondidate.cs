@@ -221,10 +221,9 @@ namespace LANTAFEN.Windows.Forms
         }
         static ucCondidate()
         {
-            // The context is created off the UI thread, so input that arrives before the thread
-            // finishes still sees IntPtr.Zero.
-            Thread t = new Thread(CreateContext) { IsBackground = true };
-            t.Start();
+            // The context is created before the type is used, so input never sees IntPtr.Zero.
+            // (A thread joined here would deadlock: it must wait for this type initializer.)
+            CreateContext();
         }
 
         private static void CreateContext()
@@ -555,7 +554,8 @@ namespace LANTAFEN.Windows.Forms
                 Pen pen = new Pen(borderClr);
 
                 OnDrawFrame();
-                bg.DrawImage(Frame, frameLocation.X, frameLocation.Y, new Rectangle(0, 0, Frame.Width, Frame.Height), GraphicsUnit.Pixel);
+                if (Frame != null)
+                    bg.DrawImage(Frame, frameLocation.X, frameLocation.Y, new Rectangle(0, 0, Frame.Width, Frame.Height), GraphicsUnit.Pixel);
                 // The input row is repainted over the frame so scrolled-up rows are hidden behind
                 // it.
                 bg.FillRectangle(new SolidBrush(BackColor), new Rectangle(0, 0, Width, INPUT_HEIGHT));
