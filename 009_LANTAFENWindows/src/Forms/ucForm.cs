@@ -84,9 +84,9 @@ namespace LANTAFEN.Windows.Forms
 
                 if (performLayout)
                 {
-                    // Sends WM_PAINT directly to force an immediate repaint after redrawing is
-                    // re-enabled.
-                    Native.SendMessage(this.Handle, WM.PAINT, IntPtr.Zero, IntPtr.Zero);
+                    // Invalidates the form and its children to force an immediate repaint after
+                    // redrawing is re-enabled.
+                    this.Refresh();
                 }
             }
         }
