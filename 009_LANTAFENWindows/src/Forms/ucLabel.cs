@@ -553,7 +553,7 @@ namespace LANTAFEN.Windows.Forms
                     else
                         format |= 0x0008;
 
-                    Native.DrawText(graphics, text, font, ForeColor, textRectangle, format);
+                    Native.DrawText(graphics, text, font, color, textRectangle, format);
                 }
                 else
                 {
