@@ -170,11 +170,11 @@ namespace LANTAFEN.Windows.Forms
         }
         private bool ShouldSerializeTextFont()
         {
-            return !textFont.Name.Equals( "Lucida Sans Unicode" ) && (textFont.Size != 13.0f) && (textFont.Style != FontStyle.Bold);
+            return !textFont.Name.Equals( "Lucida Sans Unicode" ) || (textFont.Size != 14.0f) || (textFont.Style != FontStyle.Bold);
         }
         private bool ShouldSerializeFont()
         {
-            return !Font.Name.Equals( "Lucida Sans Unicode" ) && (Font.Size != 16.0f) && (Font.Style != FontStyle.Bold);
+            return !Font.Name.Equals( "Lucida Sans Unicode" ) || (Font.Size != 16.0f) || (Font.Style != FontStyle.Bold);
         }
 
         private Image headImage = null;
