@@ -155,11 +155,14 @@ namespace LANTAFEN.Windows.Forms
                 if (this.AutoAdjustmentFont)
                 {
                     // Shrinks the font one point at a time until the text fits in 95% of the
-                    // available width. Each step allocates a new Font, and only the last one is
-                    // disposed.
-                    while (sizeF.Width > textMaxWidth * 0.95f)
+                    // available width. Each step allocates a new Font and disposes the one it
+                    // replaces; the last one is disposed after drawing.
+                    while (sizeF.Width > textMaxWidth * 0.95f && font.Size > 1)
                     {
+                        Font previousFont = font;
                         font = new Font(font.Name, font.Size - 1, font.Style);
+                        if (needDispose)
+                            previousFont.Dispose();
                         sizeF = e.Graphics.MeasureString(this.Text, font);
                         needDispose = true;
                     }
@@ -234,8 +237,8 @@ namespace LANTAFEN.Windows.Forms
 
         private bool ShouldSerializeFont()
         {
-            // Serializes only when name, size and style all differ from the constructor defaults.
-            return !Font.Name.Equals("Lucida Sans Unicode") && Font.Size != 16 && Font.Style != FontStyle.Bold;
+            // Serializes when name, size or style differs from the constructor defaults.
+            return !Font.Name.Equals("Lucida Sans Unicode") || Font.Size != 16 || Font.Style != FontStyle.Bold;
         }
 
         private bool autoAdjustmentFont = true;
