@@ -127,9 +127,17 @@ namespace LANTAFEN.Windows.Forms
             this.InitializeComponents();
         }
 
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            base.OnHandleCreated(e);
+            // Only when no resize has laid the keys out yet: Image is then already the scaled copy.
+            if (_buttons[0].ClientRectangle.IsEmpty)
+                this.InitializeComponents();
+        }
+
         /// <summary>
         /// Builds each button's rectangle from the cell arrays. It returns early until the control
-        /// has a top-level parent, so layout repeats on a later resize.
+        /// has a top-level parent, so layout repeats on a later resize or handle creation.
         /// </summary>
         private void InitializeComponents()
         {
@@ -144,9 +152,9 @@ namespace LANTAFEN.Windows.Forms
             int[] widthArray = new int[CellWidthArray.Length];
             int[] heightArray = new int[CellHeightArray.Length];
 
-            // Scales only when both width and height differ from the image. If just one dimension
-            // matches, the unscaled cells and images are used as they are.
-            if (Image != null && Image.Width != this.Width && Image.Height != this.Height)
+            // Scales when either width or height differs from the image. If both dimensions
+            // match, the unscaled cells and images are used as they are.
+            if (Image != null && (Image.Width != this.Width || Image.Height != this.Height))
             {
                 // For example, a 540-wide control over a 1080-wide image gives rateX 0.5, so each
                 // 130 column becomes 65. The cast to int truncates, and rounding loss builds up
@@ -446,6 +454,7 @@ namespace LANTAFEN.Windows.Forms
                 else if (value == TextStyle.IPAddress)
                 {
                     _buttons[10].Enabled = false;
+                    _buttons[11].Enabled = true;
                     _buttons[15].Enabled = false;
                 }
                 else
@@ -481,7 +490,7 @@ namespace LANTAFEN.Windows.Forms
 
         private bool ShouldSerializeIsScientificNum()
         {
-            return !IsScientificNum;
+            return IsScientificNum;
         }
 
         private bool isExponent
