@@ -143,19 +143,23 @@ namespace LANTAFEN.Windows.Forms
                     _gImage = null;
                 }
 
-                _image = new Bitmap(this.Width, this.Height);
+                _image = new Bitmap(Math.Max(1, this.Width), Math.Max(1, this.Height));
                 _gImage = Graphics.FromImage(_image);
                 _gImage.Clip = new Region(this.ClientRectangle);
             }
+            base.OnResize(e);
         }
 
         protected override void OnPaint(PaintEventArgs e)
         {
             Graphics g = e.Graphics;
-            // If no resize has run yet, _image is still null and Graphics.FromImage would fail
-            // here.
+            // If no resize has run yet, _image is still null, so it is created here first.
             if (_gImage == null)
             {
+                if (_image == null)
+                {
+                    _image = new Bitmap(Math.Max(1, this.Width), Math.Max(1, this.Height));
+                }
                 _gImage = Graphics.FromImage(_image);
                 _gImage.Clip = new Region(this.ClientRectangle);
             }
@@ -272,7 +276,7 @@ namespace LANTAFEN.Windows.Forms
                     // Works on the string with the sign removed, so its first character is usually
                     // a digit. Example: with a space 4 wide, a minus 6 wide and text 30 wide, the
                     // width is 30 - 4 + 6 = 32.
-                    drawStringWidth = drawTextSize.Width - (displayString[0] == '-' ? _negChWidth : _spaceChWidth);
+                    drawStringWidth = drawTextSize.Width - (displayString.Length > 0 && displayString[0] == '-' ? _negChWidth : _spaceChWidth);
                     drawStringWidth += _symbolWidth;
                     drawLeft = (r.Width - drawStringWidth) / 2;
                     if (drawLeft < 2)
