@@ -250,7 +250,7 @@ namespace LANTAFEN.Windows.Forms
         {
             get { return this._zoomable; }
             // Reapplies the current digit count so the layout tables can be used again.
-            set { this._zoomable = value; this.Digits = this._digits; }
+            set { this._zoomable = value; int d = this._digits; this._digits = 0; this.Digits = d; }
         }
 
         #endregion        
@@ -433,8 +433,8 @@ namespace LANTAFEN.Windows.Forms
             }
             Rectangle rect = labelContainer[selectDigit];
             // Only the selected digit reacts to press and hold. The horizontal test uses the
-            // middle row so any height counts. The split at 53 pixels is half of a 106-pixel tile.
-            if (rect.Contains(e.X, this.Height / 2) && e.Y <= labelContainer[selectDigit].Y + 53)
+            // middle row so any height counts. The split is at half of the tile height.
+            if (rect.Contains(e.X, this.Height / 2) && e.Y <= labelContainer[selectDigit].Y + lblHeight / 2)
             {
                 upperMouseDown = true;
 
@@ -448,7 +448,7 @@ namespace LANTAFEN.Windows.Forms
             else
             {
                 Rectangle rect2 = labelContainer[selectDigit];
-                if (rect2.Contains(e.X, this.Height / 2) && e.Y >= labelContainer[selectDigit].Y + 53)
+                if (rect2.Contains(e.X, this.Height / 2) && e.Y >= labelContainer[selectDigit].Y + lblHeight / 2)
                 {
                     lowerMouseDown = true;
 
