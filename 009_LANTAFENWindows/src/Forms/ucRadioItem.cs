@@ -171,7 +171,7 @@ namespace LANTAFEN.Windows.Forms
 
         bool ShouldSerializeTextImageRelationStyle()
         {
-            return !(this.TextImageRelationStyle == TextImageRelationStyle.Overlay);
+            return !(this.TextImageRelationStyle == TextImageRelationStyle.ImageBeforeText);
         }
 
         #endregion
