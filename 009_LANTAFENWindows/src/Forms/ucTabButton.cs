@@ -40,11 +40,11 @@ namespace LANTAFEN.Windows.Forms
 
         /// <summary>
         /// The designer writes a property into generated code only when ShouldSerialize returns
-        /// true. TabButtonType is never written, so it stays Middle unless it is set in code.
+        /// true. TabButtonType is written only when it differs from the default Middle.
         /// </summary>
         private bool ShouldSerializeTabButtonType()
         {
-            return false;
+            return _tabButtonType != TabButtonType.Middle;
         }
 
         /// <summary>
@@ -219,7 +219,10 @@ namespace LANTAFEN.Windows.Forms
                         {
                             // Each step creates a new Font. alloced marks that the last one must
                             // be disposed after drawing.
+                            Font previousFont = font;
                             font = new Font(font.Name, font.Size - 1, font.Style);
+                            if (alloced)
+                                previousFont.Dispose();
                             size = e.Graphics.MeasureString(this.Text, font);
                             alloced = true;
                         }
