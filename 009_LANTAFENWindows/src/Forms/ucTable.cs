@@ -142,7 +142,7 @@ namespace LANTAFEN.Windows.Forms
         }
         private bool ShouldSerializeColumnHeadAlwaysVisible()
         {
-            return _ColumnHeadAlwaysVisible == false;
+            return _ColumnHeadAlwaysVisible;
         }
         private bool ShouldSerializeEnabled()
         {
@@ -513,14 +513,14 @@ namespace LANTAFEN.Windows.Forms
             if (row != null)
             {
                 Point p = FramePointToClient(new Point(row.X, row.Y));
-                if (p.Y < 0)
+                if (p.Y < (ColumnHeadAlwaysVisible ? ScrollWindowTop : 0))
                 {
                     // A row above the top edge is scrolled so that it sits just below the head,
                     // with a 5 px margin.
                     VScroller.Pos = row.Y - (ColumnHeadAlwaysVisible ? ColumnHeadHeight : 0) - 5;
                     this.Invalidate();
                 }
-                else if (p.Y + row.Height > VScroller.ScrollInfo.nPage)
+                else if (p.Y + row.Height > ScrollWindowTop + VScroller.ScrollInfo.nPage)
                 {
                     VScroller.Pos = (row.Y + row.Height + 1) - 
                         (ColumnHeadAlwaysVisible ? ColumnHeadHeight : 0) - VScroller.ScrollInfo.nPage + 5;
@@ -839,7 +839,7 @@ namespace LANTAFEN.Windows.Forms
         {
             // Frame and client coordinates differ by the scroll position and the padding. Example:
             // with PaddingTop 2 and vertical position 100, frame Y 130 maps to client Y 32, and
-            // ClientPointToFrame maps it back.
+            // ClientPointToFrame maps it back unless the fixed column head covers that point.
             int newX = framePt.X - HScroller.Pos + PaddingLeft;
             int newY = framePt.Y - VScroller.Pos + PaddingTop;
             return new Point(newX, newY);
@@ -849,6 +849,10 @@ namespace LANTAFEN.Windows.Forms
             int paddingLeft = PaddingLeft;
             int newX =  clientPt.X + HScroller.Pos - paddingLeft;
             int newY = clientPt.Y + VScroller.Pos - PaddingTop;
+            if (ColumnHeadAlwaysVisible && clientPt.Y < PaddingTop + ColumnHeadHeight)
+            {
+                newY = clientPt.Y - PaddingTop;
+            }
             return new Point(newX, newY);
         }
         // Convert a client rectangle to frame rectangle
@@ -870,6 +874,13 @@ namespace LANTAFEN.Windows.Forms
         {
             if (Frame != null)
             {
+                // The fixed head is not part of the scrolling window, so a change there repaints
+                // the whole control from the frame.
+                if (ColumnHeadAlwaysVisible && rcFrame.Top < ColumnHeadHeight)
+                {
+                    this.Invalidate();
+                    return;
+                }
                 // invalid client rectangle
                 Rectangle rcClient = FrameRectToClient(rcFrame);
 
@@ -1073,7 +1084,7 @@ namespace LANTAFEN.Windows.Forms
                         int hDis = _PanStartPt.X - gi.ptsLocation.X;
 
                         // move to new position
-                        if (VScroller.Scroll(vDis) || HScroller.Scroll(hDis))
+                        if (VScroller.Scroll(vDis) | HScroller.Scroll(hDis))
                         {
                             _PanStartPt = gi.ptsLocation;
                         }
@@ -1220,7 +1231,7 @@ namespace LANTAFEN.Windows.Forms
         protected override void OnTap(GestureEventArgs e)
         {   
             // The hit point comes from the current mouse position, not from the gesture arguments.
-            Point relativeToThisCtlPos = GetPositionInThisControl(this, MousePosition);
+            Point relativeToThisCtlPos = this.PointToClient(MousePosition);
             Point relativeToTablePos = ClientPointToFrame(relativeToThisCtlPos);
             TableCell curActiveCell = GetCellFromFramePoint(relativeToTablePos.X, relativeToTablePos.Y);
             if (curActiveCell != null)
