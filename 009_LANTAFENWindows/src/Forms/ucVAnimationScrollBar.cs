@@ -74,9 +74,9 @@ namespace LANTAFEN.Windows.Forms
             // A zero range would divide by zero below, so 1 is used instead.
             d = d == 0 ? 1 : d;
 
-            // Example: nMin 0, nMax 1000, nPage 200 and nPos 400 give a thumb starting at 80 that
-            // is 40 tall.
-            int sH = Scroller.ScrollInfo.nPage; // 计算滚动条高度
+            // Example: a 200 pixel tall bar with nMin 0, nMax 1000, nPage 200 and nPos 400 gives a
+            // thumb starting at 80 that is 40 tall.
+            int sH = Height; // 计算滚动条高度
             int sP = Scroller.ScrollInfo.nPos * sH / d; // 计算滚动条位置
             int sT = Scroller.ScrollInfo.nPage * sH / d; // 计算滚动条滚开
 
