@@ -43,6 +43,7 @@ namespace LANTAFEN.Windows.XForms
         private int lastCursorCoordinateY = 0;
         private bool activedButtonBuffered = false;
         private bool focusedButtonBuffered = false;
+        private bool disabledButtonBuffered = false;
 
         #region Properties
 
@@ -374,6 +375,7 @@ namespace LANTAFEN.Windows.XForms
                 base.FrameInvalidated = value;
                 activedButtonBuffered = false;
                 focusedButtonBuffered = false;
+                disabledButtonBuffered = false;
             }
         }
 
@@ -403,7 +405,7 @@ namespace LANTAFEN.Windows.XForms
                         activedButtonBuffered = true;
                     }
 
-                    e.Graphics.DrawImage(Frame, e.ClipRectangle.Left, e.ClipRectangle.Top, new Rectangle(0, Height + 1, Width, Height), GraphicsUnit.Pixel);
+                    e.Graphics.DrawImage(Frame, 0, 0, new Rectangle(0, Height + 1, Width, Height), GraphicsUnit.Pixel);
                 }
                 else if (Focused)
                 {
@@ -417,25 +419,25 @@ namespace LANTAFEN.Windows.XForms
                         focusedButtonBuffered = true;
                     }
 
-                    e.Graphics.DrawImage(Frame, e.ClipRectangle.Left, e.ClipRectangle.Top, new Rectangle(0, Height * 2 + 2, Width, Height), GraphicsUnit.Pixel);
+                    e.Graphics.DrawImage(Frame, 0, 0, new Rectangle(0, Height * 2 + 2, Width, Height), GraphicsUnit.Pixel);
                 }
                 else if (!Enabled)
                 {
-                    if (!focusedButtonBuffered)
+                    if (!disabledButtonBuffered)
                     {
                         Graphics gImage = Graphics.FromImage(Frame);
                         Rectangle clipBackGround = ClientRectangle;
                         clipBackGround.Offset(0, Height * 3 + 2);
-                        DrawButton(gImage, clipBackGround, false, false, true);
+                        DrawButton(gImage, clipBackGround, false, false, false);
                         gImage.Dispose();
-                        focusedButtonBuffered = true;
+                        disabledButtonBuffered = true;
                     }
 
-                    e.Graphics.DrawImage(Frame, e.ClipRectangle.Left, e.ClipRectangle.Top, new Rectangle(0, Height * 3 + 2, Width, Height), GraphicsUnit.Pixel);
+                    e.Graphics.DrawImage(Frame, 0, 0, new Rectangle(0, Height * 3 + 2, Width, Height), GraphicsUnit.Pixel);
                 }
                 else
                 {
-                    e.Graphics.DrawImage(Frame, e.ClipRectangle.Left, e.ClipRectangle.Top, new Rectangle(0, 0, Width, Height), GraphicsUnit.Pixel);
+                    e.Graphics.DrawImage(Frame, 0, 0, new Rectangle(0, 0, Width, Height), GraphicsUnit.Pixel);
                 }
             }
             else
@@ -550,6 +552,7 @@ namespace LANTAFEN.Windows.XForms
 
                 activedButtonBuffered = true;
                 focusedButtonBuffered = true;
+                disabledButtonBuffered = true;
             }
 
             gImage.Dispose();
@@ -668,9 +671,12 @@ namespace LANTAFEN.Windows.XForms
                     // Shrinking goes down one point at a time until the text fits in 95% of the
                     // button width. For example, at Width 100 the text must measure 95 pixels or
                     // less. The control's Font itself is never changed.
-                    while (sizeF.Width > Width * 0.95f)
+                    while (sizeF.Width > Width * 0.95f && fontTemp.Size > 1)
                     {
+                        Font previousFont = fontTemp;
                         fontTemp = new Font(fontTemp.Name, fontTemp.Size - 1, fontTemp.Style);
+                        if (previousFont != Font)
+                            previousFont.Dispose();
                         sizeF = gImage.MeasureString(Text, fontTemp);
                     }
                 }
@@ -722,7 +728,10 @@ namespace LANTAFEN.Windows.XForms
                 // For example, content 100 wide and text 120 wide gives x 4 and width 92, so
                 // longer text is cut off.
                 RectangleF destinationRectangle = new RectangleF(contentRectangle.Left + x, contentRectangle.Top + y, contentRectangle.Width - 8 > sizeF.Width ? sizeF.Width : contentRectangle.Width - 8, sizeF.Height);
-                gImage.DrawString(Text, fontTemp, new SolidBrush(foreColor), destinationRectangle);
+                using (SolidBrush brush = new SolidBrush(foreColor))
+                    gImage.DrawString(Text, fontTemp, brush, destinationRectangle);
+                if (fontTemp != Font)
+                    fontTemp.Dispose();
             }
             clipRegion.Dispose();
         }
