@@ -243,10 +243,9 @@ namespace LANTAFEN.Windows.XForms
             // only in design mode.
             if (!XControl.IsDesignMode)
             {
-                // The source rectangle covers the whole control, but it is drawn at the clip
-                // origin, so a partial invalidation places the frame's top-left corner at that
-                // clip point.
-                e.Graphics.DrawImage(Frame, e.ClipRectangle.Left, e.ClipRectangle.Top, new Rectangle(0, 0, Width, Height), GraphicsUnit.Pixel);
+                // The source rectangle is the clip rectangle, drawn at the clip origin, so a
+                // partial invalidation repaints the matching part of the frame.
+                e.Graphics.DrawImage(Frame, e.ClipRectangle.Left, e.ClipRectangle.Top, e.ClipRectangle, GraphicsUnit.Pixel);
                 return;
             }
             Graphics g = e.Graphics;
