@@ -52,9 +52,9 @@ namespace LANTAFEN.Windows.XForms
 
         private bool ShouldSerializeFont()
         {
-            // Serialized only when name, size and style all differ from Lucida Sans Unicode, 13
-            // and Regular. Changing just one of them is not saved.
-            return !Font.Name.Equals("Lucida Sans Unicode") && Font.Size != 13f && Font.Style != FontStyle.Regular;
+            // Serialized when the name, size or style differs from Lucida Sans Unicode, 13
+            // and Regular.
+            return !Font.Name.Equals("Lucida Sans Unicode") || Font.Size != 13f || Font.Style != FontStyle.Regular;
         }
 
         private Image headImage;
@@ -413,7 +413,8 @@ namespace LANTAFEN.Windows.XForms
             if (buttons[index] != null)
             {
                 buttons[index].Focused = true;
-                buttons[index].BackGroundImage = bkgImages[index];
+                if (bkgImages != null)
+                    buttons[index].BackGroundImage = bkgImages[index];
             }
         }
 
@@ -454,6 +455,8 @@ namespace LANTAFEN.Windows.XForms
         }
 
         private Brush textBrush;
+
+        private ucButton itemButton;
 
         private Size controlSize = Size.Empty;
 
@@ -583,7 +586,7 @@ namespace LANTAFEN.Windows.XForms
 
             Rectangle ctrlImageRect;
 
-            if (HeadImageVisible)
+            if (HeadImageVisible && HeadImage != null)
             {
                 ctrlImageRect = new Rectangle(curX, (Height - HeadImage.Height) / 2, HeadImage.Width, HeadImage.Height);
 
@@ -607,23 +610,32 @@ namespace LANTAFEN.Windows.XForms
 
             
             // In View style the buttons are hidden, and one 80 by 56 button shows the selected
-            // button's image, or its text when it has no image. This reads buttons[selectedIndex],
-            // so a selection must exist.
+            // button's image, or its text when it has no image. Without a valid selection it
+            // stays blank.
             if (XListStyle == XListButtonStyle.View)
             {
                 for (int n = 0; n < ButtonsCount; n++)
                     buttons[n].Visible = false;
 
 
-                ucButton itemButton = new ucButton();
+                if (itemButton == null)
+                {
+                    itemButton = new ucButton();
                     itemButton.Size = new Size(80, 56);
                     itemButton.Location = new Point(Width - 80 - 12, (Height - 56) / 2);
                     itemButton.Parent = this;
                     itemButton.Border = false;
                     itemButton.TransParent = true;
                     itemButton.AutoAdjustmentFont = true;
+                }
+                else
+                    itemButton.Location = new Point(Width - 80 - 12, (Height - 56) / 2);
 
+                itemButton.Image = null;
+                itemButton.Text = string.Empty;
 
+                if (buttons != null && selectedIndex >= 0 && selectedIndex < buttons.Length)
+                {
                     if (buttons[selectedIndex].Image != null)
                         itemButton.Image = buttons[selectedIndex].Image;
                     else
@@ -631,6 +643,7 @@ namespace LANTAFEN.Windows.XForms
                         if (!string.IsNullOrEmpty(buttons[selectedIndex].Text))
                             itemButton.Text = buttons[selectedIndex].Text;
                     }
+                }
 
                     
 
