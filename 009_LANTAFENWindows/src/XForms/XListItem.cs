@@ -49,7 +49,7 @@ namespace LANTAFEN.Windows.XForms
         /// <summary>
         /// The button is created only on the first change away from the initial style. After that,
         /// only None removes it, and Decrease, Edit and Next swap its image. Switching an existing
-        /// button to Check gives it no checkbox image and no MouseUp toggle, and switching away
+        /// button to Check sets the unchecked image and the MouseUp toggle, and switching away
         /// from Check leaves that handler attached. The button is also created when the style is
         /// first set to None, with no image.
         /// </summary>
@@ -105,6 +105,13 @@ namespace LANTAFEN.Windows.XForms
                         imageButton.Image = ImagesManager.Edit;
                     else if (itemStyle == XListItemStyle.Next)
                         imageButton.Image = ImagesManager.RightArrow;
+                    else if (itemStyle == XListItemStyle.Check)
+                    {
+                        imageButton.Image = ImagesManager.CheckBox_UnChecked;
+                        buttonChecked = false;
+                        imageButton.MouseUp -= new MouseEventHandler(imageButton_MouseUp);
+                        imageButton.MouseUp += new MouseEventHandler(imageButton_MouseUp);
+                    }
                     Invalidate(ClientRectangle);
                 }
             }
@@ -367,7 +374,7 @@ namespace LANTAFEN.Windows.XForms
 
         private bool ShouldSerializeAutoAdjustmentFont()
         {
-            return autoAdjustmentFont;
+            return !autoAdjustmentFont;
         }
 
         protected override bool ShouldSerializeAnimatedScroll()
@@ -545,11 +552,11 @@ namespace LANTAFEN.Windows.XForms
             {
                 // Height is measured with a space so an empty title still gets a row height for
                 // placing the second line.
-                textHeight = (int) g.MeasureString(" ", base.Font).Height;
+                textHeight = (int) g.MeasureString(" ", Font).Height;
             }
             else
             {
-                szText = g.MeasureString(text, base.Font);
+                szText = g.MeasureString(text, Font);
                 textHeight = (int) szText.Height;
             }
 
@@ -570,7 +577,7 @@ namespace LANTAFEN.Windows.XForms
             Rectangle rc = new Rectangle(textLeft, textTop, Width/2 - textLeft, textHeight);
             if (!string.IsNullOrEmpty(text))
             {
-                Font labelFont = base.Font;
+                Font labelFont = Font;
                 if (AutoAdjustmentFont)
                 {
                     // The font shrinks one point at a time until the text fits 95% of the width,
@@ -581,21 +588,27 @@ namespace LANTAFEN.Windows.XForms
                         {
                             break;
                         }
+                        Font previousFont = labelFont;
                         labelFont = new Font(labelFont.Name, labelFont.Size - 1, labelFont.Style);
+                        if (previousFont != Font)
+                            previousFont.Dispose();
                         szText = g.MeasureString(text, labelFont);
                     }
                 }
 
                 StringFormat sf = new StringFormat();
                 sf.Alignment = StringAlignment.Near;
-                g.DrawString(text, labelFont, new SolidBrush(HeadTextColor), rc, sf);
+                using (SolidBrush brush = new SolidBrush(HeadTextColor))
+                    g.DrawString(text, labelFont, brush, rc, sf);
+                if (labelFont != Font)
+                    labelFont.Dispose();
             }
             if (!string.IsNullOrEmpty(HeadSecondRowText))
             {
                 // The second line starts exactly half a row below the title, at 10 + 40 = 50 in
                 // the example above.
                 textTop += Height/2;
-                g.DrawString(HeadSecondRowText, base.Font, textBrush, textLeft, textTop);
+                g.DrawString(HeadSecondRowText, Font, textBrush, textLeft, textTop);
             }
 
             #endregion
@@ -658,13 +671,18 @@ namespace LANTAFEN.Windows.XForms
                             rcText.Width = right - rcText.X;
                             break;
                         }
+                        Font previousFont = labelFont;
                         labelFont = new Font(labelFont.Name, labelFont.Size - 1, labelFont.Style);
+                        if (previousFont != TextFont)
+                            previousFont.Dispose();
                         szText = g.MeasureString(TailText, labelFont);
                     }
                 }
 
                 g.DrawString(TailText, labelFont, textBrush,
                              rcText, sf);
+                if (labelFont != TextFont)
+                    labelFont.Dispose();
             }
 
             if (g2 != null)
@@ -719,12 +737,17 @@ namespace LANTAFEN.Windows.XForms
                             rcText.Width = right - rcText.Left;
                             break;
                         }
+                        Font previousFont = labelFont;
                         labelFont = new Font(labelFont.Name, labelFont.Size - 1, labelFont.Style);
+                        if (previousFont != TextFont)
+                            previousFont.Dispose();
                         szText = g.MeasureString(TailAdditionalText, labelFont);
                     }
                 }
                 g.DrawString(TailAdditionalText, labelFont, textBrush,
                              rcText, sf);
+                if (labelFont != TextFont)
+                    labelFont.Dispose();
             }
 
             if (g2 != null)
