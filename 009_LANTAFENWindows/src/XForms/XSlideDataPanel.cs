@@ -345,7 +345,7 @@ namespace LANTAFEN.Windows.XForms
         {
             if (SlideDirection == XSlideDirections.Vertical || SlideDirection == XSlideDirections.Both)
             {
-                if (this.FrameSize.Height > this.Height)
+                if (this.FrameSize.Height > this.Height && TotalPageNum > 0)
                 {
                     int BackX = Width - sbBackWidth;
                     int BackY = this.Height;
