@@ -335,7 +335,7 @@ namespace LANTAFEN.Windows.XForms
 				return;
 			this.CurrentPageIndex = pageIndex;
 			// The frame starts one page before the target page so the user can slide back at once.
-			this.UpdateFrame((this.CurrentPageIndex == 0) ? (0) : (this.CurrentPageIndex - 1), false);
+			this.UpdateFrame((this.CurrentPageIndex == 0) ? (0) : (this.CurrentPageIndex - 1), true);
 		}
 
 		public void UpdateCurrentPage()
@@ -544,8 +544,8 @@ namespace LANTAFEN.Windows.XForms
 			Size frame = this.FrameSize;
 			if (frame.IsEmpty)
 				this.FrameSize = new Size(this.Width, this.PageHeight);
-			else if (FrameSize.Width != this.Width || (this.TotalPageCount != 0 && FrameSize.Height != this.TotalPageCount * this.PageHeight))
-				this.FrameSize = new Size(this.Width, this.TotalPageCount * this.PageHeight);
+			else if (FrameSize.Width != this.Width || (this.TotalPageCount != 0 && FrameSize.Height != Math.Min(this.TotalPageCount, this.FramePages) * this.PageHeight))
+				CalculateFrameSize();
 		}
 
 		protected override void OnFrameSlideChanged(Point mousePoint, Point slidePoint)
@@ -734,7 +734,7 @@ namespace LANTAFEN.Windows.XForms
 				|| this.SlideDirection == XSlideDirections.Both)
 			{
 				//绘制垂直滚动条
-				if (FrameSize.Height > Height)
+				if (FrameSize.Height > Height && this._TotalPageCount > 0)
 				{
 					int sbLocalX = this.Width - this.sbBackWidth;
 					int sbLocalY = this.Height;
