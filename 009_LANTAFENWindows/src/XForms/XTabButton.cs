@@ -291,7 +291,7 @@ namespace LANTAFEN.Windows.XForms
                 }
 
                 //显示按钮上的文字
-                for (int i = 0; i < btnNum; i++)
+                for (int i = 0; ButtonTexts != null && i < btnNum; i++)
                 {
                     Font textFont = this.Font;
                     SizeF size = g.MeasureString(ButtonTexts[i], textFont);
