@@ -30,8 +30,8 @@ namespace SelreFen.Conversion
                 }
 
                 // Increases the places until 10^-decimalBits is at most 1e-8 of the value. For
-                // negative values the ratio is negative, so the loop does not run.
-                while (Math.Pow(10, -1 * decimalBits) / value > 0.00000001)
+                // negative values the magnitude is used, so both signs behave alike.
+                while (Math.Pow(10, -1 * decimalBits) / Math.Abs(value) > 0.00000001)
                 {
                     decimalBits++;
                 }
