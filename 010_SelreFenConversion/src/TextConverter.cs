@@ -62,10 +62,9 @@ namespace SelreFen.Conversion
         /// <returns>文字</returns>
         public static string FormatEx(double value, int databits, int decimals, char replaceChar)
         {
-            // Casting to long drops the fraction, so this counts only the integer digits. It is
-            // computed before the NaN/Infinity check, and the result is not used when either of
-            // those is true.
-            int valueBits = Integerbits((long)value);
+            // Casting to long drops the fraction, so this counts only the integer digits. NaN,
+            // Infinity and values outside the long range get a width that never fits.
+            int valueBits = (double.IsNaN(value) || double.IsInfinity(value) || Math.Abs(value) >= long.MaxValue) ? int.MaxValue : Integerbits((long)value);
             if (double.IsNaN(value) || double.IsInfinity(value) || valueBits > databits)
             {
                 // When the value cannot fit, the result is `databits` copies of `replaceChar`.
