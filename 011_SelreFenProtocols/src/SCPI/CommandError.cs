@@ -24,7 +24,7 @@ namespace SelreFen.Protocols.SCPI
 		/// <summary>
 		/// Command syntax error.
 		/// </summary>
-		Command_parameter_error = 120,
+		Command_parameter_error = -120,
 		/// <summary>
 		/// A command parameter was received, but the command did not expect a parameter.
 		/// </summary>
