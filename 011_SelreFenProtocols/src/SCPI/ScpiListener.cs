@@ -747,9 +747,17 @@ namespace SelreFen.Protocols.SCPI
             string command = rcmd.Trim('\0');
             // At most 10 commands wait at once; further ones are dropped and only the beep action
             // runs.
-            if (commandBuffer.Count < commandBufferSize)
+            bool added = false;
+            lock (commandBuffer)
             {
-                commandBuffer.Add(new CommandBuffer(command, client));
+                if (commandBuffer.Count < commandBufferSize)
+                {
+                    commandBuffer.Add(new CommandBuffer(command, client));
+                    added = true;
+                }
+            }
+            if (added)
+            {
                 listenEvent.Set();
             }
             else
@@ -769,10 +777,21 @@ namespace SelreFen.Protocols.SCPI
         {
             while (true)
             {
-                if (commandBuffer.Count > 0)
+                string buf = null;
+                IClient cli = null;
+                bool hasCommand = false;
+                lock (commandBuffer)
                 {
-                    string buf = commandBuffer[0].Command;
-                    IClient cli = commandBuffer[0].Client;
+                    if (commandBuffer.Count > 0)
+                    {
+                        buf = commandBuffer[0].Command;
+                        cli = commandBuffer[0].Client;
+                        hasCommand = true;
+                    }
+                }
+
+                if (hasCommand)
+                {
 
                     
                     if (buf.Length > 200)
@@ -815,7 +834,10 @@ namespace SelreFen.Protocols.SCPI
                     {
                         // The command is removed even after an exception, so one bad command
                         // cannot block the queue.
-                        commandBuffer.RemoveAt(0);
+                        lock (commandBuffer)
+                        {
+                            commandBuffer.RemoveAt(0);
+                        }
                     }
 
                     Thread.Sleep(10);
