@@ -1,6 +1,7 @@
 using System;
 using System.Text.RegularExpressions;
 using System.Collections.Generic;
+using System.Globalization;
 using SelreFen.Protocols;
 
 namespace SelreFen.Protocols.SCPI
@@ -1035,7 +1036,7 @@ namespace SelreFen.Protocols.SCPI
                     if (fromBase == 10)
                     {
                         // Spaces are removed so that "1.5 e 3" converts as "1.5e3".
-                        result = Convert.ToDouble(m.Groups[1].Value.Replace(" ", String.Empty));
+                        result = Convert.ToDouble(m.Groups[1].Value.Replace(" ", String.Empty), CultureInfo.InvariantCulture);
                     }
                     else
                     {
@@ -1076,9 +1077,9 @@ namespace SelreFen.Protocols.SCPI
                     }
                     paramInfo.Type = ParameterType.Numeric;
                     paramInfo.Value = result.ToString();
-                    // SubType comes from the formatted text: without a '.' it is Integer, so 2.0
-                    // formats as "2" and counts as Integer.
-                    if (CountOf(paramInfo.Value, '.') == 0)
+                    // SubType comes from the formatted text: without a decimal separator it is
+                    // Integer, so 2.0 formats as "2" and counts as Integer.
+                    if (paramInfo.Value.IndexOf(NumberFormatInfo.CurrentInfo.NumberDecimalSeparator) == -1)
                     {
                         paramInfo.SubType = NumericSubType.Integer;
                     }
@@ -1133,7 +1134,7 @@ namespace SelreFen.Protocols.SCPI
                 {
                     if (fromBase == 10)
                     {
-                        result = Convert.ToDouble(m.Groups[1].Value.Replace(" ", String.Empty));
+                        result = Convert.ToDouble(m.Groups[1].Value.Replace(" ", String.Empty), CultureInfo.InvariantCulture);
                     }
                     else
                     {
