@@ -39,11 +39,12 @@ namespace SelreFen.Protocols.SCPI
             // Semicolons in the expected pattern become commas so it matches a reply whose fields
             // were joined with commas below.
             string customInputCommand = scpiMessage.ResponseMessage.Replace(';', ',');
+            response = string.Join(",", ScpiParser.SplitString(response, ';'));
             // Without a header the reply is given a dummy HEADER word, and the pattern too, so the
             // parser can match it as a command.
             if (!hasHeader)
             {
-                response = "HEADER " + string.Join(",", ScpiParser.SplitString(response, ';'));
+                response = "HEADER " + response;
                 customInputCommand = "HEADER " + customInputCommand;
             }
             // The pattern is added for this one parse and removed again at index 0, which assumes
