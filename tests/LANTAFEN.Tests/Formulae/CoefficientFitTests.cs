@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using SelreFen.Formulae.Calculator;
@@ -37,6 +38,34 @@ namespace LANTAFEN.Tests.Formulae
             CVDEquation cvd;
             Assert.False(CVDCoefficientCalculator.GetCoefficients(new[] { new PointValue(100, 138.5) }, out ps, out cvd));
             Assert.Null(cvd);
+        }
+
+        [Fact]
+        public void Cvd_PointAtPlusFiveCountsTowardR0()
+        {
+            var points = new[] { 5.0, 50, 100, 200 }
+                .Select(t => new PointValue(t, RTD.Pt100_385.ConvertToElectrical(t))).ToArray();
+            List<ParamDescription> ps;
+            CVDEquation cvd;
+            Assert.True(CVDCoefficientCalculator.GetCoefficients(points, out ps, out cvd));
+            Assert.Equal(100, Param(ps, "R0"), 0.1);
+        }
+
+        [Fact]
+        public void SprtFixed_InterpolatesRtpDriftBetweenNeighbours()
+        {
+            var truth = new SPRT("1", "SN", "SPRT", "SPRT", 1001, -200, 962, 25.5, 0,
+                0, 0, 0, 0, -1.5e-4, 1.0e-5, SPRT_LR_Type.A4B4, SRPT_HR_Type.None);
+            // Rtp read before, between and after the two points, drifting up by 1 mOhm each time.
+            double[] rtps = { 25.500, 25.501, 25.502 };
+            Func<double, int, PointValue> at = (t, k) => new PointValue(t, truth.ConvertToElectrical(t) / 25.5 * (rtps[k] + rtps[k + 1]) / 2);
+            var all = new[] { new PointValue(0.01, rtps[0]), at(-38.8344, 0), new PointValue(0.01, rtps[1]), at(-189.3442, 1), new PointValue(0.01, rtps[2]) };
+            List<ParamDescription> ps, ws;
+            SPRT fitted;
+            Assert.True(SPRTCoefficientCalculator.GetFixedCoefficients(all, new List<int> { 0, 2, 4 }, new List<int>(), new List<int> { 1, 3 },
+                SRPT_HR_Type.None, SPRT_LR_Type.A4B4, out ps, out ws, out fitted));
+            Assert.Equal(-1.5e-4, Param(ps, "a4"), 1e-7);
+            Assert.Equal(1.0e-5, Param(ps, "b4"), 1e-7);
         }
 
         [Fact]

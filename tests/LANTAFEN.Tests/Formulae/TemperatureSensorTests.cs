@@ -54,6 +54,14 @@ namespace LANTAFEN.Tests.Formulae
             Assert.Equal(-100, sprt.ConvertToTemperature(sprt.ConvertToElectrical(-100)), 2e-4);
         }
 
+        [Fact]
+        public void Sprt_WithoutLowRangeType_RoundTripsBelowZero()
+        {
+            var sprt = new SPRT("1", "SN", "SPRT", "SPRT", 1001, -200, 962, 25.5, 0,
+                -1.2e-4, 2.0e-5, 1.0e-6, 0, 0, 0, SPRT_LR_Type.None, SRPT_HR_Type.A7B7C7);
+            Assert.Equal(-100, sprt.ConvertToTemperature(sprt.ConvertToElectrical(-100)), 2e-4);
+        }
+
         [Theory]
         [InlineData("K", 100, 4.096)]
         [InlineData("S", 1000, 9.587)]

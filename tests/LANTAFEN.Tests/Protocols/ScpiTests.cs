@@ -81,6 +81,23 @@ namespace LANTAFEN.Tests.Protocols
             Assert.Equal("0,\"No error\"", ScpiListener.Entity.GetItemFromErrorQueue());
         }
 
+        [Fact]
+        public void DecimalPoint_IsReadTheSameUnderACommaCulture()
+        {
+            var culture = Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+                var client = new Client();
+                Assert.True(ScpiListener.Entity.ProcessCommand("SOUR:PRES 2.5", client));
+                Assert.Equal(new[] { "[250000Pa]" }, client.Received);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
         [Theory]
         [InlineData("NOPE:CMD 1", -110)]
         [InlineData("JSON:TDIN:SE? 1,2,'a',4", -108)]

@@ -86,6 +86,18 @@ namespace LANTAFEN.Tests.Remote
             }
         }
 
+        [Fact]
+        public void Delete_WithNoFolderAndNoFile_IsRefused_AndTheResultsStay()
+        {
+            using (SavedResults saved = new SavedResults())
+            {
+                saved.Save("kept");
+
+                Assert.Equal("False", saved.Send("DEL:TDAT:SE \"\""));
+                Assert.Equal("1", saved.Send("TDAT:COUN:SE?"));
+            }
+        }
+
         /// <summary>
         /// A missing file, a bad page or a bad Base64: nothing (or False) is answered, the
         /// handler's error (none for a bad Base64) is queued, and the next command is answered.

@@ -79,6 +79,20 @@ namespace LANTAFEN.Tests.Run
             }
         }
 
+        /// <summary>
+        /// The reference calculation opened with an earlier ITS-90 choice (a7b7c7) that a 0 to
+        /// 100 deg C range does not offer: the first choice the range offers is taken.
+        /// </summary>
+        [Fact]
+        public void ReferenceCalculation_WithAnEarlierChoiceTheRangeDoesNotOffer_TakesTheRangesFirst()
+        {
+            SetpointsList setpoints = new SetpointsList { RangeLow = 0, RangeHigh = 100 };
+            SPRTCoefficientCalculator earlier = new SPRTCoefficientCalculator { NegCoefficient = SPRTCoefficientType.a4b4, PosCoefficient = SPRTCoefficientType.a7b7c7 };
+
+            using (ReferenceCalculatingForm form = new ReferenceCalculatingForm(setpoints, earlier))
+                Assert.Equal(SPRTCoefficientType.a10, form.SPRTCalculator.PosCoefficient);
+        }
+
         [Fact]
         public void Save_WritesAPbFilePerDut_ThatReadsBackAsCsvWithReadingsAndCoefficients()
         {
@@ -104,6 +118,73 @@ namespace LANTAFEN.Tests.Run
                 Assert.Contains("REF-1", csv);
                 Assert.Contains(Dut(100).ToString(System.Globalization.CultureInfo.InvariantCulture), csv);
                 Assert.Contains("R0,1.0008E+02", csv);
+            }
+        }
+
+        [Fact]
+        public void Save_KeepsASetpointOfZeroDegrees_InThePbFile()
+        {
+            using (RunTask task = new RunTask())
+            {
+                string name = "zero " + System.Guid.NewGuid().ToString("N").Substring(0, 8);
+                TestRunningManager manager = Readings(task, name);
+                manager.TaskInfo.Config.LastUpdateTime = System.DateTime.Now;
+
+                Assert.True(manager.ResultSave(new Dictionary<ushort, CoefficientResult>(), true, false));
+
+                string folder = System.IO.Directory.GetDirectories(@"\Storage_Card\ApplicationData\SensorTest").Single(x => x.Contains(name));
+                SEPBDataSaveModel model;
+                using (System.IO.Stream file = System.IO.File.OpenRead(System.IO.Directory.GetFiles(folder, "*.pb").First()))
+                    model = ProtoBuf.Serializer.Deserialize<SEPBDataSaveModel>(file);
+                System.IO.Directory.Delete(folder, true);
+                Assert.Equal(new[] { 0, 100, 200.0 }, model.SetpointsInfo.Select(x => x.Setpoint));
+            }
+        }
+
+        /// <summary>
+        /// The first setpoint has no reference (its readings were taken without one), the later
+        /// ones have REF1: the results still save.
+        /// </summary>
+        [Fact]
+        public void Save_WhenOnlyLaterSetpointsHaveAReference_WritesTheFiles()
+        {
+            using (RunTask task = new RunTask())
+            {
+                string name = "noref " + System.Guid.NewGuid().ToString("N").Substring(0, 8);
+                TestRunningManager manager = Readings(task, name);
+                TestConfig config = manager.TaskInfo.Config;
+                config.SetpointsInfo.SetpointsInfo[0].Ref1 = null;
+                config.LastUpdateTime = System.DateTime.Now;
+
+                Assert.True(manager.ResultSave(new Dictionary<ushort, CoefficientResult>(), true, false));
+
+                string folder = System.IO.Directory.GetDirectories(@"\Storage_Card\ApplicationData\SensorTest").Single(x => x.Contains(name));
+                int files = System.IO.Directory.GetFiles(folder, "*.pb").Length;
+                System.IO.Directory.Delete(folder, true);
+                Assert.Equal(2, files);
+            }
+        }
+
+        /// <summary>
+        /// A standard thermocouple task with a second reference: REF-2's readings are REF-2's.
+        /// </summary>
+        [Fact]
+        public void Results_OfAStandardTcTask_GiveRef2ItsOwnReadings()
+        {
+            using (RunTask task = new RunTask())
+            {
+                TestConfig config = task.Rtd("stc", 200);
+                DUTConfig stc = TestConfig.CreateTestConfig(TestSensorType.StandardTC).TestChannelInfoConfig;
+                stc.AddRefChannels(config.TestChannelInfoConfig.RefChannels.Single());
+                stc.SetTestChannelInfo(stc.GetNotEmtryChannelInfo(101));
+                config.TestChannelInfoConfig = stc;
+                TestRunningManager manager = task.Manager(config, null);
+                manager.TestData.AddPoint(TestData.REF1CHANNEL_NAME, 0, 0, true, new DataCell(RTD.Pt100_385.ConvertToElectrical(200), 200), false, false);
+                manager.TestData.AddPoint(TestData.REF2CHANNEL_NAME, 0, 0, true, new DataCell(RTD.Pt100_385.ConvertToElectrical(200.5), 200.5), false, false);
+
+                DUTResults result = manager.GetTestReaingResults().Single();
+
+                Assert.Equal(200.5, result.DataRef2[0].Single().TempValueCelsius);
             }
         }
 

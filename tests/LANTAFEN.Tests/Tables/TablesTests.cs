@@ -187,6 +187,77 @@ namespace LANTAFEN.Tests.Tables
         }
 
         /// <summary>
+        /// SetpointInfoForm in deg F: a point's temperature entered as 212 deg F is kept as 100
+        /// deg C.
+        /// </summary>
+        [Fact]
+        public void SetpointEnteredInFahrenheit_IsKeptInCelsius()
+        {
+            SetpointsList setpoints = new SetpointsList();
+            SetpointInfo point = new SetpointInfo(50, 0);
+            setpoints.SetpointsInfo.Add(point);
+            bool entered = false;
+            TemperatureUnit unit = SystemSettings.SystemTemperatureUnit;
+            SystemSettings.SystemTemperatureUnit = TemperatureUnit.F;
+
+            try
+            {
+                Drive(new SetpointInfoForm(setpoints, point, setpoints.RangeLow, setpoints.RangeHigh), top =>
+                {
+                    if (top is SetpointInfoForm)
+                    {
+                        if (entered) top.DialogResult = DialogResult.Cancel;
+                        else Tap(top, new Point(750, 115));                  // the point's temperature
+                    }
+                    else if (top is NumericBox)
+                    {
+                        entered = true;
+                        ((NumericBox)top).Value = 212;
+                        top.DialogResult = DialogResult.OK;
+                    }
+                });
+            }
+            finally
+            {
+                SystemSettings.SystemTemperatureUnit = unit;
+            }
+
+            Assert.True(entered);
+            Assert.Equal(100, point.Setpoint, 6);
+        }
+
+        /// <summary>
+        /// DUTChannelConfigForm of a voltage transmitter: the first wiring offered, three-wire,
+        /// is the one the channel gets.
+        /// </summary>
+        [Fact]
+        public void VoltageTransmitterWiring_FirstChoice_IsThreeWire()
+        {
+            TestChannelInfo channel = new TestChannelInfo(101);
+            channel.EConfig = ElectricalFuncConfig.GetEmtryConfig(ElectricalFunctionType.VoltageTransmitter);
+            channel.EConfig.Wire = Wires.FourWire;
+            bool picked = false;
+            DUTChannelConfigForm form = new DUTChannelConfigForm(channel, ArrangeType.DUT, TestSensorType.Transmitter, new List<SelectedSensorType>());
+
+            Drive(form, top =>
+            {
+                if (top is DUTChannelConfigForm)
+                {
+                    if (picked) top.DialogResult = DialogResult.Cancel;
+                    else Tap(top, new Point(580, 260));                      // Wire
+                }
+                else if (top is RadioListForm)
+                {
+                    picked = true;
+                    Tap(top, new Point(500, 120));                           // the first row
+                }
+            });
+
+            Assert.True(picked);
+            Assert.Equal(Wires.Three, form.ChannelInfo.EConfig.Wire);
+        }
+
+        /// <summary>
         /// DissectFunctionSelectForm's Add: a resistance thermometer with its own CVD
         /// coefficients goes to the sensor library; its R0 edited in the library (Edit, a tap on
         /// it), it is listed and picked into the channel.

@@ -37,5 +37,46 @@ namespace LANTAFEN.Tests.Updater
                 Assert.Equal("en-US", new iProfile(general).GetValue("General", "CurrentLanguage"));
             }
         }
+
+        [Fact]
+        public void ApplicationFolderThatCannotBeWrittenFailsTheApplicationUpdate()
+        {
+            using (UpdaterRun run = new UpdaterRun())
+            {
+                Directory.CreateDirectory(Path.Combine(run.Package, "Application", "Profiles"));
+                File.WriteAllText(Path.Combine(run.Package, "Application", "Profiles", "General.Host"), "[Display]\nBrightness=60\n");
+                // A file where the package's Help folder goes: that folder cannot be written.
+                Directory.CreateDirectory(Path.Combine(run.Package, "Application", "Help"));
+                File.WriteAllText(Path.Combine(run.Package, "Application", "Help", "Manual.txt"), "manual");
+                File.WriteAllText(Path.Combine(run.Startup, "Help"), "");
+                UpdateInfo info = run.ReadInfo();
+
+                object result = typeof(UpdateHelper).GetMethod("UpdateApplication", BindingFlags.NonPublic | BindingFlags.Static)
+                    .Invoke(null, new object[] { false, info.ApplicationStartup, info.ServicePath });
+
+                Assert.Equal(UpdateResult.Fail, result);
+                // The rest is copied all the same.
+                Assert.Equal("60", new iProfile(Path.Combine(run.Startup, "Profiles", "General.Host")).GetValue("Display", "Brightness"));
+            }
+        }
+
+        [Fact]
+        public void FactoryRestoreKeepsTheHostProfileWhenThePackageHoldsOneFromAnEarlierRestore()
+        {
+            using (UpdaterRun run = new UpdaterRun())
+            {
+                Directory.CreateDirectory(Path.Combine(run.Package, "Application", "Profiles"));
+                File.WriteAllText(Path.Combine(run.Package, "Application", "Profiles", "LANTAFEN.Host"), "[Host]\nCategory=Other\n");
+                File.WriteAllText(Path.Combine(run.Startup, "Profiles", "LANTAFEN.Host"), "[Host]\nCategory=UniversalVersion\n");
+                File.WriteAllText(Path.Combine(run.Startup, "Old.txt"), "old");
+                UpdateInfo info = run.ReadInfo();
+
+                typeof(UpdateHelper).GetMethod("FactoryRestore", BindingFlags.NonPublic | BindingFlags.Static)
+                    .Invoke(null, new object[] { true, info.ApplicationStartup, info.ServicePath });
+
+                Assert.False(File.Exists(Path.Combine(run.Startup, "Old.txt")));
+                Assert.Equal("UniversalVersion", new iProfile(Path.Combine(run.Package, "Application", "Profiles", "LANTAFEN.Host")).GetValue("Host", "Category"));
+            }
+        }
     }
 }

@@ -34,5 +34,28 @@ namespace LANTAFEN.Tests.Updater
                 }
             }
         }
+
+        [Fact]
+        public void PedestalSkippedWithAPackageFileShowsTheInstalledVersion()
+        {
+            using (UpdaterRun run = new UpdaterRun())
+            {
+                // Pedestal 3 runs the same hardware: it gets the package file but only pedestal 2 is updated.
+                Directory.Delete(Path.Combine(run.Package, "FPGA"), true);
+                run.SetInfo("Versions", "Pedestal2FWVersion", "LANTAFEN-M3 V01.01");
+                run.SetInfo("Versions", "Pedestal2HWVersion", "LANTAFEN-M3 V01.00.00.01");
+                UpdateInfo info = run.ReadInfo();
+                info.VersionInfo = VersionHelper.GetVersions(info.ServicePath, true, true);
+                info.JunctionModuleUpdateResult = new UpdateResult[4];
+                info.PedestalUpdateResult = new[] { UpdateResult.Success, UpdateResult.None, UpdateResult.None };
+
+                using (UpdateInfomationNew screen = new UpdateInfomationNew(info))
+                {
+                    ucTable table = screen.Controls.OfType<ucTable>().Single();
+                    string[] pedestal3 = table.Rows.Select(row => row[1].Text).Where(t => t.Contains("V01.01")).ToArray();
+                    Assert.Equal(new[] { "LANTAFEN-M3 V01.01\r\nLANTAFEN-M3 V01.00.00.01" }, pedestal3);
+                }
+            }
+        }
     }
 }

@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using LANTAFEN.Windows;
 using LANTAFEN.Windows.Forms;
+using LANTAFEN.Windows.Forms.Chart;
 using Xunit;
 
 namespace LANTAFEN.Tests.Windows
@@ -131,6 +132,22 @@ namespace LANTAFEN.Tests.Windows
         }
 
         [Fact]
+        public void NumericKeyPad_AtItsOwnSizeTakesKeys()
+        {
+            // Left at the 1080 x 526 of the keypad image: no resize after it gets its form.
+            ucNumericKeyPad keypad = new ucNumericKeyPad();
+            keypad.Parent = form;
+            string typed = string.Empty;
+            keypad.OnPadKeyPressed += (text, key) => typed += text;
+            Show();
+
+            Touch.Tap(keypad, new Point(65, 40));
+            Touch.Pump(50);
+
+            Assert.Equal("1", typed);
+        }
+
+        [Fact]
         public void Table_DragScrollsTheRows()
         {
             ucTable table = Add(new ucTable(), 20, 20, 600, 300);
@@ -201,6 +218,51 @@ namespace LANTAFEN.Tests.Windows
             Touch.Pump(50);
 
             Assert.Equal("SP2", clicked);
+        }
+
+        private class PaintedChart : ucChart
+        {
+            public void PaintTo(Graphics g)
+            {
+                OnPaint(new PaintEventArgs(g, ClientRectangle));
+            }
+        }
+
+        [Fact]
+        public void Chart_PaintsWhenSmallerThanItsPadding()
+        {
+            // The default padding is 50 + 10 wide and 25 + 50 high.
+            PaintedChart chart = Add(new PaintedChart(), 0, 0, 40, 40);
+            using (Bitmap bitmap = new Bitmap(40, 40))
+            using (Graphics g = Graphics.FromImage(bitmap))
+                chart.PaintTo(g);
+        }
+
+        [Fact]
+        public void SwitchChart_GridValuesStartAtTheAxisOrigin()
+        {
+            ucChart chart = new ucChart();
+            chart.AxisX.PixelLength = 300;
+            chart.AxisX.OriginVale = 2;     // grid value 0.1 x 50 = 5
+            HorizontalArea whole = new HorizontalArea(double.MinValue, 30, chart);
+            HorizontalArea part = new HorizontalArea(3, 30, chart);
+            whole.LoadGridValues();
+            part.LoadGridValues();
+
+            Assert.Equal(new double[] { 2, 7, 12, 17, 22, 27 }, whole.GridValuesX.ToArray());
+            Assert.Equal(new double[] { 7, 12, 17, 22, 27 }, part.GridValuesX.ToArray());
+        }
+
+        [Fact]
+        public void SwitchAxis_MinimumPastACompressedAreaMatchesMaximum()
+        {
+            // [40, 56] at half scale is drawn 8 wide, over 40 to 48; 50 lies past it.
+            SwitchAxis axis = new SwitchAxis();
+            axis.CreateArea(40, 56, 0.5);
+            axis.MinimumValue = 50;
+
+            Assert.Equal(58, axis.MinimumValue, 9);
+            Assert.Equal(axis.MaximumValue, axis.MinimumValue, 9);
         }
     }
 }
