@@ -42,13 +42,13 @@ namespace LANTAFEN.Apps.SensorTest
         /// </summary>
         public static DataStorageHelper Entity
         {
-            // Double-checked lock so concurrent first calls create only one instance. elocker is
+            // Double-checked lock so concurrent first calls create only one instance. instanceLocker is
             // initialised in the static field initialisers before any call can reach this getter.
             get
             {
                 if (entity == null)
                 {
-                    lock (elocker)
+                    lock (instanceLocker)
                     {
                         if (entity == null)
                             entity = new DataStorageHelper();
@@ -57,7 +57,7 @@ namespace LANTAFEN.Apps.SensorTest
                 return entity;
             }
         }
-        private static object elocker = new object();
+        private static object instanceLocker = new object();
 
         /// <summary>
         /// Not read by any code in this class.

@@ -682,8 +682,8 @@ namespace LANTAFEN.Apps.SensorTest
                 statistics[i] = new StatisticsData();
             }
             List<FunctionChannel> chs = new List<FunctionChannel>();
-            List<RunningRefChannel> rrcs = new List<RunningRefChannel>() { ReferenceChannel, Reference2Channel };//基准通道
-            foreach (RunningRefChannel rrc in rrcs)
+            List<RunningRefChannel> runningRefs = new List<RunningRefChannel>() { ReferenceChannel, Reference2Channel };//基准通道
+            foreach (RunningRefChannel rrc in runningRefs)
             {
                 if (rrc != null)
                 {

@@ -512,18 +512,18 @@ namespace App.Updater.Ware
             iCppiTelegram cppiCommand = new iCppiTelegram(0x01, 900);
 
             byte[] buffer = Dispatcher.Execute(cppiCommand.Telegram);
-            iCppiTelegram cppiReset = new iCppiTelegram(buffer);
+            iCppiTelegram reply = new iCppiTelegram(buffer);
 
-            if (iCppiTelegram.IsStatusOk(cppiReset))
+            if (iCppiTelegram.IsStatusOk(reply))
             {
-                if (cppiReset.Block != null && cppiReset.Block.Length > 0)
+                if (reply.Block != null && reply.Block.Length > 0)
                 {
-                    if (cppiReset.Block[0] == 0x46)
+                    if (reply.Block[0] == 0x46)
                     {
                         state = RunnintState.Factory;
                         return true;
                     }
-                    else if (cppiReset.Block[0] == 0x55)
+                    else if (reply.Block[0] == 0x55)
                     {
                         state = RunnintState.User;
                         return true;

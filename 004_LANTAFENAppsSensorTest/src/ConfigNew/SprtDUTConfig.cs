@@ -183,9 +183,9 @@ namespace LANTAFEN.Apps.SensorTest.ConfigNew
         {
             List<TestPointType> types = GetCoefficientPointsType(posCoe, negCoe);
             List<SetpointInfo> spList = new List<SetpointInfo>();
-            for (int indext = 0; indext < types.Count; indext++)
+            for (int index = 0; index < types.Count; index++)
             {
-                SetpointInfo info = new SetpointInfo(FixedPoints.GetPointDefaultPoint(types[indext]), indext) { PointType = types[indext] };
+                SetpointInfo info = new SetpointInfo(FixedPoints.GetPointDefaultPoint(types[index]), index) { PointType = types[index] };
                 spList.Add(info);
             }
             return spList;
@@ -422,9 +422,9 @@ namespace LANTAFEN.Apps.SensorTest.ConfigNew
             //STRP时，如requestID 相同，应删除通道的测试数据
             if (TestChannels.ContainsKey(info.ChannelIndex) == true)
             {
-                TestChannelInfo rainfo = TestChannels[info.ChannelIndex];
+                TestChannelInfo existingInfo = TestChannels[info.ChannelIndex];
                 //清除通道的requestID
-                rainfo.ChannelIndex = 0;
+                existingInfo.ChannelIndex = 0;
                 TestChannelInfo reqInfo = TestChannelsInfo.Find(x => x.Id.Equals(info.Id));
                 if (reqInfo != null)
                 {

@@ -677,9 +677,9 @@ namespace LANTAFEN.Apps.SensorTest.Data
                 double b7Value = b7;
                 double c7Value = c7;
                 Func<double, double> f = (x) => a7Value * (x - 1) + b7Value * Math.Pow((x - 1), 2) + c7Value * Math.Pow((x - 1), 3) + wr660_t - x;
-                Func<double, double> fdao = (x) => a7Value + 2 * b7Value * (x - 1) + 3 * c7Value * Math.Pow((x - 1), 2) - 1;
+                Func<double, double> df = (x) => a7Value + 2 * b7Value * (x - 1) + 3 * c7Value * Math.Pow((x - 1), 2) - 1;
                 int k;
-                w660 = Matrix.NewtonIterativeMethod(wr660_t, 5000, 1E-9, out k, f, fdao);
+                w660 = Matrix.NewtonIterativeMethod(wr660_t, 5000, 1E-9, out k, f, df);
                 return true;
             }
             else
@@ -768,9 +768,9 @@ namespace LANTAFEN.Apps.SensorTest.Data
                 double b6Value = b6;
                 double c6Value = c6;
                 Func<double, double> f = (x) => a6Value * (x - 1) + b6Value * Math.Pow((x - 1), 2) + c6Value * Math.Pow((x - 1), 3) + wr660_t - x;
-                Func<double, double> fdao = (x) => a6Value + 2 * b6Value * (x - 1) + 3 * c6Value * Math.Pow((x - 1), 2) - 1;
+                Func<double, double> df = (x) => a6Value + 2 * b6Value * (x - 1) + 3 * c6Value * Math.Pow((x - 1), 2) - 1;
                 int k;
-                w660 = Matrix.NewtonIterativeMethod(wr660_t, 5000, 1E-9, out k, f, fdao);
+                w660 = Matrix.NewtonIterativeMethod(wr660_t, 5000, 1E-9, out k, f, df);
 
                 double[,] leftHighMatrix = new double[validPointsHigh.Count, 1];
                 double[] rightHighMatrix = new double[validPointsHigh.Count];

@@ -261,11 +261,11 @@ namespace LANTAFEN.Apps.SensorTest.UI
 				return true;
 			}
 
-			if (obj is SPRTCalItemInfo possi)
+			if (obj is SPRTCalItemInfo other)
 			{
 				// RelationFixedPoints is compared by reference, so the two "None" items, which
 				// share a description but hold different arrays, are not equal.
-				if (this.ItemDescription.Equals(possi.ItemDescription) && this.RelationFixedPoints == possi.RelationFixedPoints)
+				if (this.ItemDescription.Equals(other.ItemDescription) && this.RelationFixedPoints == other.RelationFixedPoints)
 				{
 					return true;
 				}

@@ -150,7 +150,7 @@ namespace LANTAFEN.Apps.SensorTest.UI
             // a 284-pixel-wide rect, textWidth is 284 - 10 - 80 = 194.
             int ModelHeight = item.Rect.Height / 2 + 5;
             int textWidth = item.Rect.Width - 10 - ModelHeight;
-            int namegeight = item.Rect.Height * 2 / 5;
+            int nameHeight = item.Rect.Height * 2 / 5;
             int TimeHeight = item.Rect.Height * 3 / 10;
             SolidBrush ItemTextbrush = new SolidBrush(textClr);
 
@@ -169,9 +169,9 @@ namespace LANTAFEN.Apps.SensorTest.UI
                 Font creatorFont = new Font("Lucida Sans Unicode", 20, FontStyle.Bold);
                 Font timeFont = new Font("Lucida Sans Unicode", 14);
                 Font nameFont = new Font("Lucida Sans Unicode", 24, FontStyle.Bold);
-                Native.DrawText(g, mModel.Creator, creatorFont, Color.Orange, new Rectangle(ItemLeft + 65, item.Rect.Top, textWidth, namegeight), textFlags);
+                Native.DrawText(g, mModel.Creator, creatorFont, Color.Orange, new Rectangle(ItemLeft + 65, item.Rect.Top, textWidth, nameHeight), textFlags);
                 g.DrawString(mModel.LastUpdateTime.ToString("yyyy-MM-dd HH:mm"),timeFont,ItemTextbrush,new RectangleF(ItemLeft+65,item.Rect.Top+50,textWidth,TimeHeight),textFormat );
-                Native.DrawText(g, mModel.ConfigName, nameFont, Color.YellowGreen, new Rectangle(ItemLeft + 65, item.Rect.Top + 90, textWidth, namegeight), textFlags);
+                Native.DrawText(g, mModel.ConfigName, nameFont, Color.YellowGreen, new Rectangle(ItemLeft + 65, item.Rect.Top + 90, textWidth, nameHeight), textFlags);
                 creatorFont.Dispose();
                 timeFont.Dispose();
                 nameFont.Dispose();

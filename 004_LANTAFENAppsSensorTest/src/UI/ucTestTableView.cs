@@ -965,16 +965,16 @@ namespace LANTAFEN.Apps.SensorTest.UI
                         {
                             continue;
                         }
-                        var chte = testManager.TaskInfo.Config.GetSetpointRefChannels(sp.Index)[i - 1].EConfig;
-                        if (chte.ElectricalFuncType == ElectricalFunctionType.Resistance || chte.ElectricalFuncType == ElectricalFunctionType.ResistanceMultiChannel)
+                        var refConfig = testManager.TaskInfo.Config.GetSetpointRefChannels(sp.Index)[i - 1].EConfig;
+                        if (refConfig.ElectricalFuncType == ElectricalFunctionType.Resistance || refConfig.ElectricalFuncType == ElectricalFunctionType.ResistanceMultiChannel)
                         {
                             isOUnit = true;
                             // The scan stops at the first resistance channel. Voltage or EMF
                             // channels count only if they come before it.
                             break;
                         }
-                        if (chte.ElectricalFuncType == ElectricalFunctionType.Voltage || chte.ElectricalFuncType == ElectricalFunctionType.EMFMultiChannel
-                            || chte.ElectricalFuncType == ElectricalFunctionType.VoltageMultiChannel || chte.ElectricalFuncType == ElectricalFunctionType.EMF)
+                        if (refConfig.ElectricalFuncType == ElectricalFunctionType.Voltage || refConfig.ElectricalFuncType == ElectricalFunctionType.EMFMultiChannel
+                            || refConfig.ElectricalFuncType == ElectricalFunctionType.VoltageMultiChannel || refConfig.ElectricalFuncType == ElectricalFunctionType.EMF)
                         {
                             isVUnit = true;
                         }

@@ -597,7 +597,7 @@ namespace LANTAFEN.Windows.Forms
             Brush brush = new SolidBrush(BtnBackColor);
             Pen pen = new Pen(ThemesManager.Theme.KeyPadBackColor);
             Brush textBrush = new SolidBrush(TextColor);
-            Brush textBrushn = new SolidBrush(ThemesManager.Theme.DisabledTextClr);
+            Brush disabledTextBrush = new SolidBrush(ThemesManager.Theme.DisabledTextClr);
             for (int i = 0; i < _buttons.Length; i++)
             {
                 NumericButton nb = _buttons[i];
@@ -636,7 +636,7 @@ namespace LANTAFEN.Windows.Forms
                     int dy = (int)((nb.ClientRectangle.Height - sz.Height) / 2);
                     g.DrawString(nb.Text,
                                     this.Font,
-                                    nb.Enabled ? textBrush : textBrushn,
+                                    nb.Enabled ? textBrush : disabledTextBrush,
                                     nb.ClientRectangle.Left + dx,
                                     nb.ClientRectangle.Top + dy
                                 );
@@ -650,7 +650,7 @@ namespace LANTAFEN.Windows.Forms
             brush.Dispose();
             pen.Dispose();
             textBrush.Dispose();
-            textBrushn.Dispose();
+            disabledTextBrush.Dispose();
             rgn.Dispose();
         }
 

@@ -278,7 +278,7 @@ namespace LANTAFEN.Windows.Forms
         /// Candidate rectangles are in frame coordinates, so the first row is at y 0. Hit tests
         /// subtract frameLocation.Y to match.
         /// </summary>
-        private List<Candidate> GetCandidates(List<string> cands)
+        private List<Candidate> GetCandidates(List<string> texts)
         {
             Graphics g = CreateGraphics();
 
@@ -290,9 +290,9 @@ namespace LANTAFEN.Windows.Forms
             int x_vert = 0;
             int y = 0;
 
-            for (int i = 0; i < cands.Count; i++)
+            for (int i = 0; i < texts.Count; i++)
             {
-                int w = (int)g.MeasureString(cands[i], candidateFont).Width;
+                int w = (int)g.MeasureString(texts[i], candidateFont).Width;
 
                 // Rounds the measured width up to a multiple of 100. For example, w = 130 gives
                 // 200 and w = 200 stays 200.
@@ -309,7 +309,7 @@ namespace LANTAFEN.Windows.Forms
                 }
 
                 Candidate Cand = new Candidate(i,
-                                               cands[i],
+                                               texts[i],
                                                new Rectangle(x_hori,
                                                              y + CANDIDATE_HEIGHT * x_vert,
                                                              width,

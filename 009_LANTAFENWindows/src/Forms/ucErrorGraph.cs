@@ -322,9 +322,9 @@ namespace LANTAFEN.Windows.Forms
                     x = graphRect.Right;
                 }
 
-                Rectangle doodohRect = new Rectangle(x - 4, y - 4, 8, 8);
-                g.FillRectangle(new SolidBrush(Color.Green), doodohRect);
-                lastActivatedRect = doodohRect;
+                Rectangle markerRect = new Rectangle(x - 4, y - 4, 8, 8);
+                g.FillRectangle(new SolidBrush(Color.Green), markerRect);
+                lastActivatedRect = markerRect;
             }
             else
             {

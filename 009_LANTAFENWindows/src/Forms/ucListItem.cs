@@ -604,16 +604,16 @@ namespace LANTAFEN.Windows.Forms
                 gImage.Clear( Active ? ThemesManager.Theme.ButtonActivedBackClr : this.BackColor );
                 if ( this.Border )
                 {
-                    Pen lipen = new Pen( BorderColor, BorderWidth );
+                    Pen borderPen = new Pen( BorderColor, BorderWidth );
                     if ( this.TopBorder )
                     {
                         // The line is placed half a pen width inside the edge so a thick pen is
                         // not clipped. Example: BorderWidth 3 gives y = 2 at the top and Height -
                         // 2 at the bottom.
-                        gImage.DrawLine( lipen, 0, (BorderWidth+1)/2, this.Width, (BorderWidth + 1) / 2);
+                        gImage.DrawLine( borderPen, 0, (BorderWidth+1)/2, this.Width, (BorderWidth + 1) / 2);
                     }
-                    gImage.DrawLine( lipen, 0, this.Height - (BorderWidth + 1) / 2, this.Width, this.Height - (BorderWidth + 1) / 2 );
-                    lipen.Dispose();
+                    gImage.DrawLine( borderPen, 0, this.Height - (BorderWidth + 1) / 2, this.Width, this.Height - (BorderWidth + 1) / 2 );
+                    borderPen.Dispose();
                 }
                 
                 // Any OnDrawItem subscriber replaces the head and tail drawing entirely. The

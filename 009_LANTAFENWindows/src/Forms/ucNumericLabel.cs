@@ -209,18 +209,18 @@ namespace LANTAFEN.Windows.Forms
 
             // A brush created during this paint is disposed at the end, so a new one is made on
             // each paint that needs it.
-            bool disposeForeBursh = false;
-            bool disposeTextDisableBurshappned = false;
+            bool disposeForeBrush = false;
+            bool disposeTextDisableBrush = false;
             if (!string.IsNullOrEmpty(Text))
             {
                 if (_foreBrush == null)
                 {
-                    disposeForeBursh = true;
+                    disposeForeBrush = true;
                     _foreBrush = new SolidBrush(ForeColor);
                 }
                 if (_textDisableBrush == null)
                 {
-                    disposeTextDisableBurshappned = true;
+                    disposeTextDisableBrush = true;
                     _textDisableBrush = new SolidBrush(DisabledForeColor);
                 }
 
@@ -312,13 +312,13 @@ namespace LANTAFEN.Windows.Forms
                     _gImage.DrawString(displayString, Font, Enabled ? _foreBrush : _textDisableBrush, drawLeft + _symbolWidth, drawTop);
                 }
 
-                if (disposeForeBursh)
+                if (disposeForeBrush)
                 {
                     _foreBrush.Dispose();
                     _foreBrush = null;
                 }
 
-                if (disposeTextDisableBurshappned)
+                if (disposeTextDisableBrush)
                 {
                     _textDisableBrush.Dispose();
                     _textDisableBrush = null;

@@ -21,7 +21,7 @@ namespace SelreFen.Formulae.Temperature.SPRTS
 		private double coefficientD;
 		private double coefficient4A;
 		private double coefficient4B;
-		private double Rtp1;
+		private double rtp;
 		private double w660_323;
 		/// <summary>
 		/// The type names are spelled differently; they are used as they stand.
@@ -73,8 +73,8 @@ namespace SelreFen.Formulae.Temperature.SPRTS
 		/// </summary>
 		public double Rtp
 		{
-			get { return Rtp1; }
-			protected set { Rtp1 = value; }
+			get { return rtp; }
+			protected set { rtp = value; }
 		}
 
 		public double W660_323

@@ -111,11 +111,11 @@ namespace SelreFen.Formulae.Temperature.SPRTS
 
             // The temperature is made relative to 273.16 K; at or below absolute zero Log is
             // undefined.
-            double matgic = (t90 - Study.Formulae.Celsius.AbsoluteZeroTemperature) / 273.16;
+            double tRatio = (t90 - Study.Formulae.Celsius.AbsoluteZeroTemperature) / 273.16;
             for (int i = 1; i < 13; i++)
             {
                 // At 273.16 K the term (ln(1) + 1.5)/1.5 equals 1, so every power is 1.
-                W += A[i] * Math.Pow((Math.Log(matgic) + 1.5) / 1.5, i);
+                W += A[i] * Math.Pow((Math.Log(tRatio) + 1.5) / 1.5, i);
             }
             // Returns e raised to the summed series.
             return Math.Pow(Math.E, W);
@@ -126,10 +126,10 @@ namespace SelreFen.Formulae.Temperature.SPRTS
         {
             double result = B[0];
             // The sixth root of Wr; a negative Wr gives NaN.
-            double matgic = Math.Pow(Wr, 1 / 6.0);
+            double wrRoot6 = Math.Pow(Wr, 1 / 6.0);
             for (int i = 1; i < 16; i++)
             {
-                result += B[i] * Math.Pow((matgic - 0.65) / 0.35, i);
+                result += B[i] * Math.Pow((wrRoot6 - 0.65) / 0.35, i);
             }
 
             // The series gives T/273.16 K, which is scaled and then shifted to Celsius.
@@ -144,11 +144,11 @@ namespace SelreFen.Formulae.Temperature.SPRTS
             double W = C[0];//Constant
 
             // The variable is centred and scaled on 481, so t90 = 481 gives W = C[0].
-            double megic = (t90 - 481.0) / 481.0;
+            double tScaled = (t90 - 481.0) / 481.0;
 
             for (int i = 1; i < 10; i++)
             {
-                W += C[i] * Math.Pow(megic, i);
+                W += C[i] * Math.Pow(tScaled, i);
             }
             return W;
         }
@@ -161,10 +161,10 @@ namespace SelreFen.Formulae.Temperature.SPRTS
             double result = D[0];//Constant
 
             // At Wr = 2.64 the variable is zero, so the result is D[0] °C.
-            double megic = (wr - 2.64) / 1.64;
+            double wrScaled = (wr - 2.64) / 1.64;
             for (int i = 1; i < 10; i++)
             {
-                result += D[i] * Math.Pow(megic, i);
+                result += D[i] * Math.Pow(wrScaled, i);
             }
 
             return result;

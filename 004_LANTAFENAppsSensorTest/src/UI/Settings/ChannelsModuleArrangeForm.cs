@@ -829,16 +829,16 @@ namespace LANTAFEN.Apps.SensorTest.UI.Settings {
             return new ucCustomMenu(mItemList, 180, 6, 55) { IsMaster = true };
         }
 
-        internal ucCustomMenu GetContextMenu(bool ischa) {
+        internal ucCustomMenu GetContextMenu(bool isChannelA) {
             Dictionary<string, EventHandler> mItemList = new Dictionary<string, EventHandler>();
             if (Config.TestModuleCategory == ModuleCategory.TemperatureSensors) {
                 mItemList.Add(StringsManager.GetString("LANTAFEN_Edit"), new EventHandler(ChannelItemEdit_Tapped));
                 mItemList.Add(StringsManager.GetString("Documenting_Delete"), new EventHandler(ChannelItemDelete_Tapped));
             } else {
-                mItemList.Add(string.Format("{0} CH{1}", StringsManager.GetString("LANTAFEN_Edit"), (ischa ? "A" : "B")), new EventHandler(ChannelItemEdit_Tapped));
-                mItemList.Add(string.Format("{0} CH{1}", StringsManager.GetString("Documenting_Delete"), (ischa ? "A" : "B")), new EventHandler(ChannelItemDelete_Tapped));
+                mItemList.Add(string.Format("{0} CH{1}", StringsManager.GetString("LANTAFEN_Edit"), (isChannelA ? "A" : "B")), new EventHandler(ChannelItemEdit_Tapped));
+                mItemList.Add(string.Format("{0} CH{1}", StringsManager.GetString("Documenting_Delete"), (isChannelA ? "A" : "B")), new EventHandler(ChannelItemDelete_Tapped));
             }
-            return new ucCustomMenu(mItemList, 180, 6, 55) { IsMaster = ischa };
+            return new ucCustomMenu(mItemList, 180, 6, 55) { IsMaster = isChannelA };
         }
 
         private void AddNewRefChannelInfo(UInt16 chIndex) {
