@@ -387,7 +387,7 @@ namespace App.Updater
         {
             // State User sends 0x55 and any other state sends 0x46. Success means only that the
             // command was accepted; the new mode is polled separately.
-            var rsp = Dispatcher.Execute(new iCppiTelegram(Address, 901, new byte[] { ((int)state == 0x00 ? (byte)0x55 : (byte)0x46) })) as iCppiTelegram;
+            var rsp = Dispatcher.Execute(new iCppiTelegram(Address, 901, new byte[] { (state == RunnintState.User ? (byte)0x55 : (byte)0x46) })) as iCppiTelegram;
             if (iCppiTelegram.IsStatusOk(rsp))
             {
                 return true;

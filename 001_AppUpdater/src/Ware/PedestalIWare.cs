@@ -509,7 +509,7 @@ namespace App.Updater.Ware
             state = RunnintState.Unknow;            
             // Running-state commands always go to electrical address 1, not to the pedestal index.
             // A first Block byte of 0x46 means Factory and 0x55 means User.
-            iCppiTelegram cppiCommand = new iCppiTelegram(0x01, 900);
+            iCppiTelegram cppiCommand = new iCppiTelegram(electricalAddress, 900);
 
             byte[] buffer = Dispatcher.Execute(cppiCommand.Telegram);
             iCppiTelegram reply = new iCppiTelegram(buffer);
@@ -535,7 +535,7 @@ namespace App.Updater.Ware
 
         public bool SetRunningState(RunnintState state)
         {
-            iCppiTelegram cppiCommand = new iCppiTelegram(0x01, 901, new byte[] { (state == RunnintState.User) ? (byte)0x55 : (byte)0x46 });
+            iCppiTelegram cppiCommand = new iCppiTelegram(electricalAddress, 901, new byte[] { (state == RunnintState.User) ? (byte)0x55 : (byte)0x46 });
 
             byte[] buffer = Dispatcher.Execute(cppiCommand.Telegram);            
 
@@ -545,7 +545,7 @@ namespace App.Updater.Ware
 
         public bool SetElectricityToPedestalConnection(bool enable)
         {
-            iCppiTelegram cppiCommand = new iCppiTelegram(0x01, 519, new byte[] { (byte)((enable)?0x01:0x0) });
+            iCppiTelegram cppiCommand = new iCppiTelegram(electricalAddress, 519, new byte[] { (byte)((enable)?0x01:0x0) });
 
             // A 20 ms wait and the default policy keep this switch fast during the pass-through
             // sequence.

@@ -98,10 +98,10 @@ namespace SelreFen.Formulae.Calculator
                 double a = 0, b = 0, c = 0, d = 0, w660 = 0;
                 // 0.01 is the range limit left when no low-range fit applies. Each successful
                 // low-range fit replaces it with its own lower bound.
-                double rad = 0.01;
+                double rad = FixedPoints.TPW;
                 // 0.01 is the range limit left when no high-range fit applies. Each successful
                 // high-range fit replaces it with its own upper bound.
-                double wrv = 0.01;
+                double wrv = FixedPoints.TPW;
                 bool result = true;
                 paramDes.Add(new ParamDescription("Rtp", rtp));
                 // The low and high ranges are fitted independently. A failure in either clears
@@ -114,7 +114,7 @@ namespace SelreFen.Formulae.Calculator
                         {
                             paramDes.Add(new ParamDescription("a4", a4));
                             paramDes.Add(new ParamDescription("b4", b4));
-                            rad = -189.3442;
+                            rad = FixedPoints.Ar_TP;
                         }
                         else
                         {
@@ -129,7 +129,7 @@ namespace SelreFen.Formulae.Calculator
                         {
                             paramDes.Add(new ParamDescription("a5", a4));
                             paramDes.Add(new ParamDescription("b5", b4));
-                            rad = -38.8344;
+                            rad = FixedPoints.Hg_TP;
                         }
                         else
                         {
@@ -150,7 +150,7 @@ namespace SelreFen.Formulae.Calculator
                             paramDes.Add(new ParamDescription("c6", c));
                             paramDes.Add(new ParamDescription("d", d));
                             paramDes.Add(new ParamDescription("W(Al)", w660));
-                            wrv = 961.78;
+                            wrv = FixedPoints.Ag_FP;
                         }
                         else
                         {
@@ -163,7 +163,7 @@ namespace SelreFen.Formulae.Calculator
                             paramDes.Add(new ParamDescription("a7", a));
                             paramDes.Add(new ParamDescription("b7", b));
                             paramDes.Add(new ParamDescription("c7", c));
-                            wrv = 660.323;
+                            wrv = FixedPoints.Al_FP;
                         }
                         else
                         {
@@ -181,19 +181,19 @@ namespace SelreFen.Formulae.Calculator
                             {
                                 paramDes.Add(new ParamDescription("a8", a));
                                 paramDes.Add(new ParamDescription("b8", b));
-                                wrv = 419.527;
+                                wrv = FixedPoints.Zn_FP;
                             }
                             else if (hrType == SRPT_HR_Type.A9B9)
                             {
                                 paramDes.Add(new ParamDescription("a9", a));
                                 paramDes.Add(new ParamDescription("b9", b));
-                                wrv = 231.928;
+                                wrv = FixedPoints.Sn_FP;
                             }
                             else
                             {
                                 paramDes.Add(new ParamDescription("a5", a));
                                 paramDes.Add(new ParamDescription("b5", b));
-                                wrv = 29.7646;
+                                wrv = FixedPoints.Ga_TP;
                             }
                         }
                         else
@@ -210,12 +210,12 @@ namespace SelreFen.Formulae.Calculator
                             if (hrType == SRPT_HR_Type.A10)
                             {
                                 paramDes.Add(new ParamDescription("a10", a));
-                                wrv = 156.5985;
+                                wrv = FixedPoints.In_FP;
                             }
                             else
                             {
                                 paramDes.Add(new ParamDescription("a11", a));
-                                wrv = 29.7646;
+                                wrv = FixedPoints.Ga_TP;
                             }
                         }
                         else
@@ -278,7 +278,7 @@ namespace SelreFen.Formulae.Calculator
                 double a = 0, b = 0, c = 0, d = 0, w660 = 0;
                 // The default lower limit here is 1, whereas GetCoefficients uses 0.01.
                 double rad = 1;
-                double wrv = 0.01;
+                double wrv = FixedPoints.TPW;
                 bool result = true;
                 //每个温度点前后对应的Rtp的集合
                 Dictionary<int, SetTestPointValue> dPreSufRtp = new Dictionary<int, SetTestPointValue>();
@@ -404,7 +404,7 @@ namespace SelreFen.Formulae.Calculator
                         {
                             paramDes.Add(new ParamDescription("a4", a4));
                             paramDes.Add(new ParamDescription("b4", b4));
-                            rad = -189.3442;
+                            rad = FixedPoints.Ar_TP;
                         }
                         else
                         {
@@ -416,7 +416,7 @@ namespace SelreFen.Formulae.Calculator
                         {
                             paramDes.Add(new ParamDescription("a5", a4));
                             paramDes.Add(new ParamDescription("b5", b4));
-                            rad = -38.8344;
+                            rad = FixedPoints.Hg_TP;
                         }
                         else
                         {
@@ -437,7 +437,7 @@ namespace SelreFen.Formulae.Calculator
                             paramDes.Add(new ParamDescription("c6", c));
                             paramDes.Add(new ParamDescription("d", d));
                             paramDes.Add(new ParamDescription("W(Al)", w660));
-                            wrv = 961.78;
+                            wrv = FixedPoints.Ag_FP;
                         }
                         else
                         {
@@ -450,7 +450,7 @@ namespace SelreFen.Formulae.Calculator
                             paramDes.Add(new ParamDescription("a7", a));
                             paramDes.Add(new ParamDescription("b7", b));
                             paramDes.Add(new ParamDescription("c7", c));
-                            wrv = 660.323;
+                            wrv = FixedPoints.Al_FP;
                         }
                         else
                         {
@@ -466,19 +466,19 @@ namespace SelreFen.Formulae.Calculator
                             {
                                 paramDes.Add(new ParamDescription("a8", a));
                                 paramDes.Add(new ParamDescription("b8", b));
-                                wrv = 419.527;
+                                wrv = FixedPoints.Zn_FP;
                             }
                             else if (hrType == SRPT_HR_Type.A9B9)
                             {
                                 paramDes.Add(new ParamDescription("a9", a));
                                 paramDes.Add(new ParamDescription("b9", b));
-                                wrv = 231.928;
+                                wrv = FixedPoints.Sn_FP;
                             }
                             else
                             {
                                 paramDes.Add(new ParamDescription("a5", a));
                                 paramDes.Add(new ParamDescription("b5", b));
-                                wrv = 29.7646;
+                                wrv = FixedPoints.Ga_TP;
                             }
                         }
                         else
@@ -493,12 +493,12 @@ namespace SelreFen.Formulae.Calculator
                             if (hrType == SRPT_HR_Type.A10)
                             {
                                 paramDes.Add(new ParamDescription("a10", a));
-                                wrv = 156.5985;
+                                wrv = FixedPoints.In_FP;
                             }
                             else
                             {
                                 paramDes.Add(new ParamDescription("a11", a));
-                                wrv = 29.7646;
+                                wrv = FixedPoints.Ga_TP;
                             }
                         }
                         else
@@ -852,7 +852,7 @@ namespace SelreFen.Formulae.Calculator
                 c7 = result[2];
                 // W at 660.323 °C is the sensor's own ratio there, not the reference one. It
                 // solves W = Wr(660.323) + deviation(W), where the deviation is the fitted cubic.
-                double wr660 = GetWr(660.323);
+                double wr660 = GetWr(FixedPoints.Al_FP);
                 //牛顿迭代求t
                 Func<double, double> fa = x => result[0] * (x - 1) + result[1] * Math.Pow(x - 1, 2) + result[2] * Math.Pow(x - 1, 3) + wr660 - x;
                 Func<double, double> fb = x => result[0] + 2 * result[1] * (x - 1) + 3 * result[2] * Math.Pow(x - 1, 2) - 1;
@@ -927,7 +927,7 @@ namespace SelreFen.Formulae.Calculator
                 a6 = result[0];
                 b6 = result[1];
                 c6 = result[2];
-                double wr660 = GetWr(660.323);
+                double wr660 = GetWr(FixedPoints.Al_FP);
                 //牛顿迭代求t
                 Func<double, double> fa = x => result[0] * (x - 1) + result[1] * Math.Pow(x - 1, 2) + result[2] * Math.Pow(x - 1, 3) + wr660 - x;
                 Func<double, double> fb = x => result[0] + 2 * result[1] * (x - 1) + 3 * result[2] * Math.Pow(x - 1, 2) - 1;
@@ -1159,7 +1159,7 @@ namespace SelreFen.Formulae.Calculator
                 a7 = result[0];
                 b7 = result[1];
                 c7 = result[2];
-                double wr660 = GetWr(660.323);
+                double wr660 = GetWr(FixedPoints.Al_FP);
                 //牛顿迭代求t
                 Func<double, double> fa = x => result[0] * (x - 1) + result[1] * Math.Pow(x - 1, 2) + result[2] * Math.Pow(x - 1, 3) + wr660 - x;
                 Func<double, double> fb = x => result[0] + 2 * result[1] * (x - 1) + 3 * result[2] * Math.Pow(x - 1, 2) - 1;
@@ -1228,7 +1228,7 @@ namespace SelreFen.Formulae.Calculator
                 a6 = result[0];
                 b6 = result[1];
                 c6 = result[2];
-                double wr660 = GetWr(660.323);
+                double wr660 = GetWr(FixedPoints.Al_FP);
                 //牛顿迭代求t
                 Func<double, double> fa = x => result[0] * (x - 1) + result[1] * Math.Pow(x - 1, 2) + result[2] * Math.Pow(x - 1, 3) + wr660 - x;
                 Func<double, double> fb = x => result[0] + 2 * result[1] * (x - 1) + 3 * result[2] * Math.Pow(x - 1, 2) - 1;

@@ -329,8 +329,7 @@ namespace LANTAFEN.Apps.SensorTest.UI
                     squareSum += _datas[i].TempSquareSum;
                 }
                 // GetAverage re-enters the lock and sums the temperature totals a second time.
-                double grsv = Math.Pow(Math.Max(0, (squareSum / _count - Math.Pow(GetAverage(), 2))), 0.5);
-                return grsv;
+                return Math.Pow(Math.Max(0, (squareSum / _count - Math.Pow(GetAverage(), 2))), 0.5);
             }
         }
 

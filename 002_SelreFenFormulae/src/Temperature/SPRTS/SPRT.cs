@@ -1,4 +1,5 @@
 using System;
+using SelreFen.Formulae.Calculator;
 using SelreFen.Formulae.Temperature;
 using SelreFen.Formulae.Temperature.RTDS;
 namespace SelreFen.Formulae.Temperature.SPRTS
@@ -82,7 +83,7 @@ namespace SelreFen.Formulae.Temperature.SPRTS
         {
             double wr = TemperatureAboveZeroToWr(temperatrue);
             // d takes part in the inverse only above 660.323 °C.
-            Newton_sMethod method = new Newton_sMethod(wr, w660_323, a, b, c, temperatrue > 660.323 ? d : 0);
+            Newton_sMethod method = new Newton_sMethod(wr, w660_323, a, b, c, temperatrue > FixedPoints.Al_FP ? d : 0);
             int k;
             // Up to 100 Newton steps; the step count k is discarded.
             double wAboveZero = method.WrToWAboveZero(wr, 100, ErrorTol, 1E-11, out k);
