@@ -68,7 +68,7 @@ namespace LANTAFEN.Core.Module
 			// use a neighbouring pair, such as 4 and 5 for the serial number.
 			iCppiTelegram response = Dispatcher.Execute(new iCppiTelegram(Address, 6)) as iCppiTelegram;
 			if (response.Status == iCppiTelegramStatus.Success) {
-				string s = Encoding.ASCII.GetString(response.Block, 0, (int)response.Length);
+				string s = Encoding.ASCII.GetString(response.Block, 0, response.Length);
 				v.Text = s.Trim('\0', '\r', '\n');
 				return true;
 			}
@@ -79,7 +79,7 @@ namespace LANTAFEN.Core.Module
 			v = new iVersion();
 			iCppiTelegram response = Dispatcher.Execute(new iCppiTelegram(Address, 8)) as iCppiTelegram;
 			if (iCppiTelegram.IsStatusOk(response)) {
-				string s = Encoding.ASCII.GetString(response.Block, 0, (int)response.Length);
+				string s = Encoding.ASCII.GetString(response.Block, 0, response.Length);
 				v.Text = s.Trim('\0','\r','\n');
 				return true;
 			}			
@@ -90,7 +90,7 @@ namespace LANTAFEN.Core.Module
 			deviceType = string.Empty;
 			iCppiTelegram response = Dispatcher.Execute(new iCppiTelegram(Address, 2, null)) as iCppiTelegram;
 			if (iCppiTelegram.IsStatusOk(response)) {
-				deviceType = Encoding.ASCII.GetString(response.Block, 0, (int)response.Length);
+				deviceType = Encoding.ASCII.GetString(response.Block, 0, response.Length);
 				return true;
 			}
 			return false;
@@ -100,7 +100,7 @@ namespace LANTAFEN.Core.Module
 			sn = string.Empty;
 			iCppiTelegram response = Dispatcher.Execute(new iCppiTelegram(Address, 4, null)) as iCppiTelegram;
 			if (iCppiTelegram.IsStatusOk(response)) {
-				sn = Encoding.ASCII.GetString(response.Block, 0, (int)response.Length);
+				sn = Encoding.ASCII.GetString(response.Block, 0, response.Length);
 				return true;
 			}			
 			return false;
@@ -145,7 +145,7 @@ namespace LANTAFEN.Core.Module
 			cyInfo = string.Empty;
 			iCppiTelegram response = Dispatcher.Execute(new iCppiTelegram(Address, 12, null)) as iCppiTelegram;
 			if (iCppiTelegram.IsStatusOk(response)) {
-				cyInfo = Encoding.ASCII.GetString(response.Block, 0, (int)response.Length);
+				cyInfo = Encoding.ASCII.GetString(response.Block, 0, response.Length);
 				return true;
 			}
 			return false;

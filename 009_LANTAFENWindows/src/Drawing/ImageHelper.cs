@@ -32,8 +32,7 @@ namespace LANTAFEN.Windows.Drawing
             }
             else
             {
-                var bitd = (Bitmap)image;
-                return bitd.GetPixel(0, 0);
+                return ((Bitmap)image).GetPixel(0, 0);
             }
         }
 

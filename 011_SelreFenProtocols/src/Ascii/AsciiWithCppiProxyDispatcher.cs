@@ -109,7 +109,7 @@ namespace SelreFen.Protocols.Ascii
                 if (recvTelegram.Status == iCppiTelegramStatus.OK)
                 {
                     // The tunnelled ASCII reply is the first Length bytes of the block.
-                    string respString = Encoding.ASCII.GetString(recvTelegram.Block, 0, (int)recvTelegram.Length);
+                    string respString = Encoding.ASCII.GetString(recvTelegram.Block, 0, recvTelegram.Length);
                     return AsciiResponse.Parse(respString, asciiCommand.Command, asciiCommand.ResponseTerminator);
                 }
                 return null;

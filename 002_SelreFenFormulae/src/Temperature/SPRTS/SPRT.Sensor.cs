@@ -218,20 +218,19 @@ namespace SelreFen.Formulae.Temperature.SPRTS
 		public override double ConvertToElectrical(double tempCelsius)
 		{
 			double result = double.NaN;
-			double temperatrue = tempCelsius;
 			if (tempCelsius >= 0)
 			{
-				result = TemperatureAboveZeroToR(temperatrue, Rtp, W660_323, a, b, c, d);
+				result = TemperatureAboveZeroToR(tempCelsius, Rtp, W660_323, a, b, c, d);
 			}
 			else
 			{
 				switch (this.LRType)
 				{
-					case SPRT_LR_Type.A4B4: result = TemperatureMinusToR(temperatrue, Rtp, a4, b4); break;
+					case SPRT_LR_Type.A4B4: result = TemperatureMinusToR(tempCelsius, Rtp, a4, b4); break;
 					// This must use the same coefficient mapping as the A5B5 case in
 					// ConvertToTemperature so the two stay inverse.
-					case SPRT_LR_Type.A5B5: result = TemperatureAboveZeroToR(temperatrue, Rtp, 0, a4, b4, 0, 0); break;
-					default: result = TemperatureMinusToR(temperatrue, Rtp, this.a4, this.b4); break;
+					case SPRT_LR_Type.A5B5: result = TemperatureAboveZeroToR(tempCelsius, Rtp, 0, a4, b4, 0, 0); break;
+					default: result = TemperatureMinusToR(tempCelsius, Rtp, this.a4, this.b4); break;
 				}
 			}
 			if (double.IsNaN(result) || double.IsNegativeInfinity(result) || double.IsPositiveInfinity(result))
