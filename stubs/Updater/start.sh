@@ -6,14 +6,14 @@
 # $DISPLAY when set) with MONO_IOMAP=all. What the devices received is in RUN/device.
 #   usage: stubs/Updater/start.sh [RUN [INFO]]   RUN defaults to /tmp/lantafen-updater, INFO (an
 #          update-info file in which @RUN@ stands for the run folder) to stubs/Updater/update.info
-# The updater's bin folder is 001_AppUpdater/bin/Debug/net48 (built when missing) or $UPDATER_BIN.
+# The updater's bin folder is App.Updater/bin/Debug/net48 (built when missing) or $UPDATER_BIN.
 set -euo pipefail
 here=$(cd "$(dirname "$0")" && pwd)
 root=$(cd "$here/../.." && pwd)
 run=${1:-/tmp/lantafen-updater}
 info=$(cd "$(dirname "${2:-$here/update.info}")" && pwd)/$(basename "${2:-$here/update.info}")
-bin=${UPDATER_BIN:-$root/001_AppUpdater/bin/Debug/net48}
-[ -f "$bin/App.Updater.exe" ] || dotnet build "$root/001_AppUpdater/App.Updater.csproj"
+bin=${UPDATER_BIN:-$root/App.Updater/bin/Debug/net48}
+[ -f "$bin/App.Updater.exe" ] || dotnet build "$root/App.Updater/App.Updater.csproj"
 
 rm -rf "$run"
 mkdir -p "$run/startup/Profiles" "$run/startup/Profile" "$run/device"

@@ -11,7 +11,7 @@ namespace LANTAFEN.Tests.Resources
         [Theory]
         // A Designer key whose English text carries an apostrophe.
         [InlineData("LANTAFEN_Sensor_MsgItemsNotNull", null, "OhmPi, Steinhart Hart Coefficents' items cannot be null.")]
-        // A key 004 names through Strings and no Designer declares.
+        // A key LANTAFEN.Apps.SensorTest names through Strings and no Designer declares.
         [InlineData(Strings.LANTAFEN_Apps_SensorTest, null, "Sensor Test")]
         // Another culture has no resources of its own and falls back to the English ones.
         [InlineData("LANTAFEN_Apps_SensorTest_Stabilizing", "de-DE", "Stabilizing")]
