@@ -86,6 +86,9 @@ namespace SelreFen.Formulae.Temperature.PTCS
         public override double ConvertToTemperature(double ohm)
         {
             var result = RtoT(ohm, this.Rtn, this.Tn, this.Bp);
+            // With a temperature-to-B delegate, B is taken again at each result until it settles.
+            for (int i = 0; TtoB != null && i < 100; i++)
+                result = RtoT(ohm, this.Rtn, this.Tn, TtoB(result - FixedPoints.AbsoluteZero));
             // Infinite or NaN results, for example from a zero or negative resistance through the
             // logarithm, are all reported as NaN.
             if (double.IsNaN(result)
