@@ -390,9 +390,9 @@ namespace SelreFen.Formulae.Temperature.TCS
 
             if (GEA != null && GEA.Length > 0)
             {
-                // A reading far below the first deviation returns a fixed 25 °C rather than
-                // searching.
-                if (elecParam <= GEA[0] - 0.002)
+                // A reading more than 0.002 below the sensor's lowest emf returns a fixed 25 °C
+                // rather than searching.
+                if (elecParam <= EMin - 0.002)
                 {
                     return 25.0;
                 }
