@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using SelreFen.Formulae.Temperature.NTCS;
+using SelreFen.Formulae.Temperature.PTCS;
 using SelreFen.Formulae.Temperature.RTDS;
 using SelreFen.Formulae.Temperature.SPRTS;
 using SelreFen.Formulae.Temperature.TCS;
@@ -82,6 +84,21 @@ namespace LANTAFEN.Tests.Formulae
             // K is defined up to 1372 C (54.886 mV).
             Assert.Equal(1371.6, TC.K.ConvertToTemperature(54.870), 0.1);
             Assert.True(double.IsPositiveInfinity(TC.K.ConvertToTemperature(56)));
+        }
+
+        [Fact]
+        public void StandardThermocouple_WithItsDeviation_RoundTripsBelowZero()
+        {
+            // Type S with a 3 uV deviation at the zinc point; at -10 C the emf is negative.
+            var tc = new StandardTC_B("1", "SN", "S std", TC.S, new Dictionary<double, double> { { 419.527, TC.S.ConvertToElectrical(419.527) + 0.003 } });
+            Assert.Equal(-10, tc.ConvertToTemperature(tc.ConvertToElectrical(-10)), 4);
+        }
+
+        [Fact]
+        public void Ptc_WithATemperatureDependentB_RoundTrips()
+        {
+            var ptc = new PTC("1", "SN", "PTC", "PTC", 1001, 10, 1e5, 0, 150, 1000, 25, 0.04, kelvin => 0.04 + 1e-4 * (kelvin - 298.15));
+            Assert.Equal(60, ptc.ConvertToTemperature(ptc.ConvertToElectrical(60)), 6);
         }
 
         [Fact]
