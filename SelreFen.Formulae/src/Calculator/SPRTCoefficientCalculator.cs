@@ -600,9 +600,9 @@ namespace SelreFen.Formulae.Calculator
             double avgRtp = rtpTotal / psRtp.Length;
             double avgRoot2Rtp = root2RtpTotal / psRtpRoot.Length;
 
-            // This uses the same central-difference slope as GetSelfHeatCelsius, so both methods
-            // scale the same way.
-            double rtpPreMilliKelvin = (GetWr(0.011) - GetWr(0.009000000000000001)) / (2 * 0.001);
+            // This is the central-difference slope of GetSelfHeatCelsius taken per millikelvin,
+            // so the result is 1000 times that method's.
+            double rtpPreMilliKelvin = (GetWr(0.011) - GetWr(0.009000000000000001)) / (2 * 0.001) / 1000;
             // This is the mean relative rise of Rtp at the higher current, divided by the slope at
             // the triple point.
             double selfHeatMilliKelvin = (avgRoot2Rtp - avgRtp) / avgRtp / rtpPreMilliKelvin;

@@ -69,6 +69,15 @@ namespace LANTAFEN.Tests.Formulae
         }
 
         [Fact]
+        public void Sprt_SelfHeatingIsGivenInMillikelvin()
+        {
+            // Rtp 4 ppm higher at the root-2 current is about 1 mK (dW/dt is about 0.004 per degree).
+            var rtp = new[] { new PointValue(0.01, 25.5) };
+            var rtpRoot2 = new[] { new PointValue(0.01, 25.5 * (1 + 4e-6)) };
+            Assert.Equal(1.0, SPRTCoefficientCalculator.GetSelfHeatMilliKelvin(rtp, rtpRoot2), 1);
+        }
+
+        [Fact]
         public void Sprt_RecoversRtpAndDeviationFromReadings()
         {
             const double rtp = 25.5;
