@@ -134,15 +134,14 @@ namespace LANTAFEN.Apps.SensorTest
             {
                 if (!testData.ContainsKey(chName))
                 {
-                    // Creating a new channel sizes its array from whichever entry enumerates
-                    // first, so it assumes InitializeTestData has already filled the store; on an
-                    // empty store the point is dropped. The new slots stay null, so the AddData call below
-                    // throws for an unknown channel name.
+                    // Creating a new channel copies the setpoint count, loop count and sample order
+                    // of whichever entry enumerates first, so it assumes InitializeTestData has
+                    // already filled the store; on an empty store the point is dropped.
                     if (testData.Count == 0)
                     {
                         return;
                     }
-                    testData[chName] = new DataCollection[testData.Values.ToList()[0].Length];
+                    testData[chName] = testData.Values.ToList()[0].Select(x => new DataCollection(x.LoopCount, x.OrderT)).ToArray();
                 }
 
                 if (setpointIndex < testData[chName].Length)

@@ -24,15 +24,15 @@ namespace LANTAFEN.Apps.SensorTest.Task
 
         public override string Name
         {
-            get { return RunningChannel.Name; }
+            get { return RunningChannel != null ? RunningChannel.Name : string.Empty; }
         }
         public override bool Enabled
         {
-            get { return RunningChannel.Enabled; }
+            get { return RunningChannel != null && RunningChannel.Enabled; }
         }
         public override double RangeSpan
         {
-            get { return RunningChannel.RangeSpan; }
+            get { return RunningChannel != null ? RunningChannel.RangeSpan : 1.0; }
         }
         public ElectricalFunction Function
         {

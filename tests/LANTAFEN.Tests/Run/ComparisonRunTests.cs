@@ -3,6 +3,8 @@ using System.Linq;
 using LANTAFEN.Apps.SensorTest;
 using LANTAFEN.Apps.SensorTest.ConfigNew;
 using LANTAFEN.Apps.SensorTest.Data;
+using LANTAFEN.Apps.SensorTest.Enum;
+using LANTAFEN.Apps.SensorTest.Task;
 using Xunit;
 
 namespace LANTAFEN.Tests.Run
@@ -66,6 +68,25 @@ namespace LANTAFEN.Tests.Run
                 Assert.True(resumed.Start());
                 Assert.True(RunTask.Pump(() => resumed.Progress == RunningProgress.Complete, 60));
                 Assert.True(resumed.CheckTestData());
+            }
+        }
+
+        /// <summary>
+        /// A point for a channel the run did not list at its start is kept, and a reference on a
+        /// channel no module holds reads as disabled rather than failing.
+        /// </summary>
+        [Fact]
+        public void ChannelsTheRunDoesNotKnow_KeepTheirPoints_AndAnAbsentReferenceIsDisabled()
+        {
+            using (RunTask task = new RunTask())
+            {
+                TestRunningManager manager = task.Manager(task.Rtd("late channel", 30, 45), null);
+                manager.TestData.AddPoint("late", 1, 0, true, new DataCell(117.47, 45), false, false);
+                Assert.Equal(45, manager.TestData.GetLoopData("late", 1, 0, true).TempValueCelsius);
+
+                RunningRefChannel absent = RunningRefChannel.CreateRunningRefChannel(new TestChannelInfo(499), TestSensorType.RTD);
+                Assert.False(absent.Enabled);
+                Assert.Equal(string.Empty, absent.Name);
             }
         }
 
