@@ -384,6 +384,7 @@ namespace LANTAFEN.Apps.SensorTest
                 }
 
                 string content = item.SaveType == TestSensorType.SPRT ? GetSPRTCsv(item, false) : GetCsv(item, false);
+                em = content != null && em;
 
                 using (StreamWriter sw = new StreamWriter(csvPath, false, Encoding.UTF8))
                 {
@@ -775,9 +776,8 @@ namespace LANTAFEN.Apps.SensorTest
             StringBuilder csv = new StringBuilder();
             char separator = Convert.ToChar(CsvFormatEx.ListSeparator.Symbol);      //csv列分隔符
             string newline = CsvFormatEx.LineBreak.Symbol;
-            // Any exception while building the report is swallowed, and whatever text was built so
-            // far is returned. A file with inconsistent list lengths can therefore produce a
-            // truncated CSV instead of an error.
+            // Any exception while building the report gives null, so the caller reports the
+            // failure rather than a truncated CSV.
             try
             {
                 // Version 0 files use the older single-reference column layout. Any other version
@@ -915,8 +915,7 @@ namespace LANTAFEN.Apps.SensorTest
                     }
 
                     // Version 0 checks ErrorInfo without a null check, unlike the SPRT path. With
-                    // IsWithTolerance set and ErrorInfo null, the exception is swallowed below and
-                    // the report is cut off here.
+                    // IsWithTolerance set and ErrorInfo null, the report fails here.
                     if (readingData.IsWithTolerance)
                     {
                         csv.Append(newline);
@@ -1573,7 +1572,7 @@ namespace LANTAFEN.Apps.SensorTest
             }
             catch
             {
-                
+                return null;
             }
             return csv.ToString();
         }

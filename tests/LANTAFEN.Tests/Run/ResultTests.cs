@@ -113,11 +113,22 @@ namespace LANTAFEN.Tests.Run
                 string[] files = System.IO.Directory.GetFiles(folder, "*.pb").OrderBy(x => x).ToArray();
                 Assert.Equal(2, files.Length);
                 string csv = DataStorageHelper.GetStr(files[0], false);
+                // A result whose report cannot be built (tolerance on, no error info) gives no CSV
+                // rather than a cut-off one.
+                SEPBDataSaveModel model;
+                using (var stream = System.IO.File.OpenRead(files[0]))
+                    model = ProtoBuf.Serializer.Deserialize<SEPBDataSaveModel>(stream);
+                model.IsWithTolerance = true;
+                model.ErrorInfo = null;
+                using (var stream = System.IO.File.Create(files[0]))
+                    ProtoBuf.Serializer.Serialize(stream, model);
+                string failedCsv = DataStorageHelper.GetStr(files[0], false);
                 System.IO.Directory.Delete(folder, true);
                 Assert.Contains("DUT-1", csv);
                 Assert.Contains("REF-1", csv);
                 Assert.Contains(Dut(100).ToString(System.Globalization.CultureInfo.InvariantCulture), csv);
                 Assert.Contains("R0,1.0008E+02", csv);
+                Assert.Null(failedCsv);
             }
         }
 
