@@ -291,7 +291,7 @@ namespace LANTAFEN.Windows.Forms
         /// </summary>
         protected virtual void Dispose(bool disposing)
         {
-            // Repeat calls return here, so the font is disposed at most once.
+            // Repeat calls return here, so the work is done at most once.
             if (disposed) { return; }
             // When called from the finalizer, managed objects such as the font are not touched,
             // because they may already have been finalized.
@@ -300,10 +300,8 @@ namespace LANTAFEN.Windows.Forms
                 // Dispose managed Objects
                 if (font != null)
                 {
-                    // The cell disposes whatever Font it holds at disposal time. A copy made with
-                    // the copy constructor holds the same Font reference, so disposing either cell
-                    // disposes the font for both.
-                    font.Dispose();
+                    // The font is only dropped, not disposed: the caller, the other cells of the
+                    // row and copies made with the copy constructor may still draw with it.
                     font = null;
                 }
                 // The image reference is only dropped, not disposed.

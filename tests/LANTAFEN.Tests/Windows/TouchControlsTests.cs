@@ -163,6 +163,21 @@ namespace LANTAFEN.Tests.Windows
             Assert.True(table.ClientPointToFrame(Point.Empty).Y > 0);
         }
 
+        [Fact]
+        public void Table_ClearLeavesTheCallersFontUsable()
+        {
+            ucTable table = Add(new ucTable(), 20, 20, 600, 300);
+            table.AddColumn("Point", 200);
+            table.AddRow("P1");
+            using (Font font = new Font("Lucida Sans Unicode", 16, FontStyle.Bold))
+            {
+                table.SetRowText(0, new[] { "P2" }, font, Color.Empty, Color.Empty);
+                table.Clear();
+
+                Assert.True(TextRenderer.MeasureText("P2", font).Width > 0);
+            }
+        }
+
         /// <summary>
         /// The results view: its range taken before the form is shown, a drag over a table that
         /// scrolls sideways only scrolls the panel.
