@@ -530,7 +530,15 @@ namespace LANTAFEN.Windows.Forms
         }
         public void RemoveRow(int rowNum)
         {
+            TableRow removed = this.Rows[rowNum];
             this.Rows.RemoveAt(rowNum);
+            // The rows below move up into the removed row's place and take its number onwards.
+            for (int i = rowNum; i < this.Rows.Count; i++)
+            {
+                this.Rows[i].Y -= removed.Height;
+                this.Rows[i].Number = i;
+            }
+            removed.Dispose();
             ++modifiedNumber;
         }
         public void RemoveAllRows()
