@@ -766,8 +766,16 @@ namespace LANTAFEN.Windows.Forms
         /// <param name="rowNum"></param>
         public void RemoveRow(int rowNum)
         {
+            TableRow removed = rows[rowNum];
             rows.RemoveAt(rowNum);
-            // Only marks the frame for a rebuild; rows below keep their old Y positions.
+            // The rows below move up into the removed row's place and take its number onwards;
+            // the frame is rebuilt on the next paint.
+            for (int i = rowNum; i < rows.Count; i++)
+            {
+                rows[i].Y -= removed.Height;
+                rows[i].Number = i;
+            }
+            removed.Dispose();
             modifiedNumber++;
         }
 

@@ -200,6 +200,28 @@ namespace LANTAFEN.Tests.Windows
             Assert.Equal(0, removed.Count);
         }
 
+        [Fact]
+        public void BriefTable_TapAfterRemovingAMiddleRowHitsTheRowBelow()
+        {
+            ucBriefTable table = Add(new ucBriefTable(), 20, 20, 600, 300);
+            table.AddColumn("Point", 200);
+            for (int i = 0; i < 3; i++)
+                table.AddRow("P" + i);
+            TableRow removed = table.Rows[1];
+            int y = table.FramePointToClient(new Point(0, removed.Y)).Y;
+            object tapped = null;
+            table.Rows[2][0].OnTableCellClick += (sender, e) => tapped = sender;
+            Show();
+
+            table.RemoveRow(1);
+            Touch.Tap(table, new Point(100, y + 15));
+            Touch.Pump(50);
+
+            Assert.Same(table.Rows[1][0], tapped);
+            Assert.Equal(1, table.Rows[1].Number);
+            Assert.Equal(0, removed.Count);
+        }
+
         /// <summary>
         /// The results view: its range taken before the form is shown, a drag over a table that
         /// scrolls sideways only scrolls the panel.
