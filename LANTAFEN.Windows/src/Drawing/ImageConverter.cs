@@ -177,8 +177,8 @@ namespace LANTAFEN.Windows.Drawing
         }
 
         /// <summary>
-        /// Changes the given bitmap in place, setting the first byte of every three-byte group in
-        /// the locked buffer to 255.
+        /// Changes the given bitmap in place, setting the blue byte of every pixel to 255; the
+        /// padding bytes at the end of each row are left as they are.
         /// </summary>
         public static void MakeMoreBlue(Bitmap bmp) // 将图片变蓝
         {
@@ -196,11 +196,12 @@ namespace LANTAFEN.Windows.Drawing
             byte[] bgrValues = new byte[size];
             // 拷贝数据别储存到 新建 一个 字节数组中
             Marshal.Copy(p, bgrValues, 0, size);
-            for (int i = 0; i < bgrValues.Length; i += 3)
+            for (int i = 0; i < bmp.Width * 3 * bmp.Height; i += 3)
             {
                 // 字节顺序为 BGR 蓝色的 索引为 0
                 // 将蓝色置为 0xff 就是 255 默认只有 0 到 255
-                bgrValues[i] = 0xff;
+                // i counts the pixel bytes without padding; each row starts Stride bytes on.
+                bgrValues[i / (bmp.Width * 3) * bmpData.Stride + i % (bmp.Width * 3)] = 0xff;
             }
             // 将字节数组中的颜色信息拷贝到内存图像中去
             Marshal.Copy(bgrValues, 0, p, size);

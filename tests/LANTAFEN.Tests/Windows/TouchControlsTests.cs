@@ -279,6 +279,20 @@ namespace LANTAFEN.Tests.Windows
             Assert.Equal("SP2", clicked);
         }
 
+        [Fact]
+        public void ImageConverter_MakeMoreBlueSetsBlueInRowsWithPadding()
+        {
+            // 5 pixels of 3 bytes: rows of 15 bytes padded to 16.
+            using (Bitmap bitmap = new Bitmap(5, 3, System.Drawing.Imaging.PixelFormat.Format24bppRgb))
+            {
+                LANTAFEN.Windows.Drawing.ImageConverter.MakeMoreBlue(bitmap);
+
+                for (int y = 0; y < 3; y++)
+                    for (int x = 0; x < 5; x++)
+                        Assert.Equal(Color.Blue.ToArgb(), bitmap.GetPixel(x, y).ToArgb());
+            }
+        }
+
         private class PaintedChart : ucChart
         {
             public void PaintTo(Graphics g)
