@@ -86,7 +86,7 @@ namespace LANTAFEN.Windows.Forms
         }
 
         private Color keyColor = Color.Empty;
-        private Color KeyColor
+        public Color KeyColor
         {
             get { return this.keyColor; }
             set

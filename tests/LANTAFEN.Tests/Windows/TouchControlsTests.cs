@@ -293,6 +293,23 @@ namespace LANTAFEN.Tests.Windows
             }
         }
 
+        [Fact]
+        public void PictureBox_SetKeyColorDrawsTheKeyColourTransparent()
+        {
+            using (Bitmap image = new Bitmap(40, 40))
+            {
+                using (Graphics g = Graphics.FromImage(image))
+                    g.Clear(Color.Red);
+                image.SetPixel(0, 0, Color.Blue);
+                ucPictureBox box = Add(new ucPictureBox { Image = image, BackColor = Color.Green }, 20, 20, 40, 40);
+                box.ImageDrawingMode = ImageDrawingMode.SetKeyColor;
+                box.KeyColor = Color.Red;
+                Show();
+
+                Assert.Equal(Color.Green.ToArgb(), Touch.ScreenColor(box, new Point(20, 20)).ToArgb());
+            }
+        }
+
         private class PaintedChart : ucChart
         {
             public void PaintTo(Graphics g)
