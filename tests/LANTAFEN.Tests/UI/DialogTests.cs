@@ -1,7 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
+using LANTAFEN.Apps.SensorTest;
+using LANTAFEN.Apps.SensorTest.ConfigNew;
+using LANTAFEN.Apps.SensorTest.UI.Settings;
+using LANTAFEN.Module.Electric;
+using LANTAFEN.Module.Electric.FunctionConfig;
 using LANTAFEN.Tests.Windows;
 using LANTAFEN.UI.Components;
 using LANTAFEN.Windows.Forms;
@@ -33,6 +39,35 @@ namespace LANTAFEN.Tests.UI
                     Touch.Pump(100);
                     if (form.DialogResult == DialogResult.None)
                         form.DialogResult = DialogResult.Abort;
+                };
+                timer.Start();
+                return form.ShowDialog();
+            }
+        }
+
+        /// <summary>
+        /// Shows form modally; the user acts on each dialog that comes on top (again when it is on
+        /// top again). A run that hangs ends with Abort.
+        /// </summary>
+        private static DialogResult Drive(Form form, Action<Form> user)
+        {
+            HashSet<Form> acting = new HashSet<Form>();
+            DateTime end = DateTime.Now.AddSeconds(30);
+            using (Timer timer = new Timer { Interval = 300 })
+            {
+                timer.Tick += delegate
+                {
+                    Form top = Application.OpenForms.Cast<Form>().LastOrDefault(x => x.Visible);
+                    if (top == null) return;
+                    if (DateTime.Now > end) top.DialogResult = DialogResult.Abort;
+                    if (!acting.Add(top)) return;
+                    top.BeginInvoke(new MethodInvoker(delegate
+                    {
+                        Touch.Pump(SystemInformation.DoubleClickTime);
+                        user(top);
+                        Touch.Pump(SystemInformation.DoubleClickTime);
+                        acting.Remove(top);
+                    }));
                 };
                 timer.Start();
                 return form.ShowDialog();
@@ -148,6 +183,48 @@ namespace LANTAFEN.Tests.UI
                 Touch.Pump(300);
                 Assert.False(menu.Visible);
             }
+        }
+
+        private static List<TestChannelInfo> Sprts()
+        {
+            List<TestChannelInfo> sprts = new List<TestChannelInfo>();
+            foreach (string sn in new[] { "aa", "bb" })
+            {
+                TestChannelInfo sprt = new TestChannelInfo(0) { SensorSN = sn, SensorName = "SPRT" };
+                sprt.EConfig = ElectricalFuncConfig.GetEmtryConfig(ElectricalFunctionType.SPRT);
+                sprt.EConfig.Wire = Wires.Four;
+                sprts.Add(sprt);
+            }
+            return sprts;
+        }
+
+        /// <summary>
+        /// DUT SPRT channel: the SN button's list, row by row, then the form's OK or Cancel.
+        /// </summary>
+        private static TestChannelInfo PickSprts(ushort channel, List<TestChannelInfo> sprts, Point close, params int[] rows)
+        {
+            Queue<int> picks = new Queue<int>(rows);
+            using (DUTSprtChannelConfigForm form = new DUTSprtChannelConfigForm(new SprtDUTConfig().GetNotEmtryChannelInfo(channel), sprts))
+            {
+                Drive(form, top =>
+                {
+                    if (top is RadioListForm)
+                        Touch.Tap(top, new Point(500, 80 + picks.Dequeue() * 80 + 40));
+                    else
+                        Touch.Tap(top, picks.Count > 0 ? new Point(580, 370) : close);   // SN, or close
+                });
+                return form.ChannelInfo;
+            }
+        }
+
+        [Fact]
+        public void DUTSprtChannel_DevicePickedThenLeft_StaysFreeForOtherChannels()
+        {
+            List<TestChannelInfo> sprts = Sprts();
+
+            PickSprts(101, sprts, new Point(1220, 55), 0, 1);   // aa, then bb, then Cancel
+
+            Assert.Equal(new ushort[] { 0, 0 }, sprts.Select(x => x.ChannelIndex));
         }
     }
 }

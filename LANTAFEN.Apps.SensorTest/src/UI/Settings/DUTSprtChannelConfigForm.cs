@@ -19,8 +19,8 @@ namespace LANTAFEN.Apps.SensorTest.UI.Settings
         }
 
         /// <summary>
-        /// Returns the working object, which is either the copy made in the constructor or the
-        /// device picked from the list.
+        /// Returns the working object, which is either the copy made in the constructor or a copy
+        /// of the device picked from the list.
         /// </summary>
         public TestChannelInfo ChannelInfo
         { get { return _channelInfo; } }
@@ -86,10 +86,10 @@ namespace LANTAFEN.Apps.SensorTest.UI.Settings
                     {
                         // SelectedIndex can index _alternateDuts directly because sns was built
                         // from it by ConvertAll in the same order.
-                        TestChannelInfo temp = _alternateDuts[cpf.SelectedIndex];
-                        // Writes this channel's index into the chosen entry, which is shared with
-                        // the caller's list. The filter above will then hide it from any other
-                        // channel.
+                        TestChannelInfo temp = _alternateDuts[cpf.SelectedIndex].Clone();
+                        // Writes this channel's index into a copy of the chosen entry, so the
+                        // caller's shared entry is left as it is until the caller stores the copy
+                        // with SetTestChannelInfo.
                         temp.ChannelIndex = _channelInfo.ChannelIndex;
                         _channelInfo = temp;
 
@@ -104,7 +104,7 @@ namespace LANTAFEN.Apps.SensorTest.UI.Settings
                 {
                     if (cpf.ShowDialog() == DialogResult.OK)
                     {
-                        TestChannelInfo temp = _alternateDuts[cpf.SelectedIndex];
+                        TestChannelInfo temp = _alternateDuts[cpf.SelectedIndex].Clone();
                         temp.ChannelIndex = _channelInfo.ChannelIndex;
                         _channelInfo = temp;
 
