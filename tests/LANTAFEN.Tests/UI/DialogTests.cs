@@ -226,5 +226,14 @@ namespace LANTAFEN.Tests.UI
 
             Assert.Equal(new ushort[] { 0, 0 }, sprts.Select(x => x.ChannelIndex));
         }
+
+        [Fact]
+        public void DUTSprtChannel_DevicePickedForChannelB_IsTwoWire()
+        {
+            TestChannelInfo picked = PickSprts(111, Sprts(), new Point(1220, 745), 0);   // aa, then OK
+
+            Assert.Equal("aa", picked.SensorSN);
+            Assert.Equal(Wires.Two, picked.EConfig.Wire);
+        }
     }
 }

@@ -92,6 +92,8 @@ namespace LANTAFEN.Apps.SensorTest.UI.Settings
                         // with SetTestChannelInfo.
                         temp.ChannelIndex = _channelInfo.ChannelIndex;
                         _channelInfo = temp;
+                        // Applies this channel's wiring to the picked device and shows it.
+                        SetConfigs();
 
                         btnSN.Text = GetItemDescription("LANTAFEN_SN", _channelInfo.SensorSN);
                         btnModel.Text = GetItemDescription("Model", _channelInfo.Model);
@@ -107,6 +109,8 @@ namespace LANTAFEN.Apps.SensorTest.UI.Settings
                         TestChannelInfo temp = _alternateDuts[cpf.SelectedIndex].Clone();
                         temp.ChannelIndex = _channelInfo.ChannelIndex;
                         _channelInfo = temp;
+                        // Applies this channel's wiring to the picked device and shows it.
+                        SetConfigs();
 
                         btnSN.Text = GetItemDescription("LANTAFEN_SN", _channelInfo.SensorSN);
                         btnModel.Text = GetItemDescription("Model", _channelInfo.Model);
