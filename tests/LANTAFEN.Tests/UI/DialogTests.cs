@@ -1,13 +1,19 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.IO.Ports;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using LANTAFEN.Apps.SensorTest;
 using LANTAFEN.Apps.SensorTest.ConfigNew;
+using LANTAFEN.Apps.SensorTest.UI.Running;
 using LANTAFEN.Apps.SensorTest.UI.Settings;
 using LANTAFEN.Module.Electric;
 using LANTAFEN.Module.Electric.FunctionConfig;
+using LANTAFEN.TempControllers;
+using LANTAFEN.TempControllers.DataAccess;
+using LANTAFEN.TempControllers.Services;
 using LANTAFEN.Tests.Windows;
 using LANTAFEN.UI.Components;
 using LANTAFEN.Windows.Forms;
@@ -183,6 +189,25 @@ namespace LANTAFEN.Tests.UI
                 Touch.Pump(300);
                 Assert.False(menu.Visible);
             }
+        }
+
+        /// <summary>
+        /// The running temperature-source form takes an added controller for a listed one only on
+        /// the same connection: a serial controller on another port is a second controller.
+        /// </summary>
+        [Fact]
+        public void TempSourceForm_SerialControllerOnAnotherPort_IsNotTheListedOne()
+        {
+            Func<string, ControllerInfo> serial = port => new ControllerInfo(new DIControllerInfo
+            {
+                Id = Guid.NewGuid(), Name = port, ServiceURN = AsciiServiceStub.URN,
+                ConnectionSetting = new SerialConnectionSetting { PortName = port, BaudRate = 9600, DataBits = 8, Parity = Parity.None, StopBits = StopBits.One }
+            });
+            MethodInfo contains = typeof(RunningPointRelateTempSourceForm).GetMethod("IsListControllerInfoContains", BindingFlags.NonPublic | BindingFlags.Static);
+            List<ControllerInfo> listed = new List<ControllerInfo> { serial("COM2") };
+
+            Assert.False((bool)contains.Invoke(null, new object[] { listed, serial("COM3"), null }));
+            Assert.True((bool)contains.Invoke(null, new object[] { listed, serial("COM2"), null }));
         }
 
         private static List<TestChannelInfo> Sprts()

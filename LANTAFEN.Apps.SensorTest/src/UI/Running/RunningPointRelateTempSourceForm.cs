@@ -457,7 +457,7 @@ namespace LANTAFEN.Apps.SensorTest.UI.Running
             {
                 // Two entries only count as the same connection when ServiceURN and connection
                 // mode both match. TCP then also needs equal address and port, and COM needs equal
-                // baud rate, data bits, parity and stop bits.
+                // port name, baud rate, data bits, parity and stop bits.
                 if (info.ServiceURN == tInfo.ServiceURN && info.ConnectionSetting.ConnectionMode == tInfo.ConnectionSetting.ConnectionMode)
                 {
                     switch (info.ConnectionSetting.ConnectionMode)
@@ -480,7 +480,7 @@ namespace LANTAFEN.Apps.SensorTest.UI.Running
                             var comSet2 = tInfo.ConnectionSetting as SerialConnectionSetting;
                             if (comSet1 != null && comSet2 != null)
                             {
-                                conncetSame = (comSet1.BaudRate == comSet2.BaudRate 
+                                conncetSame = (comSet1.PortName == comSet2.PortName && comSet1.BaudRate == comSet2.BaudRate 
                                     && comSet1.DataBits == comSet2.DataBits && comSet1.Parity == comSet2.Parity
                                     && comSet1.StopBits == comSet2.StopBits );
                                 if (conncetSame)
