@@ -7,6 +7,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using LANTAFEN.Apps.SensorTest;
 using LANTAFEN.Apps.SensorTest.ConfigNew;
+using LANTAFEN.Apps.SensorTest.Enum;
 using LANTAFEN.Apps.SensorTest.UI.Running;
 using LANTAFEN.Apps.SensorTest.UI.Settings;
 using LANTAFEN.Module.Electric;
@@ -259,6 +260,34 @@ namespace LANTAFEN.Tests.UI
 
             Assert.Equal("aa", picked.SensorSN);
             Assert.Equal(Wires.Two, picked.EConfig.Wire);
+        }
+
+        /// <summary>
+        /// A custom coefficient of a tolerance segment left empty is refused; the segment keeps
+        /// its coefficient.
+        /// </summary>
+        [Fact]
+        public void ToleranceSettingForm_EmptyCustomCoefficient_KeepsTheSegmentsOwn()
+        {
+            List<ToleranceSegmentInfo> segments = new List<ToleranceSegmentInfo> { new ToleranceSegmentInfo(0, 100, 0.3, 0.004) };
+            using (ToleranceSettingForm form = new ToleranceSettingForm(segments, TestSensorType.RTD, "", SelreFen.Application.Core.TemperatureUnit.C, true))
+            {
+                int shown = 0, listed = 0;
+                Drive(form, top =>
+                {
+                    if (top is ToleranceSettingForm)
+                        Touch.Tap(top, shown++ == 0 ? new Point(922, 100) : new Point(1220, 745));   // segment 1's coefficient, then OK
+                    else if (top is RadioListForm)
+                        Touch.Tap(top, listed++ == 0 ? new Point(500, 600) : new Point(1220, 55));   // Custom, then Cancel
+                    else
+                    {
+                        Touch.Tap(top, new Point(1220, 745));                                      // OK on the empty entry,
+                        if (top.DialogResult == DialogResult.None) Touch.Tap(top, new Point(1220, 55)); // Cancel if refused
+                    }
+                });
+
+                Assert.Equal(0.004, form.Segments[0].Tolerance);
+            }
         }
     }
 }

@@ -461,6 +461,7 @@ namespace LANTAFEN.Apps.SensorTest.UI.Settings
             double value = 0;
             using (RadioListForm radioForm = new RadioListForm("", calStr, true))
             {
+                radioForm.ItemType = RadioListForm.ItemRaidoType.Float;
                 if (radioForm.ShowDialog() == DialogResult.OK)
                 {
                     if (radioForm.IsCustom)
