@@ -10,6 +10,7 @@ using LANTAFEN.Apps.SensorTest.ConfigNew;
 using LANTAFEN.Apps.SensorTest.Enum;
 using LANTAFEN.Apps.SensorTest.UI.Running;
 using LANTAFEN.Apps.SensorTest.UI.Settings;
+using LANTAFEN.Core.Settings;
 using LANTAFEN.Module.Electric;
 using LANTAFEN.Module.Electric.FunctionConfig;
 using LANTAFEN.TempControllers;
@@ -260,6 +261,28 @@ namespace LANTAFEN.Tests.UI
 
             Assert.Equal("aa", picked.SensorSN);
             Assert.Equal(Wires.Two, picked.EConfig.Wire);
+        }
+
+        /// <summary>
+        /// The fixed cold-junction value takes a fractional temperature: 1 . 5 Enter.
+        /// </summary>
+        [Fact]
+        public void TCCJCConfigForm_FixedValue_TakesDecimals()
+        {
+            using (TCCJCConfigForm form = new TCCJCConfigForm(CJCType.CtrlFixed, 0, true))
+            {
+                Drive(form, top =>
+                {
+                    if (top is NumericBox)
+                        TapKeys(top, Key(0, 0), Key(2, 3), Key(1, 1), Key(4, 2));
+                    else if (form.FixedValue == 0)
+                        Touch.Tap(top, new Point(290, 200));   // the fixed value
+                    else
+                        Touch.Tap(top, new Point(1220, 745));
+                });
+
+                Assert.Equal(SystemSettings.SystemTemperatureUnit.ConvertToCelsius(1.5), form.FixedValue, 9);
+            }
         }
 
         /// <summary>

@@ -78,7 +78,7 @@ namespace LANTAFEN.Apps.SensorTest.UI.Settings
                 // example, it is -4 to 212 if the unit is Fahrenheit.
                 box.LowLimit = Math.Round(sysUnit.ConvertFromCelsius(-20f), 4);
                 box.HighLimit = Math.Round(sysUnit.ConvertFromCelsius(100f), 4);
-                box.Style = TextStyle.Integer;
+                box.Style = TextStyle.Numeric;
                 box.Decimals = 3;
                 box.Message = string.Format("({0}~{1}){2}", box.LowLimit, box.HighLimit, sysUnit.Name);
                 if (box.ShowDialog() == DialogResult.OK)
