@@ -5,12 +5,13 @@ using LANTAFEN.Windows.Forms;
 using LANTAFEN.UI.Components;
 using LANTAFEN.Resources;
 using LANTAFEN.Apps.SensorTest.ConfigNew;
+using LANTAFEN.Apps.SensorTest.Enum;
 
 namespace LANTAFEN.Apps.SensorTest.UI
 {
     /// <summary>
-    /// Lets the operator pick the SPRT test method, fixed point or comparison. Either button closes
-    /// the form with OK.
+    /// Lets the operator pick the SPRT test method, fixed point or comparison. Either button keeps
+    /// its method in TestMethod and closes the form with OK.
     /// </summary>
     public class SPRTTestMethodSelectForm : ucForm
     {
@@ -94,6 +95,8 @@ namespace LANTAFEN.Apps.SensorTest.UI
             }
         }
 
+        public SPRTTestMethod TestMethod { get; private set; }
+
         private global::System.ComponentModel.IContainer components = null;
 
         private SprtDUTConfig _dutConfig = null;
@@ -113,11 +116,13 @@ namespace LANTAFEN.Apps.SensorTest.UI
 
         private void btnFixed_Tapped(object sender, EventArgs e)
         {
+            this.TestMethod = SPRTTestMethod.FixedPointMethod;
             base.DialogResult = DialogResult.OK;
         }
 
         private void btnComparison_Tapped(object sender, EventArgs e)
         {
+            this.TestMethod = SPRTTestMethod.ComparisonMethod;
             base.DialogResult = DialogResult.OK;
         }
     }

@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using LANTAFEN.Apps.SensorTest;
 using LANTAFEN.Apps.SensorTest.ConfigNew;
 using LANTAFEN.Apps.SensorTest.Enum;
+using LANTAFEN.Apps.SensorTest.UI;
 using LANTAFEN.Apps.SensorTest.UI.Running;
 using LANTAFEN.Apps.SensorTest.UI.Settings;
 using LANTAFEN.Core.Settings;
@@ -210,6 +211,21 @@ namespace LANTAFEN.Tests.UI
 
             Assert.False((bool)contains.Invoke(null, new object[] { listed, serial("COM3"), null }));
             Assert.True((bool)contains.Invoke(null, new object[] { listed, serial("COM2"), null }));
+        }
+
+        /// <summary>
+        /// The SPRT test method form tells which button the operator tapped.
+        /// </summary>
+        [Fact]
+        public void SPRTTestMethodSelectForm_KeepsTheTappedMethod()
+        {
+            using (SPRTTestMethodSelectForm form = new SPRTTestMethodSelectForm(new SprtDUTConfig()))
+            {
+                DialogResult result = ShowDialog(form, () => Touch.Tap(form, new Point(560, 498)));   // Comparison
+
+                Assert.Equal(DialogResult.OK, result);
+                Assert.Equal(SPRTTestMethod.ComparisonMethod, form.TestMethod);
+            }
         }
 
         private static List<TestChannelInfo> Sprts()
