@@ -56,7 +56,8 @@ namespace LANTAFEN.Tests.UI
 
         /// <summary>
         /// Shows form modally; the user acts on each dialog that comes on top (again when it is on
-        /// top again). A run that hangs ends with Abort.
+        /// top again), but not on one already answered. A run that hangs ends with Abort. Input
+        /// still on its way when the form closes is taken before the next form comes up.
         /// </summary>
         private static DialogResult Drive(Form form, Action<Form> user)
         {
@@ -73,13 +74,17 @@ namespace LANTAFEN.Tests.UI
                     top.BeginInvoke(new MethodInvoker(delegate
                     {
                         Touch.Pump(SystemInformation.DoubleClickTime);
-                        user(top);
+                        if (top.Visible && top.DialogResult == DialogResult.None)
+                            user(top);
                         Touch.Pump(SystemInformation.DoubleClickTime);
                         acting.Remove(top);
                     }));
                 };
                 timer.Start();
-                return form.ShowDialog();
+                DialogResult result = form.ShowDialog();
+                timer.Stop();
+                Touch.Pump(SystemInformation.DoubleClickTime);
+                return result;
             }
         }
 
