@@ -179,46 +179,35 @@ namespace LANTAFEN.Tests.Windows
         }
 
         [Fact]
-        public void Table_TapAfterRemovingAMiddleRowHitsTheRowBelow()
+        public void Tables_TapAfterRemovingAMiddleRowHitsTheRowBelow()
         {
             ucTable table = Add(new ucTable(), 20, 20, 600, 300);
             table.AddColumn("Point", 200);
             for (int i = 0; i < 3; i++)
                 table.AddRow("P" + i);
-            TableRow removed = table.Rows[1];
-            int y = table.FramePointToClient(new Point(0, removed.Y)).Y;
-            object tapped = null;
-            table.Rows[2][0].OnTableCellClick += (sender, e) => tapped = sender;
+            ucBriefTable brief = Add(new ucBriefTable(), 20, 330, 600, 300);
+            brief.AddColumn("Point", 200);
+            for (int i = 0; i < 3; i++)
+                brief.AddRow("P" + i);
             Show();
 
-            table.RemoveRow(1);
-            Touch.Tap(table, new Point(100, y + 15));
-            Touch.Pump(50);
-
-            Assert.Same(table.Rows[1][0], tapped);
-            Assert.Equal(1, table.Rows[1].Number);
-            Assert.Equal(0, removed.Count);
+            RemoveMiddleRowAndTapItsPlace(table, table.Rows, table.FramePointToClient, table.RemoveRow);
+            RemoveMiddleRowAndTapItsPlace(brief, brief.Rows, brief.FramePointToClient, brief.RemoveRow);
         }
 
-        [Fact]
-        public void BriefTable_TapAfterRemovingAMiddleRowHitsTheRowBelow()
+        private static void RemoveMiddleRowAndTapItsPlace(Control table, List<TableRow> rows, Func<Point, Point> frameToClient, Action<int> removeRow)
         {
-            ucBriefTable table = Add(new ucBriefTable(), 20, 20, 600, 300);
-            table.AddColumn("Point", 200);
-            for (int i = 0; i < 3; i++)
-                table.AddRow("P" + i);
-            TableRow removed = table.Rows[1];
-            int y = table.FramePointToClient(new Point(0, removed.Y)).Y;
+            TableRow removed = rows[1];
+            int y = frameToClient(new Point(0, removed.Y)).Y;
             object tapped = null;
-            table.Rows[2][0].OnTableCellClick += (sender, e) => tapped = sender;
-            Show();
+            rows[2][0].OnTableCellClick += (sender, e) => tapped = sender;
 
-            table.RemoveRow(1);
+            removeRow(1);
             Touch.Tap(table, new Point(100, y + 15));
             Touch.Pump(50);
 
-            Assert.Same(table.Rows[1][0], tapped);
-            Assert.Equal(1, table.Rows[1].Number);
+            Assert.Same(rows[1][0], tapped);
+            Assert.Equal(1, rows[1].Number);
             Assert.Equal(0, removed.Count);
         }
 
